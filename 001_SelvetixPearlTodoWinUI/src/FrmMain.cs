@@ -544,15 +544,15 @@ namespace Selvetix.PearlTodo.WinUI
             // other types are ignored.
             switch (arg.doType)
             {
-                case emTagDoType.改名:
+                case emTagDoType.edit:
                     this.SetDeskWinAfterTagDo(arg.theTag, false);
                     this.SetToolBtnDeskWinAfterTagDo(arg.theTag, false);
                     break;
-                case emTagDoType.删除:
+                case emTagDoType.del:
                     this.SetDeskWinAfterTagDo(arg.theTag, true);
                     this.SetToolBtnDeskWinAfterTagDo(arg.theTag, true);
                     break;
-                case emTagDoType.移动改父:
+                case emTagDoType.setParnet:
                     this.InitToolBtn();
                     break;
             }
@@ -587,7 +587,7 @@ namespace Selvetix.PearlTodo.WinUI
             for (int i = 2; i < this.tsTool.Items.Count; i++)
             {
                 ToolBtnDeskWinConfig ts = (ToolBtnDeskWinConfig)this.tsTool.Items[i].Tag;
-                if (ts.Type == emEventDisType.以某标签为主且含子集 && ts.Factor == t.UId)
+                if (ts.Type == emEventDisType.Tag && ts.Factor == t.UId)
                 {
                     if (isDel)
                     {
@@ -602,7 +602,7 @@ namespace Selvetix.PearlTodo.WinUI
             // collection it just changed.
             foreach (ToolBtnDeskWinConfig ts in ConfigSys.ToolBtnConfig)
             {
-                if (ts.Type == emEventDisType.以某标签为主且含子集 && ts.Factor == t.UId)
+                if (ts.Type == emEventDisType.Tag && ts.Factor == t.UId)
                 {
                     if (isDel)
                     {
@@ -628,12 +628,12 @@ namespace Selvetix.PearlTodo.WinUI
             // query.
             switch (arg.handleType)
             {
-                case emEventDoType.新建:
-                case emEventDoType.修改:
-                case emEventDoType.删除:
-                case emEventDoType.完成:
+                case emEventDoType.add:
+                case emEventDoType.edit:
+                case emEventDoType.toRecycle:
+                case emEventDoType.setCompleted:
                 case emEventDoType.关闭:
-                case emEventDoType.恢复:
+                case emEventDoType.revert:
                     this.SetOutTimeBtn();
                     break;
             }
@@ -696,8 +696,8 @@ namespace Selvetix.PearlTodo.WinUI
 
             switch (t.Type)
             {
-                case emEventDisType.以某标签为主且含子集:
-                case emEventDisType.搜索事务:
+                case emEventDisType.Tag:
+                case emEventDisType.Search:
                 case emEventDisType.以某个人为主:
                     this.SetEventList(t.Factor, t.Type);
                     break;
@@ -753,14 +753,14 @@ namespace Selvetix.PearlTodo.WinUI
         /// </summary>
         private void tsbtnTodo_Click(object sender, EventArgs e)
         {
-            this.SetEventList("", emEventDisType.代办事务);
+            this.SetEventList("", emEventDisType.OutTime);
         }
         /// <summary>
         /// 全部事务
         /// </summary>
         private void tsbtnEventAll_Click(object sender, EventArgs e)
         {
-            this.SetEventList("", emEventDisType.所有事务);
+            this.SetEventList("", emEventDisType.AllEvent);
         }
         /// <summary>
         /// 设置对应的事务列表
@@ -769,7 +769,7 @@ namespace Selvetix.PearlTodo.WinUI
         {
             // Only a search keeps the typed text; every other list clears the box so it does not
             // look like a filter.
-            if (t != emEventDisType.搜索事务)
+            if (t != emEventDisType.Search)
             {
                 this.txtSearch.txtMain.Text = "";
             }
@@ -832,7 +832,7 @@ namespace Selvetix.PearlTodo.WinUI
             {
                 return;
             }
-            this.SetEventList(txt, emEventDisType.搜索事务);
+            this.SetEventList(txt, emEventDisType.Search);
         }
         #endregion 
         #endregion 
@@ -975,7 +975,7 @@ namespace Selvetix.PearlTodo.WinUI
             {
                 ToolBtnDeskWinConfig ts = new ToolBtnDeskWinConfig();
                 ts.Text = t.Name;
-                ts.Type = emEventDisType.以某标签为主且含子集;
+                ts.Type = emEventDisType.Tag;
                 ts.Factor = t.UId;
                 ConfigSys cfg = new ConfigSys();
                 if (cfg.IsHaveToolBtnOrMinWin(ts, true))

@@ -48,7 +48,7 @@ namespace Selvetix.PearlTodo.DBAccess
 
             //非重复性的
             string sql = "select a.*,e.dtStart from tbAlarm as a inner join tbEvent as e on a.EventUId=e.UId and a.EventRId=e.RId where e.IsDel=0 and e.Status=" +
-                ((int)emEventStatus.NeedsAction).ToString("D") + " and e.RRule='';";
+                ((int)emEventStatus.todo).ToString("D") + " and e.RRule='';";
             // This query joins on both EventUId and EventRId. It keeps events that are not
             // deleted, still NeedsAction, and have an empty RRule.
             SQLiteDataReader r = DAHelper.GetDataReader(sql);
@@ -67,7 +67,7 @@ namespace Selvetix.PearlTodo.DBAccess
 
             //重复性的
             sql = "select a.*,e.dtStart,e.RId from tbAlarm as a inner join tbEvent as e on a.EventUId=e.UId where e.IsDel=0 and e.Status=" +
-                ((int)emEventStatus.NeedsAction).ToString("D") + " and e.RRule='' and a.EventRId='' and e.RId!='' and e.DTStart<='" +
+                ((int)emEventStatus.todo).ToString("D") + " and e.RRule='' and a.EventRId='' and e.RId!='' and e.DTStart<='" +
                 d.AddDays(100).ToISOString() + "';";
             // This join uses only EventUId, so an alarm with an empty EventRId pairs with every
             // row of its event whose RId is not empty. With d taken as day 0, an instance starting

@@ -221,14 +221,14 @@ namespace Selvetix.PearlTodo.DBAccess
             List<string> sqlLs = new List<string>();
             switch (ev.RecuType)
             {
-                case emEventRecuType.Exist:
+                case emEventRecuType.evRecu:
                     sqlLs.Add(DelEventTabEvSql(ev, false));
                     break;
-                case emEventRecuType.Root:
+                case emEventRecuType.metaRecu:
                     sqlLs.Add(DelEventTabEvSql(ev, true));
                     sqlLs.Add(DelEvent_TagSql(ev.UId));                    
                     break;
-                case emEventRecuType.NotRecu:
+                case emEventRecuType.noRecu:
                     sqlLs.Add(DelEventTabEvSql(ev, false));
                     sqlLs.Add(DelEvent_TagSql(ev.UId));                    
                     break;                
@@ -253,13 +253,13 @@ namespace Selvetix.PearlTodo.DBAccess
             string sql;
             switch (range)
             {
-                case emEventDoRange.SelfOnly:
+                case emEventDoRange.one:
                     sqlLs.Add("update tbEvent set IsDel=1 where UId='" + Esc(ev.UId) + "' and RId='" + Esc(ev.Rid)+"';");
                     break;
-                case emEventDoRange.SelfAndAfter:
+                case emEventDoRange.next:
                     sqlLs.Add("update tbEvent set IsDel=1 where UId='" + Esc(ev.UId) + "'  and DTStart>='"+ev.DTStart.ToISOString()+"';");
                     break;
-                case emEventDoRange.All:
+                case emEventDoRange.all:
                     sqlLs.Add("update tbEvent set IsDel=1 where UId='" + Esc(ev.UId) + "';");
                     break;
                 default:
@@ -267,7 +267,7 @@ namespace Selvetix.PearlTodo.DBAccess
                     
             }
             // 当删除所有子事件或者删除非周期事件以及周期事件原件
-            if (range == emEventDoRange.All|| ev.RecuType == emEventRecuType.NotRecu||ev.RecuType == emEventRecuType.Root)
+            if (range == emEventDoRange.all|| ev.RecuType == emEventRecuType.noRecu||ev.RecuType == emEventRecuType.metaRecu)
                 sqlLs.Add("update tbTag set EventSum=EventSum-1  where uid in (select TagId from tbEvent_Tag where EventId='" + Esc(ev.UId) + "');");
 
 
@@ -289,7 +289,7 @@ namespace Selvetix.PearlTodo.DBAccess
         public bool IsAllIsDelNoMetaForRecuEv(Event ev)
         {
             // A non-recurring event always gives false.
-            if (ev.RecuType == emEventRecuType.NotRecu)
+            if (ev.RecuType == emEventRecuType.noRecu)
                 return false;            
 
             // Counts live instance rows (IsDel=0, non-empty RId) of the UId. The result is true
@@ -311,7 +311,7 @@ namespace Selvetix.PearlTodo.DBAccess
             // All need one call per row. Tag counts go back up by one only for NotRecu and Root
             // events.
             sqlLs.Add("update tbEvent set IsDel=0 where UId='" + Esc(ev.UId) + "' and RId='" + Esc(ev.Rid) + "';");
-            if (ev.RecuType == emEventRecuType.NotRecu || ev.RecuType == emEventRecuType.Root)
+            if (ev.RecuType == emEventRecuType.noRecu || ev.RecuType == emEventRecuType.metaRecu)
                 sqlLs.Add("update tbTag set EventSum=EventSum+1  where uid in (select TagId from tbEvent_Tag where EventId='" + Esc(ev.UId) + "');");
             string sql;
             return DAHelper.ExecTranBySql(sqlLs, out sql) == 1;
@@ -363,7 +363,7 @@ namespace Selvetix.PearlTodo.DBAccess
             // An instance does not keep the task's rule, so the base row (empty RId) is read to
             // supply it. If the base row is missing, null is returned even though the instance
             // exists.
-            if (e.RecuType == emEventRecuType.Exist)
+            if (e.RecuType == emEventRecuType.evRecu)
             {
                 sql = "select * from tbEvent where UId='" + Esc(ev.UId) + "' and RId='';";
                 DataRowView r = DAHelper.GetRowBySql(sql);
@@ -399,7 +399,7 @@ namespace Selvetix.PearlTodo.DBAccess
             // minute, an event from day 9 to day 11 passes both tests. Only live, Normal-status
             // rows with no rule are read.
             SQLiteDataReader reader = DAHelper.GetDataReader("select DTEnd,DTStart from tbEvent where (DTStart>'0001-01-01T00:00:00' and DTStart<='" + end.ToISOString() + "') and (DTEnd>='"+st.ToISOString()
-                +"' or DTEnd='0001-01-01T00:00:00') and RRule=''  and IsDel=0 and Status="+((byte)emEventStatus.Normal).ToString("D"));
+                +"' or DTEnd='0001-01-01T00:00:00') and RRule=''  and IsDel=0 and Status="+((byte)emEventStatus.todo).ToString("D"));
 
             List<Event> ls = new List<Event>();            
             while (reader.Read())
@@ -514,8 +514,8 @@ namespace Selvetix.PearlTodo.DBAccess
         {
             // NoLimit uses the overlap test of GetByDate across all statuses instead of a
             // single-column range.
-            if (timeRange == emEventSelectTimeRange.NoLimit)
-                return GetByDate(dtStart, dtEnd, emEventStatus.All);
+            if (timeRange == emEventSelectTimeRange.startEnd)
+                return GetByDate(dtStart, dtEnd, emEventStatus.all);
 
             // Starts as DTStart, so a timeRange not matched by the switch filters on the start
             // date. The column name spliced into the query always comes from one of these
@@ -524,13 +524,13 @@ namespace Selvetix.PearlTodo.DBAccess
             #region ini fdName
             switch (timeRange)
             {
-                case emEventSelectTimeRange.Completed:
+                case emEventSelectTimeRange.complete:
                     fdName = COMPLETED_FD;
                     break;
-                case emEventSelectTimeRange.DTEnd:
+                case emEventSelectTimeRange.end:
                     fdName = DTEND_FD;
                     break;
-                case emEventSelectTimeRange.DTStart:
+                case emEventSelectTimeRange.start:
                     fdName = DTSTART_FD;
                     break;
             } 
@@ -571,7 +571,7 @@ namespace Selvetix.PearlTodo.DBAccess
             // Same overlap test as GetEventListDate, but with full list columns. Passing status
             // All adds no status clause; any other status compares against its byte value as a
             // decimal number.
-            var reader = DAHelper.GetDataReader("select UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent where (DTStart>'0001-01-01T00:00:00' and DTStart<='" + dtEnd.ToISOString() + "') and (DTEnd>='"+dtStart.ToISOString()+"' or DTEnd='0001-01-01T00:00:00') and RRule=''  and IsDel=0 " + ((int)status==(int)emEventStatus.All?"":" and Status="+((byte)status).ToString("D")));
+            var reader = DAHelper.GetDataReader("select UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent where (DTStart>'0001-01-01T00:00:00' and DTStart<='" + dtEnd.ToISOString() + "') and (DTEnd>='"+dtStart.ToISOString()+"' or DTEnd='0001-01-01T00:00:00') and RRule=''  and IsDel=0 " + ((int)status==(int)emEventStatus.all?"":" and Status="+((byte)status).ToString("D")));
 
             List<Event> ls = new List<Event>();            
             while (reader.Read())
@@ -599,7 +599,7 @@ namespace Selvetix.PearlTodo.DBAccess
         {
             // Uses the same WHERE clause as GetByDate, so for equal arguments the count equals the
             // length of that list.
-            string sql = "select count(*)  from tbEvent where (DTStart>'0001-01-01T00:00:00' and DTStart<='" + dtEnd.ToISOString() + "') and (DTEnd>='" + dtStart.ToISOString() + "' or DTEnd='0001-01-01T00:00:00') and RRule=''  and IsDel=0 " + ((int)status == (int)emEventStatus.All ? "" : " and Status=" + ((byte)status).ToString("D"))+";";
+            string sql = "select count(*)  from tbEvent where (DTStart>'0001-01-01T00:00:00' and DTStart<='" + dtEnd.ToISOString() + "') and (DTEnd>='" + dtStart.ToISOString() + "' or DTEnd='0001-01-01T00:00:00') and RRule=''  and IsDel=0 " + ((int)status == (int)emEventStatus.all ? "" : " and Status=" + ((byte)status).ToString("D"))+";";
             string i = DAHelper.ExecScalar(sql).ToString();
             return Convert.ToInt32(i);
         }
@@ -615,7 +615,7 @@ namespace Selvetix.PearlTodo.DBAccess
 
             // Joins the events to their tag links on UId. Every live row with no rule that shares
             // the linked UId is returned, filtered by status unless status is All.
-            var reader = DAHelper.GetDataReader("select e.UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent as e inner join tbEvent_Tag as t on e.UId=t.EventId where t.TagId=" + DAHelper.Q(tagId) + " and e.IsDel=0 and RRule='' " + ((int)status == (int)emEventStatus.All ? "" : " and Status=" + ((byte)status).ToString("D")));          
+            var reader = DAHelper.GetDataReader("select e.UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent as e inner join tbEvent_Tag as t on e.UId=t.EventId where t.TagId=" + DAHelper.Q(tagId) + " and e.IsDel=0 and RRule='' " + ((int)status == (int)emEventStatus.all ? "" : " and Status=" + ((byte)status).ToString("D")));          
 
             List<Event> ls = new List<Event>();            
             while (reader.Read())
@@ -639,7 +639,7 @@ namespace Selvetix.PearlTodo.DBAccess
         {
             
             // All live rows with no rule, optionally limited to one status.
-            var reader = DAHelper.GetDataReader("select UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent where IsDel=0 and RRule='' " + ((int)status == (int)emEventStatus.All ? "" : " and Status=" + ((byte)status).ToString("D")));          
+            var reader = DAHelper.GetDataReader("select UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent where IsDel=0 and RRule='' " + ((int)status == (int)emEventStatus.all ? "" : " and Status=" + ((byte)status).ToString("D")));          
 
             List<Event> ls = new List<Event>();            
             while (reader.Read())
@@ -665,7 +665,7 @@ namespace Selvetix.PearlTodo.DBAccess
             // Substring match on Summary or Description with single quotes doubled. Any % or _
             // inside key still acts as a LIKE wildcard, and SQLite's LIKE ignores ASCII letter
             // case. isDel picks the recycle bin (true) or live rows (false).
-            var reader = DAHelper.GetDataReader("select UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent where (Summary like '%" + Esc(key) + "%' or Description like '%" + Esc(key) + "%') and RRule='' and IsDel="+(isDel?"1":"0") + ((int)status == (int)emEventStatus.All ? "" : " and Status=" + ((byte)status).ToString("D")));      
+            var reader = DAHelper.GetDataReader("select UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent where (Summary like '%" + Esc(key) + "%' or Description like '%" + Esc(key) + "%') and RRule='' and IsDel="+(isDel?"1":"0") + ((int)status == (int)emEventStatus.all ? "" : " and Status=" + ((byte)status).ToString("D")));      
             
             List<Event> ls = new List<Event>();            
             while (reader.Read())
@@ -743,7 +743,7 @@ namespace Selvetix.PearlTodo.DBAccess
             // Overdue means an end date is set and earlier than now, with status Normal, the row
             // live and no rule. Example: with now at 12:00, an event ending 09:00 the same day is
             // listed, and one ending 15:00 is not.
-            var reader = DAHelper.GetDataReader("select UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent where DTEnd!='0001-01-01T00:00:00' and DTEnd<'" + now.ToISOString() + "' and RRule='' and IsDel=0 and Status=" + ((byte)emEventStatus.Normal).ToString("D"));
+            var reader = DAHelper.GetDataReader("select UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent where DTEnd!='0001-01-01T00:00:00' and DTEnd<'" + now.ToISOString() + "' and RRule='' and IsDel=0 and Status=" + ((byte)emEventStatus.todo).ToString("D"));
 
             List<Event> ls = new List<Event>();            
             while (reader.Read())
@@ -765,7 +765,7 @@ namespace Selvetix.PearlTodo.DBAccess
         public int GetOutTimeCount(DateTime now)
         {
             // Same condition as GetOutTimeTodo, returning only the count.
-            return int.Parse(DAHelper.ExecScalar("select count(*) from tbEvent where DTEnd!='0001-01-01T00:00:00' and DTEnd<'" + now.ToISOString() + "' and RRule='' and IsDel=0 and Status="+((byte)emEventStatus.Normal).ToString("D")).ToString());
+            return int.Parse(DAHelper.ExecScalar("select count(*) from tbEvent where DTEnd!='0001-01-01T00:00:00' and DTEnd<'" + now.ToISOString() + "' and RRule='' and IsDel=0 and Status="+((byte)emEventStatus.todo).ToString("D")).ToString());
         }
 
         /// <summary>
@@ -778,7 +778,7 @@ namespace Selvetix.PearlTodo.DBAccess
             // Counts instance rows of the UId, other than ev's own RId, whose status is still
             // Normal; recycled rows are counted too. Example: r1 completed and r2 Normal with
             // ev.Rid 'r2' gives 0, so the result is true.
-            string sql = "select count(*) from tbEvent where UId='" + Esc(ev.UId) + "' and RId!='' and RId!='"+Esc(ev.Rid)+"' and Status=" + ((byte)emEventStatus.Normal).ToString("D")+";";
+            string sql = "select count(*) from tbEvent where UId='" + Esc(ev.UId) + "' and RId!='' and RId!='"+Esc(ev.Rid)+"' and Status=" + ((byte)emEventStatus.todo).ToString("D")+";";
             return int.Parse(DAHelper.ExecScalar(sql).ToString()) <1;
         }
 

@@ -74,10 +74,10 @@ namespace Selvetix.PearlTodo.DBAccess
 
         public bool ReSetTagEventSum()
         {
-            IList<Tag> tags = this.GetAll(emTagStatus.All);
+            IList<Tag> tags = this.GetAll(emTagStatus.all);
             // Counts, per TagId, the linked tasks that are undone, not deleted and match the RId
             // filter; column 0 holds the count.
-            DataView dv = DAHelper.GetDvBySql("select count(*) as c,TagId from tbEvent_Tag as t inner join tbEvent as e on t.EventId=e.UId where  e.Status=" + emEventStatus.Undone.ToString("D") + " and e.IsDel=0 and e.RId='' group by TagId;");
+            DataView dv = DAHelper.GetDvBySql("select count(*) as c,TagId from tbEvent_Tag as t inner join tbEvent as e on t.EventId=e.UId where  e.Status=" + emEventStatus.todo.ToString("D") + " and e.IsDel=0 and e.RId='' group by TagId;");
             // DataView.Find searches the sort key, so sorting by TagId is required before the
             // lookups below.
             dv.Sort = TagDAL.ET_TAG_ID_FD;
@@ -109,15 +109,15 @@ namespace Selvetix.PearlTodo.DBAccess
                 // statements.
                 switch ((emTagAddType)tag.Aider)
                 {
-                    case emTagAddType.ExistAtEvent:
+                    case emTagAddType.existTagAddEvent:
                         rtValue.AddRange(this.GetAddEvent_TagAndEditTagSumSql(tag, eventId));
                         break;
-                    case emTagAddType.NewAtTag:
+                    case emTagAddType.newParent:
                         // An empty eventId makes GetAddTagAndTag_EventSql insert only the tag row,
                         // with no link.
                         rtValue.AddRange(this.GetAddTagAndTag_EventSql(tag, ""));
                         break;
-                    case emTagAddType.NewAtTagEvent:
+                    case emTagAddType.newTag:
                         rtValue.AddRange(this.GetAddTagAndTag_EventSql(tag, eventId));
                         break;
                     default:
@@ -143,16 +143,16 @@ namespace Selvetix.PearlTodo.DBAccess
             {
                 switch ((emTagAddType)tag.Aider)
                 {
-                    case emTagAddType.ExistAtEvent:
+                    case emTagAddType.existTagAddEvent:
                         rtValue.AddRange(this.GetAddEvent_TagAndEditTagSumSql(tag, eventId));
                         break;
-                    case emTagAddType.NewAtTag:
+                    case emTagAddType.newParent:
                         rtValue.AddRange(this.GetAddTagAndTag_EventSql(tag, ""));
                         break;
-                    case emTagAddType.NewAtTagEvent:
+                    case emTagAddType.newTag:
                         rtValue.AddRange(this.GetAddTagAndTag_EventSql(tag, eventId));
                         break;
-                    case emTagAddType.MinusAtEvent:
+                    case emTagAddType.existTagMinusEvent:
                         rtValue.AddRange(this.GetMinusEvent_TagAndEditTagSumSql(tag, eventId));
                         break;
                     default:
@@ -289,9 +289,9 @@ namespace Selvetix.PearlTodo.DBAccess
         public IList<Tag> GetAll(emTagStatus status)
         {
             List<Tag> rtValue = new List<Tag>();
-            // The 1=1 clause lets the status filter be appended with "and"; emTagStatus.All leaves
+            // The 1=1 clause lets the status filter be appended with "and"; emTagStatus.all leaves
             // it off and returns every tag.
-            SQLiteDataReader r = DAHelper.GetDataReader("select * from " + TAG_TB + " where 1=1" + (status == emTagStatus.All ? "" : (" and " + STATUS_FD + "=" + status.ToString("D"))) + ";");
+            SQLiteDataReader r = DAHelper.GetDataReader("select * from " + TAG_TB + " where 1=1" + (status == emTagStatus.all ? "" : (" and " + STATUS_FD + "=" + status.ToString("D"))) + ";");
 
             while (r.Read())
             {

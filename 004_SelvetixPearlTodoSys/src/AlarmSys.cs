@@ -160,7 +160,7 @@ namespace Selvetix.PearlTodo.Sys
             {
                 alarmCls = new Alarm();
                 // Any item containing "email" sends mail; all others display.
-                alarmCls.Action = alarmInfo.Contains("email") ? emAlarmAction.EMAIL : emAlarmAction.DISPLAY;
+                alarmCls.Action = alarmInfo.Contains("email") ? emAlarmAction.Email : emAlarmAction.Display;
                 alarmCls.Description = alarmInfo;
 
                 // Only the text before the first '.' is read for the number and the unit.
@@ -171,7 +171,7 @@ namespace Selvetix.PearlTodo.Sys
 
                 m = Regex.Match(numStr, @"\D+", RegexOptions.IgnoreCase);
                 // The first run of non-digits, trimmed, picks the unit: "2day" becomes "-P2D" and
-                // "5 month" is capped to "-P3M", while hours and days are capped at 100.
+                // "5 month" is capped to "-P3M", while minutes, hours and days are capped at 100.
                 switch (m.Value.Trim())
                 {
                     case "hour":
@@ -184,7 +184,7 @@ namespace Selvetix.PearlTodo.Sys
                         action = "-P" + (num > 3 ? "3" : num.ToString()) + "M";
                         break;
                     default:
-                        action = "-PT" + (num > 100 ? "3" : 100.ToString()) + "M";
+                        action = "-PT" + (num > 100 ? "100" : num.ToString()) + "M";
                         break;
                 }
 

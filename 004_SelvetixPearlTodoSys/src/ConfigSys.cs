@@ -22,8 +22,7 @@ namespace Selvetix.PearlTodo.Sys
     public sealed class ConfigSys
     {
         /// <summary>
-        /// This is a relative path, so it is resolved against the process's working directory
-        /// rather than AppPath.
+        /// Relative to AppPath; Init joins the two with the system's folder separator.
         /// </summary>
         public const string DB_PATH = "data\\PearlTodo.db"; //与sqlite路径
 
@@ -90,7 +89,7 @@ namespace Selvetix.PearlTodo.Sys
             _appPath = appDir;
             // FailIfMissing=false lets the SQLite provider create the database file when it does
             // not exist.
-            DAHelper.ConnStr = "Data Source=" + DB_PATH + ";Pooling=true;FailIfMissing=false";
+            DAHelper.ConnStr = "Data Source=" + System.IO.Path.Combine(appDir, DB_PATH.Replace('\\', System.IO.Path.DirectorySeparatorChar)) + ";Pooling=true;FailIfMissing=false";
             return InitConfig();
         }
 
@@ -336,7 +335,7 @@ namespace Selvetix.PearlTodo.Sys
         {
             // Each entry ends with ';' as GetTbDwConfigStr writes it, so the last character is
             // dropped before the entry is split into key=value pairs, as in
-            // "text=a&sem;b;factor=f;diskWin=;".
+            // "text=a&semb;factor=f;diskWin=;".
             string[] syss = s.Remove(s.Length - 1).Split(';');
             ToolBtnDeskWinConfig tw = new ToolBtnDeskWinConfig();
             string[] ss;
@@ -398,8 +397,8 @@ namespace Selvetix.PearlTodo.Sys
         /// <returns></returns>
         private string RevertConfigStr(string s)
         {
-            // Undoes FilterConfigStr, so a text "a;b" stored as "a&sem;b" reads back as "a;b".
-            return s.Replace("&sem;", ";").Replace("&equ;", "=").Replace("&ver;", "|");
+            // Undoes FilterConfigStr, so a text "a;b" stored as "a&semb" reads back as "a;b".
+            return s.Replace("&sem", ";").Replace("&equ", "=").Replace("&ver", "|");
         }
 
         /// <summary>
@@ -411,7 +410,7 @@ namespace Selvetix.PearlTodo.Sys
         {
             // Escapes the three characters the format splits on; DeskWinPara strings use '*' and
             // '\'' instead, so they need no escaping.
-            return s.Replace(";", "&sem;").Replace("=", "&equ;").Replace("|", "&ver;");
+            return s.Replace(";", "&sem").Replace("=", "&equ").Replace("|", "&ver");
         }
         #endregion
 

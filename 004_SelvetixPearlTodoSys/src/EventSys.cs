@@ -226,7 +226,7 @@ namespace Selvetix.PearlTodo.Sys
                 // passed on in local time, and GetByDate converts them to UTC.
                 return GetByDate(timeTag[0], timeTag[1], status);
             }
-            if (t.TagType == emTagType.copm)
+            if (t.TagType == emTagType.complex)
             {
                 // ToList materialises the deferred Intersect or Union from GetByCopmTag, so the
                 // caller receives a real list.
@@ -259,7 +259,7 @@ namespace Selvetix.PearlTodo.Sys
                 return GetBySpecificDate(timeTag[0], timeTag[1], range);
             }
 
-            if (t.TagType == emTagType.copm)
+            if (t.TagType == emTagType.complex)
             {
                 bool isComp;
                 Tag[] tags = TagSys.GetCompTagTags(t, out isComp);
@@ -464,7 +464,7 @@ namespace Selvetix.PearlTodo.Sys
         private bool EditNext(Event oldEv, Event newEv)
         {
             // A single-type (one) event has no tail to split off, so next is refused for it.
-            if (oldEv.RecuType == emEventRecuType.one)
+            if (oldEv.RecuType == emEventRecuType.metaRecu)
             {
                 return false;
             }
@@ -489,7 +489,7 @@ namespace Selvetix.PearlTodo.Sys
         /// </summary>
         private bool EditOne(Event oldEv, ref Event newEv, bool isDateChange)
         {
-            if (oldEv.RecuType == emEventRecuType.one)
+            if (oldEv.RecuType == emEventRecuType.metaRecu)
             {
                 return false;
             }
@@ -502,7 +502,7 @@ namespace Selvetix.PearlTodo.Sys
 
             // Any event that is not plain (RecuType no) gets an empty rule here, so the detached
             // occurrence never expands into occurrences of its own.
-            if (oldEv.RecuType != emEventRecuType.no)//如果这个是重复事件只设置为一个时，把rrule设为空
+            if (oldEv.RecuType != emEventRecuType.noRecu)//如果这个是重复事件只设置为一个时，把rrule设为空
                 newEv.RRule = "";
             // SetAlarms inside MergerInput left EventRId empty; the alarms are re-pointed to the
             // kept Rid so they attach to this occurrence.
@@ -550,7 +550,7 @@ namespace Selvetix.PearlTodo.Sys
                 {
                     foreach (Tag t in oldLs)
                     {
-                        t.Aider = emTagAddType.delRel;
+                        t.Aider = emTagAddType.existTagMinusEvent;
                         // EventSum is lowered on the Tag objects themselves, so the caller's old
                         // list sees the change too.
                         t.EventSum -= 1;
@@ -576,7 +576,7 @@ namespace Selvetix.PearlTodo.Sys
                     IEnumerable<Tag> deLs = oldLs.Except(newLs);
                     foreach (Tag t in deLs)
                     {
-                        t.Aider = emTagAddType.delRel;
+                        t.Aider = emTagAddType.existTagMinusEvent;
                         t.EventSum -= 1;
                         retLs.Add(t);
                     }
@@ -634,7 +634,7 @@ namespace Selvetix.PearlTodo.Sys
         public bool SetTime(Event oldEv, DateTime? dtStart, DateTime? dtEnd)
         {
             // Refused for single-type events, as are the other per-occurrence edits.
-            if (oldEv.RecuType == emEventRecuType.one)//一个只有一个事件
+            if (oldEv.RecuType == emEventRecuType.metaRecu)//一个只有一个事件
             {
                 return false;
             }
@@ -742,17 +742,17 @@ namespace Selvetix.PearlTodo.Sys
             switch (evTmp.RecuType)
             {
                 // A plain or single-type task always moves the counters of its own tags.
-                case emEventRecuType.no:
-                case emEventRecuType.one:
+                case emEventRecuType.noRecu:
+                case emEventRecuType.metaRecu:
                     tagLs.AddRange(new TagDAL().GetByEvent(evTmp.UId));
                     break;
-                case emEventRecuType.recu:
+                case emEventRecuType.evRecu:
                     // For an occurrence of a recurring series, the parent row is loaded. If the
                     // parent already has the requested state, it is left out and no tag counters
                     // move.
                     recuEv = ed.GetMetaBase(evTmp.UId);
-                    if ((recuEv.Status == emEventStatus.Completed && isCompleted == true)
-                        || (recuEv.Status == emEventStatus.Uncompleted && isCompleted == false))
+                    if ((recuEv.Status == emEventStatus.finish && isCompleted == true)
+                        || (recuEv.Status == emEventStatus.todo && isCompleted == false))
                     {
                         recuEv = null;//完成状态相同,则不必改变
                         break;
@@ -806,12 +806,12 @@ namespace Selvetix.PearlTodo.Sys
             if (isCompleted)
             {
                 evTmp.Completed = DateTime.Now.ToUtcTime();
-                evTmp.Status = emEventStatus.Completed;
+                evTmp.Status = emEventStatus.finish;
             }
             else
             {
                 evTmp.Completed = null;
-                evTmp.Status = emEventStatus.Uncompleted;
+                evTmp.Status = emEventStatus.todo;
             }
             evTmp.DTStart = evTmp.DTStart.ToUtcTime();
             evTmp.DTEnd = evTmp.DTEnd.ToUtcTime();
@@ -1079,7 +1079,7 @@ namespace Selvetix.PearlTodo.Sys
             // The start is converted to UTC on the caller's own object. A single-type event is
             // always recycled whole, whatever range was asked for.
             ev.DTStart = ev.DTStart.ToUtcTime();
-            if (ev.RecuType == emEventRecuType.one)
+            if (ev.RecuType == emEventRecuType.metaRecu)
             {
                 r = emEventDoRange.all;
             }
@@ -1090,7 +1090,7 @@ namespace Selvetix.PearlTodo.Sys
             {
                 // Tag counts drop by one only when the whole task leaves: a whole-series recycle
                 // or a plain task. Recycling one occurrence of a series leaves the counts alone.
-                if (r == emEventDoRange.all || ev.RecuType == emEventRecuType.no)
+                if (r == emEventDoRange.all || ev.RecuType == emEventRecuType.noRecu)
                 {
                     ev.TagList = new TagDAL().GetByEvent(ev.UId);
                     TagSys.SetCacheTagsEventSum(ev.TagList, -1);
@@ -1120,7 +1120,7 @@ namespace Selvetix.PearlTodo.Sys
         /// </summary>
         private void CheckRecuEvAfterToRecy(Event ev)
         {
-            if (ev.RecuType != emEventRecuType.recu) return;
+            if (ev.RecuType != emEventRecuType.evRecu) return;
             EventDAL evDal = new EventDAL();
             if (!evDal.IsAllIsDelNoMetaForRecuEv(ev))
             {
@@ -1190,7 +1190,7 @@ namespace Selvetix.PearlTodo.Sys
             {
                 // Restoring an occurrence of a series (recu) leaves tag counts alone; plain and
                 // single-type events raise each of their tags' cached counts by one.
-                if (ev.RecuType != emEventRecuType.recu)
+                if (ev.RecuType != emEventRecuType.evRecu)
                 {
                     ev.TagList = new TagDAL().GetByEvent(ev.UId);
                     TagSys.SetCacheTagsEventSum(ev.TagList, 1);
@@ -1205,7 +1205,7 @@ namespace Selvetix.PearlTodo.Sys
         /// </summary>
         private void CheckRecuEvBeforeReDel(Event ev, EventDAL dal)
         {
-            if (ev.RecuType != emEventRecuType.recu) return;
+            if (ev.RecuType != emEventRecuType.evRecu) return;
             if (!dal.IsAllIsDelNoMetaForRecuEv(ev))
             {
                 return;
@@ -1269,7 +1269,7 @@ namespace Selvetix.PearlTodo.Sys
             IList<Event> evList = evDal.GetRecuEventFromEventTable();
             foreach (var evData in evList)
             {
-                if (evData.RecuType != emEventRecuType.one) continue;
+                if (evData.RecuType != emEventRecuType.metaRecu) continue;
                 RRule rr = new RRule(evData.RRule);
                 if (rr.Count < 1 && rr.UntilDate == null) continue;
                 if (evDal.GetRecuEventExistCount(evData.UId) == 1)//只有meta一个缺失的了
@@ -1933,7 +1933,7 @@ namespace Selvetix.PearlTodo.Sys
             ev2.DTStart = s;
             ev2.DTEnd = (s + ts);
             ev2.Priority = ev.Priority;
-            ev2.Status = emEventStatus.Uncompleted;
+            ev2.Status = emEventStatus.todo;
             ls.Add(ev2);
         }
         #endregion

@@ -98,16 +98,16 @@ namespace Selvetix.PearlTodo.Sys
                 // the cached node.
                 switch ((emTagAddType)item.Aider)
                 {
-                    case emTagAddType.Normal:
-                    case emTagAddType.OldButNew:
+                    case emTagAddType.newTag:
+                    case emTagAddType.newParent:
                         // The list object itself becomes part of the tree. Order matters:
                         // ParseFullName appends a new parent before its new child, so the parent
                         // is already cached when the child is reached; otherwise GetFromCache
                         // returns null and this line throws.
                         GetFromCache(item.ParentId).ChildTags.Add(item);
                         break;
-                    case emTagAddType.OldAndOld:
-                    case emTagAddType.OldAndOldSetNew:
+                    case emTagAddType.existTagAddEvent:
+                    case emTagAddType.existTagMinusEvent:
                         GetFromCache(item.UId).EventSum = item.EventSum;
                         break;
                 }
@@ -315,7 +315,7 @@ namespace Selvetix.PearlTodo.Sys
             Tag t = GetByFullName(fullName, TagAllCache);
             if (t != null)
             {
-                t.Aider = emTagAddType.OldAndOld;
+                t.Aider = emTagAddType.existTagAddEvent;
                 t.EventSum++;
                 tagLs.Add(t);
             }
@@ -362,10 +362,10 @@ namespace Selvetix.PearlTodo.Sys
                 t1.ParentId = parentTag.UId;
                 // Intermediate levels count no events of their own; only the last level is the tag
                 // actually being applied, so it alone starts at 1.
-                t1.Aider = isEnd ? emTagAddType.Normal : emTagAddType.OldButNew;
+                t1.Aider = isEnd ? emTagAddType.newTag : emTagAddType.newParent;
                 t1.EventSum = isEnd ? 1 : 0;
                 t1.Name = fullName[parseIndex].Trim();
-                t1.Status = emTagStatus.None;
+                t1.Status = emTagStatus.dis;
                 // Stored as UTC, matching the LastMod values sent to the DAL in EditName and
                 // ReSetParent.
                 t1.Created = t1.LastMod = DateTime.Now.ToUtcTime();
@@ -375,7 +375,7 @@ namespace Selvetix.PearlTodo.Sys
             {
                 // An existing intermediate level is neither added nor counted; only an existing
                 // last level gets OldAndOld and one more event.
-                t1.Aider = emTagAddType.OldAndOld;
+                t1.Aider = emTagAddType.existTagAddEvent;
                 t1.EventSum++;
                 tagLs.Add(t1);
             }
@@ -405,7 +405,7 @@ namespace Selvetix.PearlTodo.Sys
         {
             // Non-Normal tags return -2 before any database read, and a tag already on the event
             // returns -3; otherwise the result is 1 or 0 from the DAL.
-            if (t.TagType != emTagType.Normal)
+            if (t.TagType != emTagType.general)
                 return -2;
             IList<Tag> ls = GetByEvent(ev.UId);
             foreach (var item in ls)
@@ -437,11 +437,11 @@ namespace Selvetix.PearlTodo.Sys
         /// <returns>-4:归档标签，无需移除，-3:待移除标签未存在事件中,-2:非归档标签,-1:sql错误,0:False,1:True</returns>
         public int EventMinusTag(Event ev, Tag t, bool triggerTagAfterDo)
         {
-            if (t.TagType != emTagType.Normal)
+            if (t.TagType != emTagType.general)
                 return -2;
             // Checked after the type test, so a non-Normal tag on an archive event still returns
             // -2.
-            if (ev.RecuType == emEventRecuType.ArchiveTags)
+            if (ev.RecuType == emEventRecuType.evRecu)
                 return -4;
             IList<Tag> lsEventTags = GetByEvent(ev.UId);
             // Returns -3 when the tag is not among the event's current tags, so no sum is
@@ -491,9 +491,9 @@ namespace Selvetix.PearlTodo.Sys
             // count matching events through EventSys. Every other tag, including a time-set tag
             // whose value fails to parse, returns its stored EventSum.
             if (IsTimeTag(t, out date))
-                return EventDAL.GetCountByDate(date[0].ToUtcTime(), date[1].ToUtcTime(), emEventStatus.WillCome);
+                return EventDAL.GetCountByDate(date[0].ToUtcTime(), date[1].ToUtcTime(), emEventStatus.todo);
             //计算事件关系
-            if (t.TagType == emTagType.RelationEvent)
+            if (t.TagType == emTagType.complex)
                 return GetCountByComp(t);
             return t.EventSum;
         }
@@ -506,7 +506,7 @@ namespace Selvetix.PearlTodo.Sys
         static int GetCountByComp(Tag t)
         {
             // A null list from EventSys counts as zero.
-            var ls = EventSys.GetByCopmTag(t, emEventStatus.WillCome);
+            var ls = EventSys.GetByCopmTag(t, emEventStatus.todo);
             if (ls != null)
                 return ls.Count();
             return 0;
@@ -522,7 +522,7 @@ namespace Selvetix.PearlTodo.Sys
         public static Tag[] GetCompTagTags(Tag t, out bool isAnd)
         {
             isAnd = false;
-            if (t.TagType != emTagType.RelationEvent)
+            if (t.TagType != emTagType.complex)
                 return null;
             // TagValue holds tag UIds joined by '&' for AND or '|' for OR, e.g. "x&y" gives isAnd
             // true and the cached tags x and y. Only the first two parts are used, and a UId
@@ -543,7 +543,7 @@ namespace Selvetix.PearlTodo.Sys
         /// <exception cref="Exception"></exception>
         public static bool IsTimeTag(Tag t, out DateTime[] date)
         {
-            if (t.TagType != emTagType.TimeSet)
+            if (t.TagType != emTagType.date)
             {
                 // For any other tag type both bounds are set to now and false is returned, so the
                 // out array is never null.
@@ -734,7 +734,7 @@ namespace Selvetix.PearlTodo.Sys
             {
                 // Renaming onto a sibling's name merges the two tags, which is allowed only when
                 // both are Normal; otherwise the result is -3.
-                if (t.TagType != emTagType.Normal || sameT.TagType != t.TagType)
+                if (t.TagType != emTagType.general || sameT.TagType != t.TagType)
                     return -3;
                 // A merge changes links across the tree, so the cache is dropped rather than
                 // patched, and no TagDoAfter event is raised. A failed merge returns -1.
@@ -829,10 +829,10 @@ namespace Selvetix.PearlTodo.Sys
             // Identity and bookkeeping fields are overwritten here, so the caller supplies the
             // Name and any field not set below.
             t.UId = Comm.GetGuid();
-            t.Aider = emTagAddType.Normal;
+            t.Aider = emTagAddType.newTag;
             t.EventSum = 0;
             t.FullName = parentTag.FullName + "." + t.Name;
-            t.Status = emTagStatus.None;
+            t.Status = emTagStatus.dis;
             t.Created = t.LastMod = DateTime.Now.ToUtcTime();
             t.ParentId = parentTag.UId;
 

@@ -1,10 +1,8 @@
 /*
- * Declares the callback run after a tag action, and the tag action kinds.
+ * Declares the tag action kinds; the callback run after a tag action is in SystemManager.Tag.cs.
  */
 namespace Selvetix.PearlTodo.Sys
 {
-    public delegate void TagDoAfter(TagDoArgs arg);
-
     public enum emTagDoType
     {
         add = 0,

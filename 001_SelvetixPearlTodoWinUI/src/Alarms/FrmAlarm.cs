@@ -95,7 +95,7 @@ namespace Selvetix.PearlTodo.WinUI.Alarms
 
         private void lnkEvent_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            new Events.FrmEdit(_thisEvent, emEventDoRange.ThisOnly, WinUIConfig.MainForm).Show();
+            new Events.FrmEdit(_thisEvent, emEventDoRange.one, WinUIConfig.MainForm).Show();
             this.Close();
         }
 

@@ -109,19 +109,19 @@ namespace Selvetix.PearlTodo.WinUI.Comm
 			s.Append("每");
 			switch (r.FreqType)
 			{
-				case RRule.emFreqType.Dayly:
+				case RRule.emFreqType.DAILY:
 					// An interval of 1 is left out, so daily with interval 1 gives "每天" and
 					// interval 3 gives "每3天".
 					s.Append((r.Interval > 1 ? r.Interval.ToString() : "") + "天");
 					break;
-				case RRule.emFreqType.Weekly:
+				case RRule.emFreqType.WEEKLY:
 					SetWeekDesc(r, ref s);
 					break;
-				case RRule.emFreqType.Monthly:
+				case RRule.emFreqType.MONTHLY:
 					s.Append((r.Interval > 1 ? r.Interval.ToString() : "") + "月:");
 					SetMonthDesc(r, ref s);
 					break;
-				case RRule.emFreqType.Yearly:
+				case RRule.emFreqType.YEARLY:
 					SetYearDesc(r, ref s);
 					break;
 			}
@@ -223,7 +223,7 @@ namespace Selvetix.PearlTodo.WinUI.Comm
 		public static string GetDtStartStr(Event ev)
 		{
 			// A repeat source has no single start time of its own to show.
-			if (ev.RecuType == emEventRecuType.RecuSource) return ("循环源");
+			if (ev.RecuType == emEventRecuType.metaRecu) return ("循环源");
 			return GetDateStr(ev.DTStart);
 		}
 
@@ -271,9 +271,9 @@ namespace Selvetix.PearlTodo.WinUI.Comm
 		{
 			switch (ev.RecuType)
 			{
-				case emEventRecuType.RecuSub:
+				case emEventRecuType.evRecu:
 					return SysProperties.loop12;
-				case emEventRecuType.RecuSource:
+				case emEventRecuType.metaRecu:
 					return SysProperties.loop_h10;
 			}
 			// Any repeat type other than source or sub gets the null_1 placeholder image.
@@ -287,8 +287,8 @@ namespace Selvetix.PearlTodo.WinUI.Comm
 		{
 			switch (e)
 			{
-				case emEventStatus.DO: return "办理中";
-				case emEventStatus.Complete: return "已完成";
+				case emEventStatus.todo: return "办理中";
+				case emEventStatus.finish: return "已完成";
 				default: return "";
 			}
 		}
@@ -300,11 +300,11 @@ namespace Selvetix.PearlTodo.WinUI.Comm
 		{
 			switch (r)
 			{
-				case emEventDoRange.recurrenceException:
+				case emEventDoRange.all:
 					return "修改全部";
-				case emEventDoRange.thisAndFuture:
+				case emEventDoRange.next:
 					return "修改此事务及未来事务";
-				case emEventDoRange.thisOne:
+				case emEventDoRange.one:
 					return "仅修改此事务";
 				default:
 					return "";

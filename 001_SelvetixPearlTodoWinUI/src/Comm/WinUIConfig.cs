@@ -443,7 +443,7 @@ namespace Selvetix.PearlTodo.WinUI.Comm
             // tag's window through Equals.
             ToolBtnDeskWinConfig tt = new ToolBtnDeskWinConfig();
             tt.Factor = t.UId;
-            tt.Type = emEventDisType.EventByTag;
+            tt.Type = emEventDisType.Tag;
 
             FrmDesk f = FindDeskWin(tt);
             if (f == null) return;

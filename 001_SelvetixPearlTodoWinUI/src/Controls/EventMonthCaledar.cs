@@ -85,16 +85,16 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 			// changes and ClearAll leave the bold days as they are.
 			switch (arg.handleType)
 			{
-				case emEventDoType.EventAdd:
+				case emEventDoType.add:
 				case emEventDoType.EventDown:
-				case emEventDoType.EventEdit:
-				case emEventDoType.EventRemove:
+				case emEventDoType.edit:
+				case emEventDoType.toRecycle:
 				case emEventDoType.EventUp:
 				case emEventDoType.AddReturnSub:
 				case emEventDoType.EventMove:
 					ThreadPool.QueueUserWorkItem(this.DoEventAfter);
 					break;
-				case emEventDoType.ClearAll:
+				case emEventDoType.clearAll:
 					break;
 				case emEventDoType.SetNotDo:
 					break;
@@ -102,7 +102,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 					break;
 				case emEventDoType.SetNone:
 					break;
-				case emEventDoType.SetComplete:
+				case emEventDoType.setCompleted:
 					break;
 			}
 		}

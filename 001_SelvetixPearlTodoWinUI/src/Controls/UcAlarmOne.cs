@@ -40,7 +40,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
                 Alarm al = new Alarm();
                 // cbxDo is disabled in the designer, so the action stays Display unless SetControl
                 // changes the index.
-                al.Action = cbxDo.SelectedIndex == 0 ? emAlarmAction.Display : emAlarmAction.Audio;
+                al.Action = cbxDo.SelectedIndex == 0 ? emAlarmAction.Display : emAlarmAction.Email;
 
                 string v = numMain.Value.ToString();
 

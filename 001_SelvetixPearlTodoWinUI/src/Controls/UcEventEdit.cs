@@ -86,7 +86,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             repeatEdit.RecuRule = string.IsNullOrEmpty(oldEv.RRule) ? null : new RRule(oldEv.RRule);
             // A repeating task edited with the Normal range keeps its rule locked. Any other
             // range, or a non-repeating task, leaves the rule editable.
-            repeatEdit.ReadOnly = range == emEventDoRange.Normal && oldEv.RecuType == emEventRecuType.Repeat;
+            repeatEdit.ReadOnly = range == emEventDoRange.one && oldEv.RecuType == emEventRecuType.evRecu;
             htmDesc.Html = oldEv.Description;
         }
         /// <summary>

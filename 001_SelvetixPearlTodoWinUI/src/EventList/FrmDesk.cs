@@ -106,11 +106,11 @@ namespace Selvetix.PearlTodo.WinUI.EventList
 
             switch (_thisConfig.Type)
             {
-                case emEventDisType.kwSrch:
+                case emEventDisType.Search:
                     txtEvent.Visible = false;
                     this.lblTitle.Text = "搜索:" + _thisConfig.Factor;
                     break;
-                case emEventDisType.wlDated:
+                case emEventDisType.Date:
                     // Factor holds "start&end". If the '&' part is missing or a date fails to
                     // parse, indexing or DateTime.Parse throws.
                     string[] str = _thisConfig.Factor.Split('&');
@@ -121,15 +121,15 @@ namespace Selvetix.PearlTodo.WinUI.EventList
                     var dte = DateTime.Parse(str[1]).Date.AddDays(1).AddSeconds(-1);
                     this.lblTitle.Text = "日期："+dtb.ToShortDateStr()+" 至 "+dte.ToShortDateStr();
                     break;
-                case emEventDisType.wlLeftTimeout:
+                case emEventDisType.OutTime:
                     txtEvent.Visible = false;
                     this.lblTitle.Text = "超期待办";
                     break;
-                case emEventDisType.wlAll:
+                case emEventDisType.AllEvent:
                     txtEvent.Visible = false;
                     this.lblTitle.Text = "所有事务";
                     break;
-                case emEventDisType.tag:
+                case emEventDisType.Tag:
                     Tag t = TagSys.GetFromCache(_thisConfig.Factor);
                     if (notHaveTag(t))
                         return false;
@@ -145,17 +145,17 @@ namespace Selvetix.PearlTodo.WinUI.EventList
 
             switch (_thisConfig.Type)
             {
-                case emEventDisType.wlDated:
+                case emEventDisType.Date:
                     string[] str = _thisConfig.Factor.Split('&');
                     DateTime dtb = DateTime.Parse(str[0]).Date;
-                    InitLs(emEventDisType.wlDated);
+                    InitLs(emEventDisType.Date);
                     // New items typed into this window default to the range's start date.
                     txtEvent.DefDTStart = dtb;
                     break;
-                case emEventDisType.kwSrch:
-                case emEventDisType.wlLeftTimeout:
-                case emEventDisType.wlAll:
-                case emEventDisType.tag:
+                case emEventDisType.Search:
+                case emEventDisType.OutTime:
+                case emEventDisType.AllEvent:
+                case emEventDisType.Tag:
                     InitLs(_thisConfig.Type);
                     break;
             }
@@ -167,7 +167,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             panLs.Dock = DockStyle.Fill;
             var term = new EventListDisTerm();
             term.DisType = t;
-            if (t == emEventDisType.tag)
+            if (t == emEventDisType.Tag)
             {
                 var tagName = TagSys.GetFromCache(_thisConfig.Factor);
                 // Repeats the cache check, since the tag may have been removed between InitTitle

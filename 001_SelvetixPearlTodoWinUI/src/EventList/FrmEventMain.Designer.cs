@@ -150,7 +150,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             // tagListUser
             // 
             this.tagListUser.BackColor = System.Drawing.Color.Transparent;
-            this.tagListUser.DisRange = Selvetix.PearlTodo.Entity.emTagStatus.All;
+            this.tagListUser.DisRange = Selvetix.PearlTodo.Entity.emTagStatus.all;
             this.tagListUser.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tagListUser.Font = new System.Drawing.Font("宋体", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
             this.tagListUser.Location = new System.Drawing.Point(0, 0);
@@ -164,7 +164,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             // tagLsGtd
             // 
             this.tagLsGtd.BackColor = System.Drawing.Color.Transparent;
-            this.tagLsGtd.DisRange = Selvetix.PearlTodo.Entity.emTagStatus.All;
+            this.tagLsGtd.DisRange = Selvetix.PearlTodo.Entity.emTagStatus.all;
             this.tagLsGtd.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tagLsGtd.Font = new System.Drawing.Font("宋体", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
             this.tagLsGtd.Location = new System.Drawing.Point(0, 155);

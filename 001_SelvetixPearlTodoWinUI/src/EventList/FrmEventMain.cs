@@ -64,7 +64,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
                 case emEventDisType.Search:
                     this.SetSearchList(s);
                     break;
-                case emEventDisType.Time:
+                case emEventDisType.Date:
                     this.SetTimeList(s);
                     break;
                 case emEventDisType.CurWeek:
@@ -106,7 +106,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         {
             WinUIConfig.ClearSearch();
             EventListDisTerm edt = new EventListDisTerm();
-            edt.DisType = emEventDisType.Time;
+            edt.DisType = emEventDisType.Date;
             edt.Term = dateStr;
             this.ucEvList.DisTerm = edt;
             this.txtEvent.DefDTStart = null;

@@ -300,7 +300,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             // ucListScript
             // 
             this.ucListScript.DisPrintBtn = true;
-            this.ucListScript.DisStatus = emEventStatus.NeedsAction;
+            this.ucListScript.DisStatus = emEventStatus.todo;
             this.ucListScript.DisStatusBtn = true;
             this.ucListScript.Dock = DockStyle.Right;
             this.ucListScript.EnterStatusBtn = true;
@@ -571,7 +571,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
                 }
                 switch (_disTerm.DisType)
                 {
-                    case emEventDisType.EventTag:
+                    case emEventDisType.Tag:
                         // For tag views the term must hold a Tag object. A null tag shows a
                         // message and returns without loading any data.
                         Tag t = (Tag)_disTerm.Term;
@@ -588,14 +588,14 @@ namespace Selvetix.PearlTodo.WinUI.EventList
                             switch (t.TagType)
                             {
                                
-                                case emTagType.Date:
+                                case emTagType.date:
                                     DateTime[] dt;
                                     // Parses the tag value into a start and an end date, which are
                                     // shown on two lines in the tooltip.
                                     TagSys.ParseTagDateValue(t.TagValue, out dt);
                                     toolTip1.SetToolTip(lblName, "时间标签:\r\n"+dt[0].ToShortDateStr() + "  " + dt[1].ToShortDateStr());
                                     break;
-                                case emTagType.Comp:
+                                case emTagType.complex:
                                     bool isAnd;
                                     // A compound tag yields two tags plus isAnd, which picks the
                                     // "and" or "or" wording between their names; when it returns
@@ -609,23 +609,23 @@ namespace Selvetix.PearlTodo.WinUI.EventList
                             }
                         }
                         break;
-                    case emEventDisType.EventSearch:
+                    case emEventDisType.Search:
                         lblName.Text = "搜索：" + _disTerm.Term.ToString();
                         break;
-                    case emEventDisType.EventDate:
+                    case emEventDisType.Date:
                         // A date term is the string "start&end". The end is pushed to the last
                         // second of its day and then shown date-only, so the label shows the end
                         // day itself.
                         string[] ss = _disTerm.Term.ToString().Split('&');
                         lblName.Text = "日期：" + DateTime.Parse(ss[0]).Date.ToShortDateStr() + " 至 " + DateTime.Parse(ss[1]).Date.AddDays(1).AddSeconds(-1).ToShortDateStr();
                         break;
-                    case emEventDisType.EventTimeOut:
+                    case emEventDisType.OutTime:
                         lblName.Text = "超期待办";
                         // The overdue view turns off the status toggle because GetOutTimeTodo
                         // takes no status filter.
                         ucListScript.EnterStatusBtn = false;
                         break;
-                    case emEventDisType.EventAll:
+                    case emEventDisType.AllEvent:
                         lblName.Text = "所有事务";
                         break;
                 }
@@ -657,24 +657,24 @@ namespace Selvetix.PearlTodo.WinUI.EventList
 
             switch (_disTerm.DisType)
             {
-                case emEventDisType.EventTag:
+                case emEventDisType.Tag:
                     _eventLs = EventSys.GetByTag((Tag)_disTerm.Term, ucListScript.DisStatus);
                     break;
-                case emEventDisType.EventDate:
+                case emEventDisType.Date:
                     // Makes the range inclusive of both days: start day D1 and end day D2 become
                     // D1 00:00:00 through D2 23:59:59.
                     string[] s = _disTerm.Term.ToString().Split('&');
                     _eventLs = EventSys.GetByDate(DateTime.Parse(s[0]).Date, DateTime.Parse(s[1]).Date.AddDays(1).AddSeconds(-1), ucListScript.DisStatus);
                     break;
-                case emEventDisType.EventSearch://搜索
+                case emEventDisType.Search://搜索
                     _eventLs = new EventSys().GetBySearch(_disTerm.Term.ToString(),ucListScript.DisStatus, false);
                     break;
-                case emEventDisType.EventTimeOut:
+                case emEventDisType.OutTime:
                     // Overdue items are measured against the current time and ignore the toolbar's
                     // status filter.
                     _eventLs = new EventSys().GetOutTimeTodo(DateTime.Now);
                     break;
-                case emEventDisType.EventAll:
+                case emEventDisType.AllEvent:
                     _eventLs = new EventSys().GetAll(ucListScript.DisStatus);
                     break;
             }
@@ -769,12 +769,12 @@ namespace Selvetix.PearlTodo.WinUI.EventList
                     e.Value = EventHelper.LevelImgLs.Images[ev.Priority - 1];
                     break;
                 case 2://选择
-                    e.Value = ev.Status == emEventStatus.Completed;//true:表示Checked
+                    e.Value = ev.Status == emEventStatus.finish;//true:表示Checked
                     break;
                 case 3://主题
                     e.Value = ev.Summary;
                     // Completed tasks get the finished style on the title cell.
-                    if (ev.Status == emEventStatus.Completed)
+                    if (ev.Status == emEventStatus.finish)
                         dvUser.SetDvCellStyleFinansh(rowIndex, 3);
                     break;
                 case 4:
@@ -837,21 +837,21 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             switch (arg.handleType)
             {
 
-                case emEventDoType.Del:
+                case emEventDoType.toRecycle:
                     // Del acts on the selected row, which timer1_Tick set to the hovered row
                     // before the popup opened.
                     Del();
                     break;
-                case emEventDoType.Edit:
+                case emEventDoType.edit:
                     Edit(arg.theEvent);
                     break;
-                case emEventDoType.SetLev:
+                case emEventDoType.setLev:
                     SetLev(arg.theEvent);
                     break;
-                case emEventDoType.SetTime:
+                case emEventDoType.setTime:
                     SetTime(arg.theEvent);
                     break;
-                case emEventDoType.SetAlarm:
+                case emEventDoType.setAlarm:
                     SetAlarm(arg.theEvent);
                     break;
                   
@@ -870,17 +870,17 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         {
             switch (arg.handleType)
             {
-                case emEventDoType.Add:
-                case emEventDoType.Edit:
-                case emEventDoType.SetTime:
-                case emEventDoType.ToRecycle:
+                case emEventDoType.add:
+                case emEventDoType.edit:
+                case emEventDoType.setTime:
+                case emEventDoType.toRecycle:
                     GetData(arg.theEvent);
                     break;
-                case emEventDoType.SetCompleted:
+                case emEventDoType.setCompleted:
                 case emEventDoType.SetStatus:
-                case emEventDoType.SetSummary:
+                case emEventDoType.setSummary:
                 case emEventDoType.AddTag:
-                case emEventDoType.SetLev:
+                case emEventDoType.setLev:
                     BindNowSelected();
                     break;
 
@@ -907,13 +907,13 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         /// </summary>
         private void Edit(Event ev)
         {
-            if (ev.RecuType == emEventRecuType.None)
+            if (ev.RecuType == emEventRecuType.noRecu)
             {
-                new FrmEdit(ev, emEventDoRange.Null, this.FindForm()).Show();
+                new FrmEdit(ev, emEventDoRange.all, this.FindForm()).Show();
             }
             else
             {
-                FrmDoRangeSelect fe = new FrmDoRangeSelect(ev, emEventDoType.Edit);
+                FrmDoRangeSelect fe = new FrmDoRangeSelect(ev, emEventDoType.edit);
                 if (fe.ShowDialog() != DialogResult.OK)
                     return;
                 new FrmEdit(ev,fe.DoRange,this.FindForm()).Show();
@@ -935,10 +935,10 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             if (dvUser.SelectedRows.Count < 1)
                 return;
             Event ev = (Event)dvUser.SelectedRows[0].Cells["colEvent"].Value;
-            emEventDoRange dr = emEventDoRange.Null;
-            if (ev.RecuType != emEventRecuType.None)
+            emEventDoRange dr = emEventDoRange.all;
+            if (ev.RecuType != emEventRecuType.noRecu)
             {
-                FrmDoRangeSelect fe = new FrmDoRangeSelect(ev, emEventDoType.Del);
+                FrmDoRangeSelect fe = new FrmDoRangeSelect(ev, emEventDoType.toRecycle);
                 if (fe.ShowDialog() != DialogResult.OK)
                     return;
                 dr = fe.DoRange;
@@ -1236,12 +1236,12 @@ namespace Selvetix.PearlTodo.WinUI.EventList
 
         private void 显示待办ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            SetStatusBtn(  emEventStatus.NeedsAction);
+            SetStatusBtn(  emEventStatus.todo);
         }
 
         private void 显示已结束ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-              SetStatusBtn( emEventStatus.Completed);
+              SetStatusBtn( emEventStatus.finish);
         }
         private void 重新设置日期ToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -1262,7 +1262,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         /// </summary>
         private void 添加ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-             (new FrmAdd("", DisTerm == null || DisTerm.DisType != emEventDisType.EventTag ? null : (Tag)DisTerm.Term, null)).Show();
+             (new FrmAdd("", DisTerm == null || DisTerm.DisType != emEventDisType.Tag ? null : (Tag)DisTerm.Term, null)).Show();
         }
         private void 设置提醒ToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -1281,7 +1281,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             // Only ordinary tags are accepted as drops. Any other data or tag type shows the
             // no-drop cursor, and GetData returns null when the data holds no Tag.
             Tag t = (Tag)e.Data.GetData(typeof(Tag));
-            if (t == null || t.TagType != emTagType.Usual)
+            if (t == null || t.TagType != emTagType.general)
             {
                 e.Effect = DragDropEffects.None;
                 return;
@@ -1387,19 +1387,19 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             string name="标签";
             switch (_disTerm.DisType)
             {
-                case emEventDisType.EventTag:
+                case emEventDisType.Tag:
                     val = ((Tag)_disTerm.Term).UId;
                     break;
-                case emEventDisType.EventDate:
+                case emEventDisType.Date:
                     name = "日期";
                     break;
-                case emEventDisType.EventSearch:
+                case emEventDisType.Search:
                     name = "搜索";
                     break;
-                case emEventDisType.EventTimeOut:
+                case emEventDisType.OutTime:
                     name = "超时待办";
                     break;
-                case emEventDisType.EventAll:
+                case emEventDisType.AllEvent:
                     name = "所有事务";
                     break;
                 default:

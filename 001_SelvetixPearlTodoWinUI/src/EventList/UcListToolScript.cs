@@ -91,7 +91,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             set { _printOutType = value; }
         }
 
-        emEventStatus _disStatus = emEventStatus.UnComplete;
+        emEventStatus _disStatus = emEventStatus.todo;
         public emEventStatus DisStatus
         {
             get { return _disStatus; }
@@ -101,7 +101,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
                     return;
                 _disStatus = value;
                 // The label shows 待办 for UnComplete and 已完成 for any other status.
-                tsbtnStatus.Text = value == emEventStatus.UnComplete ? "待办" : "已完成";
+                tsbtnStatus.Text = value == emEventStatus.todo ? "待办" : "已完成";
                 if (DisStautsChanged != null)
                     DisStautsChanged(this, EventArgs.Empty);
             }
@@ -170,7 +170,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         {
             // Toggles through the property so the label and DisStautsChanged follow. Any status
             // other than UnComplete flips back to UnComplete.
-            DisStatus = _disStatus == emEventStatus.UnComplete ? emEventStatus.Complete : emEventStatus.UnComplete;
+            DisStatus = _disStatus == emEventStatus.todo ? emEventStatus.finish : emEventStatus.todo;
         }
 
         private void tsbtnOrderDesc_Click(object sender, EventArgs e)

@@ -60,7 +60,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             lblStatus.Text = EventHelper.GetStatusStr(_currEvent.Status);
             lblComp.Text = _currEvent.Completed == null ? "" : "完成 " + this.GStr(_currEvent.Completed);
             lblTimeOut.Visible = _currEvent.IsTimeout();
-            tsbtnDate.Visible = _currEvent.RecuType != emEventRecuType.Done;
+            tsbtnDate.Visible = _currEvent.RecuType != emEventRecuType.metaRecu;
         }
 
         private string GStr(Nullable<DateTime> d)
@@ -105,7 +105,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             EventDoHandler ed = EventDoSelected;
             if (ed != null)
             {
-                ed(new EventDoArgs(_currEvent, emEventDoType.EditEvent));
+                ed(new EventDoArgs(_currEvent, emEventDoType.edit));
             }
         }
 
@@ -114,7 +114,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             EventDoHandler ed = EventDoSelected;
             if (ed != null)
             {
-                ed(new EventDoArgs(_currEvent, emEventDoType.Delete));
+                ed(new EventDoArgs(_currEvent, emEventDoType.toRecycle));
             }
         }
 
@@ -123,7 +123,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             EventDoHandler ed = EventDoSelected;
             if (ed != null)
             {
-                ed(new EventDoArgs(_currEvent, emEventDoType.SetDate));
+                ed(new EventDoArgs(_currEvent, emEventDoType.setTime));
             }
         }
 
@@ -132,7 +132,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             EventDoHandler ed = EventDoSelected;
             if (ed != null)
             {
-                ed(new EventDoArgs(_currEvent, emEventDoType.SetAlarm));
+                ed(new EventDoArgs(_currEvent, emEventDoType.setAlarm));
             }
         }
 
@@ -151,7 +151,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             // The event is changed in place, and only when there is a subscriber. For btnLev3,
             // Priority becomes 3 before the SetLevel notification.
             _currEvent.Priority = int.Parse(((Button)sender).Tag.ToString());
-            ed(new EventDoArgs(_currEvent, emEventDoType.SetLevel));
+            ed(new EventDoArgs(_currEvent, emEventDoType.setLev));
         }
     }
 }

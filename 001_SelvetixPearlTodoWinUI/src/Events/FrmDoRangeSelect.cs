@@ -56,12 +56,12 @@ namespace Selvetix.PearlTodo.WinUI.Events
         {
             // For an event whose RecuType is 按周期, only the all button stays visible and panMeta's
             // note is shown; other events also get the one and future buttons.
-            bool isRecu = _currEvent.RecuType == emEventRecuType.按周期;
+            bool isRecu = _currEvent.RecuType == emEventRecuType.metaRecu;
             switch (_doType)
             {
                 // Only DRecudel relabels the buttons for deletion; any other type keeps the
                 // designer's edit captions.
-                case emEventDoType.DRecudel:
+                case emEventDoType.toRecycle:
                     this.btnAll.Text = "删除全部 &A";
                     this.btnOne.Text = "仅删除此事务 &O";
                     this.btnNext.Text = "删除此事务及未来事务 &N";
@@ -80,17 +80,17 @@ namespace Selvetix.PearlTodo.WinUI.Events
 
         private void btnOne_Click(object sender, EventArgs e)
         {
-            DoEvent(emEventDoRange.ThisOnly);
+            DoEvent(emEventDoRange.one);
         }
 
         private void btnNext_Click(object sender, EventArgs e)
         {
-            DoEvent(emEventDoRange.ThisFuture);
+            DoEvent(emEventDoRange.next);
         }
 
         private void btnAll_Click(object sender, EventArgs e)
         {
-            DoEvent(emEventDoRange.ThisAndAll);
+            DoEvent(emEventDoRange.all);
         }
 
         private void DoEvent(emEventDoRange r)

@@ -37,7 +37,7 @@ namespace Selvetix.PearlTodo.WinUI.Events
             }
             // Recurring originals are refused here, and the form closes before any field is
             // filled.
-            if (_currEv.RecuType == emEventRecuType.循环)
+            if (_currEv.RecuType == emEventRecuType.metaRecu)
             {
                 MessageBoxMy.WinMsg(this, "这是循环事务的原始设置数据，禁止单独修改时间。可以在编辑中修改。", System.Windows.Forms.MessageBoxIcon.Asterisk);
                 Close();

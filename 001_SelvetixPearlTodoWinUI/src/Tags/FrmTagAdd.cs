@@ -559,7 +559,7 @@ namespace Selvetix.PearlTodo.WinUI.Tags
 		{
 			foreach (Tag t in ls)
 			{
-				if (t.TagType != emTagType.TagComp)
+				if (t.TagType != emTagType.complex)
 				{
 					cbxTag1.Items.Add(t);
 					cbxTag2.Items.Add(t);
@@ -581,17 +581,17 @@ namespace Selvetix.PearlTodo.WinUI.Tags
 			tag.Name = name;
 			// The combination type is chosen whenever neither the time nor the plain button is
 			// checked.
-			tag.TagType = this.rbtnTime.Checked ? emTagType.TagTime : (this.rbtnGre.Checked ? emTagType.Tag : emTagType.TagComp);
+			tag.TagType = this.rbtnTime.Checked ? emTagType.date : (this.rbtnGre.Checked ? emTagType.general : emTagType.complex);
 			switch (tag.TagType)
 			{
-				case emTagType.TagTime:
+				case emTagType.date:
 					string tv;
 					// On failure GetDateValue has already shown any message and set focus, so this
 					// just returns.
 					if (!GetDateValue(out tv)) { return; }
 					tag.TagValue = tv;
 					break;
-				case emTagType.TagComp:
+				case emTagType.complex:
 					// The value is the two UIds joined by "&" for the first operator item or "|"
 					// for the second, e.g. "5&9". Both lists may point to the same tag.
 					tag.TagValue = ((Tag)cbxTag1.SelectedItem).UId + (cbxTagComp.SelectedIndex == 0 ? "&" : "|") + ((Tag)cbxTag2.SelectedItem).UId;

@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using Selvetix.PearlTodo.Sys;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Selvetix.PearlTodo.Tests
+{
+    /// <summary>
+    /// Gives each test a fresh copy of the shipped database in a new program folder, opened the
+    /// way the program opens it (ConfigSys.Init first).
+    /// </summary>
+    internal static class TestDb
+    {
+        public static string Fresh()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "pearltodo-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "data"));
+            Directory.CreateDirectory(Path.Combine(dir, "log"));
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "PearlTodo.db"), Path.Combine(dir, "data", "PearlTodo.db"));
+            Assert.True(new ConfigSys().Init(dir));
+            TagSys.TagAllCache = null;
+            return dir;
+        }
+
+        /// <summary>Reads one value from the test's database; args fill @p0, @p1...</summary>
+        public static object Scalar(string sql, params object[] args)
+        {
+            using (var conn = new System.Data.SQLite.SQLiteConnection(Selvetix.PearlTodo.DBAccess.DAHelper.ConnStr))
+            using (var cmd = new System.Data.SQLite.SQLiteCommand(sql, conn))
+            {
+                for (int i = 0; i < args.Length; i++)
+                    cmd.Parameters.AddWithValue("@p" + i, args[i]);
+                conn.Open();
+                return cmd.ExecuteScalar();
+            }
+        }
+    }
+}
