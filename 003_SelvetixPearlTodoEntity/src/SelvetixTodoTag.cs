@@ -235,8 +235,8 @@ namespace Selvetix.PearlTodo.Entity {
         /// <summary>
         /// 辅助标签-复杂
         /// </summary>
-        complex = 21
-
+        complex = 21,
+        EventInviteForUser = 31
     }
 
     /// <summary>

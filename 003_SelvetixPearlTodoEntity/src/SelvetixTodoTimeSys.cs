@@ -30,7 +30,7 @@ namespace Selvetix.PearlTodo.Entity {
         ///20050208; 20050208T115030; 20050208T115030Z
         /// </summary>
         /// <returns></returns>
-        public static DateTime ParseCaleDateStr(string s) {
+        public static DateTime ParseCaleDateStr(this string s) {
             // Null, empty or whitespace input throws instead of yielding a default date.
             if (string.IsNullOrWhiteSpace(s)) {
                 throw new Exception("date string not is null");

@@ -19,7 +19,17 @@ namespace Selvetix.PearlTodo.Sys
         del = 21,
         setAlarm= 41,
         setSummary = 51,
-        setLev = 52
+        setLev = 52,
+        SetStatus = 53,
+        AddTag = 54,
+        EventUp = 61,
+        EventDown = 62,
+        EventMove = 63,
+        AddReturnSub = 64,
+        SetDo = 71,
+        SetNotDo = 72,
+        SetNone = 73,
+        关闭 = 81
     }
 
     public enum emEventDisType
@@ -29,6 +39,9 @@ namespace Selvetix.PearlTodo.Sys
         Search,
         Date,
         OutTime,
-        AllEvent
+        AllEvent,
+        以某个人为主,
+        CurWeek,
+        SelWeek
     }
 }

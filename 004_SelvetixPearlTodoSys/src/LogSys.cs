@@ -49,7 +49,7 @@ namespace Selvetix.PearlTodo.Sys
         /// <param name="ex"></param>
         /// <param name="catchInfo">catch中需要记录的信息</param>
         /// <returns></returns>
-        public static string FormatException(Exception ex, string catchInfo)
+        public static string FormatException(Exception ex, string catchInfo = "")
         {
             StringBuilder s = new StringBuilder(300);
             // The time and catchInfo header is added only when catchInfo is not empty; the message

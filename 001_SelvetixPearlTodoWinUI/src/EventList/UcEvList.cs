@@ -9,7 +9,6 @@
  * Hovering the two right-hand columns starts timer1, which opens the action popup for that row
  * after a short delay.
  */
-using Selvetix.PearlTodo.Comm;
 using Selvetix.PearlTodo.Entity;
 using Selvetix.PearlTodo.Sys;
 using Selvetix.PearlTodo.WinUI.Comm;

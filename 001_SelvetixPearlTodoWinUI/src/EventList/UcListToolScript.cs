@@ -10,7 +10,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Selvetix.PearlTodo.Entity;
-using Selvetix.PearlTodo.WinUI.Core;
 
 namespace Selvetix.PearlTodo.WinUI.EventList
 {

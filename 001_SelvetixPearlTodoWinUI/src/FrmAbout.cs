@@ -1,0 +1,11 @@
+/*
+ * FrmAbout.
+ */
+using System.Windows.Forms;
+
+namespace Selvetix.PearlTodo.WinUI
+{
+    public class FrmAbout : Form
+    {
+    }
+}
