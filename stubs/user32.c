@@ -2,7 +2,8 @@
  * Stand-in for Windows' user32.dll under Mono, which has none. It holds just the functions the
  * program imports; none of them touches a window, each answers so that its caller goes on: there
  * is no foreground, desktop window or caret to work on, and no system-wide hot key to register.
- * The program's build compiles it into libuser32.so, which the program's config maps user32 to.
+ * The program's build compiles it into libuser32.so and User32.dll beside the program, where
+ * Mono finds them for the names the code imports ("user32.dll", "User32.dll", "user32").
  */
 #include <stddef.h>
 

@@ -1,0 +1,60 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using Selvetix.PearlTodo.WinUI;
+using Selvetix.PearlTodo.WinUI.Comm;
+using Selvetix.PearlTodo.WinUI.EventList;
+using Xunit;
+
+namespace Selvetix.PearlTodo.Tests
+{
+    public class WinUITests
+    {
+        [Fact]
+        public void MainWindowOpensOnTheEventsScreen()
+        {
+            TestDb.Fresh();
+            WinUIConfig.MainForm = new FrmMain();
+            WinUIConfig.MainForm.Show();
+            Application.DoEvents();
+            try
+            {
+                Assert.IsType<FrmEventMain>(WinUIConfig.InnerForm);
+                Assert.Same(WinUIConfig.MainForm.panMain, WinUIConfig.InnerForm.Parent);
+            }
+            finally
+            {
+                WinUIConfig.MainForm.Dispose();
+            }
+        }
+
+        int calls;
+        void OnHotkey() { calls++; }
+
+        [Fact]
+        public void HotkeyCallsItsCallbackUntilUnregistered()
+        {
+            // As FrmMain does: each call makes a new delegate of the same method.
+            Hotkey.HotKeyCallBackHanlder callback = new Hotkey.HotKeyCallBackHanlder(this.OnHotkey);
+            using (Form f = new Form())
+            {
+                Hotkey.Regist(f.Handle, HotkeyModifiers.MOD_ALT | HotkeyModifiers.MOD_CONTROL, Keys.N, callback);
+                var keymap = (Dictionary<int, Hotkey.HotKeyCallBackHanlder>)typeof(Hotkey).GetField("_keymap", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                int id = 0;
+                foreach (var pair in keymap)
+                    if (pair.Value == callback) id = pair.Key;
+                Message hotkey = Message.Create(f.Handle, 0x312, (IntPtr)id, IntPtr.Zero);
+
+                Hotkey.ProcessHotKey(Message.Create(f.Handle, 0x100, (IntPtr)id, IntPtr.Zero));
+                Assert.Equal(0, calls);
+                Hotkey.ProcessHotKey(hotkey);
+                Assert.Equal(1, calls);
+
+                Hotkey.UnRegist(f.Handle, new Hotkey.HotKeyCallBackHanlder(this.OnHotkey));
+                Hotkey.ProcessHotKey(hotkey);
+                Assert.Equal(1, calls);
+            }
+        }
+    }
+}
