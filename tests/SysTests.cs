@@ -60,6 +60,15 @@ namespace Selvetix.PearlTodo.Tests
         }
 
         [Fact]
+        public void WeekStartsOnTheChosenDayAtOrBeforeTheDate()
+        {
+            TestDb.Fresh();
+            Assert.True(new ConfigSys().SaveWeekOneConfig(2));
+            // Monday 2026-12-14 belongs to the week that began on Tuesday the 8th.
+            Assert.Equal(new DateTime(2026, 12, 8), ConfigSys.GetWeekOne(new DateTime(2026, 12, 14, 9, 0, 0)));
+        }
+
+        [Fact]
         public void RepeatingEventExpandsIntoOccurrences()
         {
             TestDb.Fresh();
