@@ -150,12 +150,13 @@ namespace Selvetix.PearlTodo.Sys
 
         /// <summary>
         /// Moves d back by its DayOfWeek value and forward by WeekOneDay, dropping the time of day.
-        /// With Monday (1) as the first day, Wednesday the 10th gives Monday the 8th. A Sunday is
-        /// the last day of such a week, so Sunday the 14th goes back 6 days to Monday the 8th.
+        /// With Monday (1) as the first day, Wednesday the 10th gives Monday the 8th. A day that
+        /// comes before WeekOneDay in DayOfWeek order ends the previous week, so with Monday first
+        /// Sunday the 14th goes back 6 days to Monday the 8th.
         /// </summary>
         public static DateTime GetWeekOne(DateTime d)
         {
-            if (d.DayOfWeek == 0 && WeekOneDay != 0)
+            if ((int)d.DayOfWeek < WeekOneDay)
             {
                 DateTime dd = d.AddDays(-(int)d.DayOfWeek + WeekOneDay - 7);
                 return dd.Date;

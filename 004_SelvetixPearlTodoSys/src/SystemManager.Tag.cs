@@ -640,9 +640,10 @@ namespace Selvetix.PearlTodo.Sys
                         d = new DateTime(d.AddYears(n).Year, 1, 1, 0, 0, 0);
                         break;
                     case "M":
-                        // Goes to day 1 of the target month using the current day; e.g. on the
-                        // 15th, "1M" adds a month, steps back 14 days and drops the time.
-                        d = d.AddMonths(n).AddDays(-d.Day + 1).Date;
+                        // Goes to day 1 of this month before adding months, so a 31st does not
+                        // spill into a shorter month; e.g. on the 15th, "1M" steps back 14 days,
+                        // adds a month and drops the time.
+                        d = d.AddDays(-d.Day + 1).AddMonths(n).Date;
                         break;
                     case "w":
                         // Weeks are counted in 7-day steps from the date ConfigSys.GetWeekOne
@@ -686,7 +687,7 @@ namespace Selvetix.PearlTodo.Sys
                         d = new DateTime(d.AddYears(n).Year + 1, 1, 1, 0, 0, 0).AddSeconds(-1.0);
                         break;
                     case "M":
-                        d = d.AddMonths(n).AddDays(-d.Day + 1).AddMonths(1).Date.AddSeconds(-1.0);
+                        d = d.AddDays(-d.Day + 1).AddMonths(n + 1).Date.AddSeconds(-1.0);
                         break;
                     case "w":
                         d = ConfigSys.GetWeekOne(d).AddDays(n * 7 + 7).Date.AddSeconds(-1.0);
