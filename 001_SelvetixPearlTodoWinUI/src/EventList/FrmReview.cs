@@ -74,7 +74,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         /// 某段时间内完成、结束或开始的事务，t 不为 null 时只留该标签的事务
         /// </summary>
         /// <param name="timeValue">相对时间，如 "R:0d+0d"</param>
-        internal static IList<Event> GetEvents(string timeValue, emEventSelectTimeRange range, Tag t)
+        private static IList<Event> GetEvents(string timeValue, emEventSelectTimeRange range, Tag t)
         {
             DateTime[] d;
             TagSys.ParseTagDateValue(timeValue, out d);
