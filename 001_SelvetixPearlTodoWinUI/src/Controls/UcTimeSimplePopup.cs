@@ -2,7 +2,8 @@
  * Shows time shortcuts that match the typed text in a grid and tracks the code of the highlighted
  * row. BindData fills the grid from a cached list, preselects the first code and sizes the
  * control. Next and ToHomeEnd move the highlight for keyboard callers, and a click raises
- * Selected. Callers read SelectStr, which is empty when nothing matched.
+ * Selected. Callers read SelectStr, which is empty when nothing matched. A list given to the
+ * constructor (reminder or repeat codes) takes the place of the time shortcuts.
  */
 using System;
 using System.Collections.Generic;
@@ -23,6 +24,13 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 		public UcTimeSimplePopup()
 		{
 			this.InitializeComponent();
+		}
+		/// <summary>
+		/// 以给定的编码列表（提醒、重复）代替时间列表
+		/// </summary>
+		public UcTimeSimplePopup(IList<EventEncoding> ls) : this()
+		{
+			this.ls = ls;
 		}
 		/// <summary>
 		/// 选择的字符串
@@ -127,7 +135,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 			{
 				return;
 			}
-			_selectStr = dvUser.SelectedRows[0].Cells[1].Value.ToString();
+			_selectStr = dvUser.Rows[e.RowIndex].Cells[1].Value.ToString();
 			if (Selected != null) {
 				Selected(this, EventArgs.Empty);
 			}
