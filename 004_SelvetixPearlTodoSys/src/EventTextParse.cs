@@ -369,10 +369,10 @@ namespace Selvetix.PearlTodo.Sys
                     reg = @"(?<=((\~|&|/d\.)\d*))[^\s]+$";
                     break;
                 case emEventMarkType.tag:
-                    reg = @"(?<=(，|,|#|\$|/[t]\.))[^/,，]+$";
+                    reg = @"(?<=(，|,|#|\$|/[t]\.))[^/,，#]+$";
                     break;
                 default:
-                    reg = @"(?<=([\^\&\.]))[^/,，]+$";
+                    reg = @"(?<=([\^\&\.]))[^/,，\s]+$";
                     break;
             }
             Match m = Regex.Match(s, reg, RegexOptions.IgnoreCase);

@@ -40,6 +40,9 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             dataGridViewCellStyle.ForeColor = SystemColors.ControlText;
             dataGridViewCellStyle.SelectionBackColor = SystemColors.Highlight;
             dataGridViewCellStyle.SelectionForeColor = SystemColors.HighlightText;
+            // Mono does not fill a missing style font from the grid as .NET does, and painting a
+            // cell without one fails.
+            dataGridViewCellStyle.Font = new Font("宋体", 12, FontStyle.Regular, GraphicsUnit.Pixel);
             DefaultCellStyle = dataGridViewCellStyle; 
             AlternatingRowsDefaultCellStyle.BackColor = Color.FromArgb(250, 250, 250); 
             ColumnHeadersHeight = 20;

@@ -251,9 +251,9 @@ namespace Selvetix.PearlTodo.WinUI.Controls
                 return;
             }
 
-            // Takes the level digit from the selected row before notifying subscribers, so
+            // Takes the level digit from the clicked row before notifying subscribers, so
             // SelectStr is current when Selected fires.
-            _selectStr = dvUser.SelectedRows[0].Cells[2].Value.ToString();
+            _selectStr = dvUser.Rows[e.RowIndex].Cells[2].Value.ToString();
 
             if (selected != null)
             {

@@ -114,7 +114,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
         {
             if (dvUser.SelectedRows.Count < 1)
                 return;
-            _selectStr = dvUser.SelectedRows[0].Cells[1].Value.ToString();
+            _selectStr = dvUser.Rows[e.RowIndex].Cells[1].Value.ToString();
             if (this.Selected != null)
                 this.Selected(this, EventArgs.Empty);
         }
