@@ -128,7 +128,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
         {
             // When the focused control has the same Name as this control's parent, focus goes back
             // here and then to the popup instead of closing it.
-            if (Comm.Common.GetFocusedControl().Name == this.Parent.Name)
+            if (Comm.Common.GetFocusedControl()?.Name == this.Parent.Name)
             {
                 this.Focus();
                 _ucPopup.Focus();
