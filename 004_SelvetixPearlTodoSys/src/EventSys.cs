@@ -1200,8 +1200,8 @@ namespace Selvetix.PearlTodo.Sys
         }
 
         /// <summary>
-        /// Same conditions as CheckRecuEvAfterToRecy, but it restores the parent instead of
-        /// recycling it and raises its tags' cached counts.
+        /// Mirrors CheckRecuEvAfterToRecy: a recycled parent is restored instead of recycled, and
+        /// its tags' cached counts are raised.
         /// </summary>
         private void CheckRecuEvBeforeReDel(Event ev, EventDAL dal)
         {
@@ -1211,7 +1211,7 @@ namespace Selvetix.PearlTodo.Sys
                 return;
             }
             Event t = dal.GetMetaBase(ev.UId);
-            if (t.IsDel) return;
+            if (!t.IsDel) return;
             RRule rr = new RRule(t.RRule);
             if (rr.UntilDate == null && rr.Count < 1) return;
             dal.ReDel(t);
