@@ -89,6 +89,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 				case emEventDoType.EventDown:
 				case emEventDoType.edit:
 				case emEventDoType.toRecycle:
+				case emEventDoType.revert:
 				case emEventDoType.EventUp:
 				case emEventDoType.AddReturnSub:
 				case emEventDoType.EventMove:

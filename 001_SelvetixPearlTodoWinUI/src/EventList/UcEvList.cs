@@ -873,6 +873,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
                 case emEventDoType.edit:
                 case emEventDoType.setTime:
                 case emEventDoType.toRecycle:
+                case emEventDoType.revert:
                     GetData(arg.theEvent);
                     break;
                 case emEventDoType.setCompleted:
