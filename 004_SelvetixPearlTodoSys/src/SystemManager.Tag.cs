@@ -754,7 +754,7 @@ namespace Selvetix.PearlTodo.Sys
                 _t.Name = t.Name;
                 // The new FullName comes from the cached parent; UpdateTagFullNameCache then
                 // rewrites every descendant, which GetByFullName depends on.
-                _t.FullName = GetFromCache(t.ParentId).FullName + "." + t.Name;
+                _t.FullName = (t.ParentId == "0" ? "" : GetFromCache(t.ParentId).FullName + ".") + t.Name;
                 UpdateTagFullNameCache(_t);
                 if (TagDoAfter != null)
                     TagDoAfter(new TagDoArgs(t, emTagDoType.edit));
@@ -831,7 +831,7 @@ namespace Selvetix.PearlTodo.Sys
             t.UId = Comm.GetGuid();
             t.Aider = emTagAddType.newTag;
             t.EventSum = 0;
-            t.FullName = parentTag.FullName + "." + t.Name;
+            t.FullName = (parentTag.UId == "0" ? "" : parentTag.FullName + ".") + t.Name;
             t.Status = emTagStatus.dis;
             t.Created = t.LastMod = DateTime.Now.ToUtcTime();
             t.ParentId = parentTag.UId;
