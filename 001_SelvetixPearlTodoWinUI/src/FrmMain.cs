@@ -372,7 +372,7 @@ namespace Selvetix.PearlTodo.WinUI
             // 关于我们ToolStripMenuItem
             // 
             关于我们ToolStripMenuItem.Name = "关于我们ToolStripMenuItem";
-            关于我们ToolStripMenuItem.ShortcutKeys = Keys.A | Keys.Alt;
+            关于我们ToolStripMenuItem.ShortcutKeyDisplayString = "Alt+A";
             关于我们ToolStripMenuItem.Size = new Size(129, 22);
             关于我们ToolStripMenuItem.Text = "关于";
             关于我们ToolStripMenuItem.Click += new EventHandler(this.关于我们ToolStripMenuItem_Click);
@@ -1151,6 +1151,20 @@ namespace Selvetix.PearlTodo.WinUI
         private void 关于我们ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             new FrmAbout().ShowDialog();
+        }
+
+        /// <summary>
+        /// Alt+A opens the About box. It is not the menu item's ShortcutKeys, because under Mono any
+        /// menu shortcut makes every key typed in a drop-down popup's fields throw.
+        /// </summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (keyData == (Keys.Alt | Keys.A))
+            {
+                this.关于我们ToolStripMenuItem_Click(this, EventArgs.Empty);
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
         }
 
         private void tsbtnHelp_ButtonClick(object sender, EventArgs e)
