@@ -857,8 +857,8 @@ namespace Selvetix.PearlTodo.DBAccess
             sqlLs.Add(DAHelper.GetUpdateSql(EVENT_TB, oldV, " where UId='" + Esc(oldEv.UId) + "' and RId='';"));
 
             //更改信息中删除所有相关事件(包括着原件)
-            sqlLs.Add("delete from tbEvent where UId='" + Esc(oldEv.UId) + "' and DTStart>='" + oldEv.DTStart.ToISOString() + "';");
             sqlLs.Add("delete from tbAlarm where EventUId='"+Esc(oldEv.UId)+"' and EventRId in(select RId from tbEvent where UId='"+Esc(oldEv.UId)+"' and DTStart>='"+oldEv.DTStart.ToISOString()+"');");
+            sqlLs.Add("delete from tbEvent where UId='" + Esc(oldEv.UId) + "' and DTStart>='" + oldEv.DTStart.ToISOString() + "';");
             
             // The new event row, its alarms and its tags are appended through GetAddSql, so the
             // split and the new series commit or fail together.

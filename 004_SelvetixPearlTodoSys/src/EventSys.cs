@@ -400,11 +400,12 @@ namespace Selvetix.PearlTodo.Sys
             setEv.UId = t == emEventDoRange.next ? "" : oldEv.UId;
             Event newEv = MergerInput(setEv, strEv, rrule);
             if (newEv == null) return false;
-            // isTimeChange covers a moved start or end. isRecuChange also covers a changed rule
-            // string; it decides whether EditAll clears ExDate and whether occurrences are rebuilt
+            // isTimeChange covers a moved start or end, compared in UTC as newEv holds them.
+            // isRecuChange also covers a changed rule, the stored one written the way newEv's is;
+            // it decides whether EditAll clears ExDate and whether occurrences are rebuilt
             // afterwards.
-            bool isTimeChange = oldEv.DTStart != newEv.DTStart || oldEv.DTEnd != newEv.DTEnd;//判断时间是否改变
-            bool isRecuChange = isTimeChange || oldEv.RRule != newEv.RRule;//判断是否是循环事件改变
+            bool isTimeChange = oldEv.DTStart.ToUtcTime() != newEv.DTStart || oldEv.DTEnd.ToUtcTime() != newEv.DTEnd;//判断时间是否改变
+            bool isRecuChange = isTimeChange || (oldEv.RRule == "" ? "" : new RRule(oldEv.RRule).ToICalString()) != newEv.RRule;//判断是否是循环事件改变
             // oldEv's start is converted here so that the DAL methods below receive it in UTC,
             // like every other time this class writes.
             oldEv.DTStart = oldEv.DTStart.ToUtcTime();//在区分是否改变后在进行修改
@@ -471,9 +472,10 @@ namespace Selvetix.PearlTodo.Sys
 
             RRule rrule = new RRule(oldEv.RRule);
             // Closes the old series on the day before the edited occurrence. For example, editing
-            // an occurrence that starts on the 10th sets UntilDate to the 9th at the same time, in
-            // UTC; the DAL then writes this and the new series built from newEv.
-            rrule.UntilDate = oldEv.DTStart.Value.AddDays(-1).ToUtcTime();
+            // an occurrence that starts on the 10th sets UntilDate to the 9th at the same time.
+            // oldEv's start is already UTC, and UntilDate is held in local time; the DAL then
+            // writes this and the new series built from newEv.
+            rrule.UntilDate = oldEv.DTStart.Value.AddDays(-1).UtcToTodoTime();
             // Count is zeroed because every builder below lets a positive Count take precedence
             // over UntilDate. A leftover count would expand the old series past the split point.
             rrule.Count = 0;
