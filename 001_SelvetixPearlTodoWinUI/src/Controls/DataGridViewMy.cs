@@ -40,6 +40,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             dataGridViewCellStyle.ForeColor = SystemColors.ControlText;
             dataGridViewCellStyle.SelectionBackColor = SystemColors.Highlight;
             dataGridViewCellStyle.SelectionForeColor = SystemColors.HighlightText;
+            dataGridViewCellStyle.Font = Font;
             DefaultCellStyle = dataGridViewCellStyle; 
             AlternatingRowsDefaultCellStyle.BackColor = Color.FromArgb(250, 250, 250); 
             ColumnHeadersHeight = 20;

@@ -902,10 +902,12 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         }
         /// <summary>
         /// A non-recurring task opens the edit form straight away with range Null. A recurring task
-        /// first asks which occurrences to edit, and cancelling that dialog aborts the edit.
+        /// first asks which occurrences to edit, and cancelling that dialog aborts the edit. An
+        /// open inline title edit is ended first, so the reload after saving cannot commit it.
         /// </summary>
         private void Edit(Event ev)
         {
+            dvUser.EndEdit();
             if (ev.RecuType == emEventRecuType.noRecu)
             {
                 new FrmEdit(ev, emEventDoRange.all, this.FindForm()).Show();
