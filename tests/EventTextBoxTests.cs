@@ -103,11 +103,6 @@ namespace Selvetix.PearlTodo.Tests
         public void PopupChoiceReplacesWhatWasTypedAfterTheMarker()
         {
             TestDb.Fresh();
-            // The level icons load from the program folder, which under the test host is not ours.
-            var icons = new ImageList();
-            for (int i = 0; i < 5; i++)
-                icons.Images.Add(new System.Drawing.Bitmap(10, 10));
-            typeof(EventHelper).GetField("levelImgLs", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, icons);
             using (var form = new Form())
             {
                 var box = new UcEventTextBox();

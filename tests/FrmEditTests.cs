@@ -17,17 +17,6 @@ namespace Selvetix.PearlTodo.Tests
     /// </summary>
     public class FrmEditTests
     {
-        /// <summary>
-        /// The level images are read from the program folder's img/, which the test host lacks;
-        /// blank ones stand in for them.
-        /// </summary>
-        static FrmEditTests()
-        {
-            var images = new ImageList();
-            for (int i = 0; i < 5; i++)
-                images.Images.Add(new System.Drawing.Bitmap(10, 10));
-            typeof(Selvetix.PearlTodo.WinUI.Comm.EventHelper).GetField("levelImgLs", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, images);
-        }
 
         static T Field<T>(object o, string name)
         {

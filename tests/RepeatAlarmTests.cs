@@ -29,16 +29,8 @@ namespace Selvetix.PearlTodo.Tests
             o.GetType().GetMethod(name, ANY).Invoke(o, args);
         }
 
-        /// <summary>
-        /// EditInit shows the level from img\lev*.gif under the starting program's folder, which
-        /// the test host is not; blank images stand in.
-        /// </summary>
         static UcEventEdit NewEdit(Event ev)
         {
-            ImageList levels = new ImageList();
-            for (int i = 0; i < 5; i++)
-                levels.Images.Add(new System.Drawing.Bitmap(10, 10));
-            typeof(EventHelper).GetField("levelImgLs", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, levels);
             UcEventEdit edit = new UcEventEdit();
             edit.EditInit(ev, emEventDoRange.all);
             return edit;

@@ -12,18 +12,6 @@ namespace Selvetix.PearlTodo.Tests
 {
     public class ReviewTests
     {
-        /// <summary>
-        /// EventHelper.LevelImgLs reads img/lev1..5.gif under Application.StartupPath, which under
-        /// the test host is the host's folder, so it is filled from the test output's copy.
-        /// </summary>
-        static ReviewTests()
-        {
-            ImageList ls = new ImageList();
-            for (int i = 1; i < 6; i++)
-                ls.Images.Add(System.Drawing.Image.FromFile(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "img", "lev" + i + ".gif")));
-            typeof(EventHelper).GetField("levelImgLs", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, ls);
-        }
-
         static T Field<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);

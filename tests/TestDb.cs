@@ -21,6 +21,12 @@ namespace Selvetix.PearlTodo.Tests
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "PearlTodo.db"), Path.Combine(dir, "data", "PearlTodo.db"));
             Assert.True(new ConfigSys().Init(dir));
             TagSys.TagAllCache = null;
+            // The level icons load from img/ under Application.StartupPath, which here is the test
+            // host's folder; the program's copies beside the tests stand in.
+            var levels = new System.Windows.Forms.ImageList();
+            for (int i = 1; i < 6; i++)
+                levels.Images.Add(System.Drawing.Image.FromFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "img", "lev" + i + ".gif")));
+            typeof(Selvetix.PearlTodo.WinUI.Comm.EventHelper).GetField("levelImgLs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, levels);
             return dir;
         }
 
