@@ -111,6 +111,12 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 			{
 				_popupControl.Focus();
 			}
+			else
+			{
+				// Mono hands the keyboard to every drop-down it shows and takes it back on
+				// ItemClicked, so an unfocused popup leaves the keys with the window below it.
+				OnItemClicked(new ToolStripItemClickedEventArgs(null));
+			}
 			base.OnOpened(e);
 		}
 		protected override void OnSizeChanged(EventArgs e)

@@ -37,6 +37,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             ColumnHeadersBorderStyle = DataGridViewHeaderBorderStyle.Single;
             dataGridViewCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
             dataGridViewCellStyle.BackColor = SystemColors.Window;
+            dataGridViewCellStyle.Font = new Font("宋体", 12, FontStyle.Regular, GraphicsUnit.Pixel);
             dataGridViewCellStyle.ForeColor = SystemColors.ControlText;
             dataGridViewCellStyle.SelectionBackColor = SystemColors.Highlight;
             dataGridViewCellStyle.SelectionForeColor = SystemColors.HighlightText;

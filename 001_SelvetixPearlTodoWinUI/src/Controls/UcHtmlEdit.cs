@@ -34,7 +34,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 
             this.Url = new Uri(fileName, UriKind.Absolute);
 
-            this.Document.InvokeScript("setContent", new object[] { this._html });
+            this.Html = this._html;
         }
 
         [Description("编辑器内容"), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]

@@ -69,6 +69,8 @@ namespace Selvetix.PearlTodo.WinUI.EventList
                     break;
                 case emEventDisType.CurWeek:
                 case emEventDisType.SelWeek:
+                case emEventDisType.OutTime:
+                case emEventDisType.AllEvent:
                     this.SetEvList(t);
                     break;
                 default:
@@ -132,7 +134,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         {
             EventListDisTerm edt = new EventListDisTerm();
             edt.DisType = type;
-            // The week views carry an empty term, since the type alone selects the rows.
+            // The week, overdue and all views carry an empty term, since the type alone selects the rows.
             edt.Term = "";
             this.ucEvList.DisTerm = edt;
 

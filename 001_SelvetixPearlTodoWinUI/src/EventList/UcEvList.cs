@@ -653,6 +653,9 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             // Nothing is displayed yet, so the grid is left untouched.
             if (_disTerm == null)
                 return;
+            // A title still in edit is committed against the list it was typed in, before the
+            // rows are rebuilt from a new one.
+            dvUser.EndEdit();
 
             switch (_disTerm.DisType)
             {
@@ -1066,7 +1069,9 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             // The summary is written into the event before the edit is committed and saved.
             ev.Summary = s;
             dvUser.EndEdit();
-            SetSummary(ev);
+            // Saved after the grid has finished the key or click that ended the edit, since the
+            // save rebuilds the rows under it.
+            BeginInvoke(new MethodInvoker(() => SetSummary(ev)));
         }
         /// <summary>
         /// 内联编辑，单记录触发
