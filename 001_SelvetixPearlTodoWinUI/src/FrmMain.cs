@@ -632,6 +632,7 @@ namespace Selvetix.PearlTodo.WinUI
                 case emEventDoType.edit:
                 case emEventDoType.toRecycle:
                 case emEventDoType.setCompleted:
+                case emEventDoType.setTime:
                 case emEventDoType.关闭:
                 case emEventDoType.revert:
                     this.SetOutTimeBtn();

@@ -359,8 +359,8 @@ namespace Selvetix.PearlTodo.Sys
         /// <param name="setEv"></param>
         public bool Add(Event setEv, Event strEv, RRule rrule)
         {
-            // MergerInput returns null only when both inputs are null, and then Add fails without
-            // touching the store.
+            // MergerInput returns null when there is no parsed input event, and then Add fails
+            // without touching the store.
             Event evTmp = MergerInput(setEv, strEv, rrule);
             if (evTmp == null) return false;
 
@@ -832,10 +832,10 @@ namespace Selvetix.PearlTodo.Sys
         /// <returns></returns>
         private Event MergerInput(Event setEv, Event strEv, RRule rrule)
         {
-            // Returns null only when both inputs are null. strEv always supplies Summary and the
-            // base tag list, and supplies the rule when no RRule object is given; setEv's explicit
-            // fields override the rest when present.
-            if (setEv == null && strEv == null) return null;
+            // Returns null when strEv is null, as Parse gives for a title of markers only. strEv
+            // always supplies Summary and the base tag list, and supplies the rule when no RRule
+            // object is given; setEv's explicit fields override the rest when present.
+            if (strEv == null) return null;
             Event evTmp = new Event();
 
             //如果提取不到信息,补全信息

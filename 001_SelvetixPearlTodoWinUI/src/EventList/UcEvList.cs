@@ -1160,11 +1160,11 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         private void timer1_Tick(object sender, EventArgs e)
         {
             // Opens the popup only if the pointer still rests on column 4 or higher of a row.
-            // Selecting cell 2 selects the whole row, so later menu actions and Del apply to it.
-            // The popup is anchored to the recurrence cell, and the timer then stops.
+            // Making cell 2 current selects the whole row, so later menu actions and Del apply to
+            // it. The popup is anchored to the recurrence cell, and the timer then stops.
             if (rowIdx != -1 && colIdx >= 4 && !popupStop)
             {
-                dvUser.Rows[rowIdx].Cells[2].Selected = true;
+                dvUser.CurrentCell = dvUser.Rows[rowIdx].Cells[2];
               ShowDropDown((Event)dvUser.Rows[rowIdx].Cells[0].Value, dvUser.GetCellDisplayRectangle(4, rowIdx, false));
                 timer1.Stop();
             }
