@@ -134,7 +134,8 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         {
             EventListDisTerm edt = new EventListDisTerm();
             edt.DisType = type;
-            // The week, overdue and all views carry an empty term, since the type alone selects the rows.
+            // The week, overdue and all views carry an empty term, since the type alone selects
+            // the rows.
             edt.Term = "";
             this.ucEvList.DisTerm = edt;
 
