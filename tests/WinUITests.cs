@@ -15,6 +15,8 @@ namespace Selvetix.PearlTodo.Tests
         public void MainWindowOpensOnTheEventsScreen()
         {
             TestDb.Fresh();
+            // A main window of an earlier test may have left its screen as the inner form.
+            typeof(WinUIConfig).GetField("_innerForm", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             WinUIConfig.MainForm = new FrmMain();
             WinUIConfig.MainForm.Show();
             Application.DoEvents();

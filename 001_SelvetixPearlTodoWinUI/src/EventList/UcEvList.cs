@@ -653,6 +653,9 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             // Nothing is displayed yet, so the grid is left untouched.
             if (_disTerm == null)
                 return;
+            // A title still in edit is committed against the list it was typed in, before the
+            // rows are rebuilt from a new one.
+            dvUser.EndEdit();
 
             switch (_disTerm.DisType)
             {
@@ -1069,7 +1072,9 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             // The summary is written into the event before the edit is committed and saved.
             ev.Summary = s;
             dvUser.EndEdit();
-            SetSummary(ev);
+            // Saved after the grid has finished the key or click that ended the edit, since the
+            // save rebuilds the rows under it.
+            BeginInvoke(new MethodInvoker(() => SetSummary(ev)));
         }
         /// <summary>
         /// 内联编辑，单记录触发
@@ -1158,11 +1163,11 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         private void timer1_Tick(object sender, EventArgs e)
         {
             // Opens the popup only if the pointer still rests on column 4 or higher of a row.
-            // Selecting cell 2 selects the whole row, so later menu actions and Del apply to it.
-            // The popup is anchored to the recurrence cell, and the timer then stops.
+            // Making cell 2 current selects the whole row, so later menu actions and Del apply to
+            // it. The popup is anchored to the recurrence cell, and the timer then stops.
             if (rowIdx != -1 && colIdx >= 4 && !popupStop)
             {
-                dvUser.Rows[rowIdx].Cells[2].Selected = true;
+                dvUser.CurrentCell = dvUser.Rows[rowIdx].Cells[2];
               ShowDropDown((Event)dvUser.Rows[rowIdx].Cells[0].Value, dvUser.GetCellDisplayRectangle(4, rowIdx, false));
                 timer1.Stop();
             }
