@@ -10,7 +10,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using Selvetix.PearlTodo.Entity;
 using Selvetix.PearlTodo.Sys;
@@ -248,8 +247,6 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             // The popup opens under the caret rather than at the left edge of a long line.
             Point caret = PointToClient(txtMain.PointToScreen(txtMain.GetPositionFromCharIndex(Math.Max(si - 1, 0))));
             _host.Show(new Rectangle(Math.Max(caret.X, 0), 0, 0, Height));
-            // Mono's drop-down takes every key while it is open; this hands them back to the box.
-            typeof(ToolStripManager).GetMethod("SetActiveToolStrip", BindingFlags.NonPublic | BindingFlags.Static)?.Invoke(null, new object[] { null, false });
             txtMain.Focus();
             txtMain.SelectionLength = 0;
             txtMain.SelectionStart = si;
