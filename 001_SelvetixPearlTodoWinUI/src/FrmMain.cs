@@ -894,8 +894,10 @@ namespace Selvetix.PearlTodo.WinUI
                 WinUIConfig ui = new WinUIConfig();
                 ui.SaveDeskConfig();
                 // Stores the current size, location and maximized flag for SetFrmDis to read next
-                // time.
-                ui.SaveMainFrmCinfig(this.Size, this.Location, this.WindowState == FormWindowState.Maximized);
+                // time. A window never shown (started with autorun) has not run Load, which opens
+                // the inner screen, so it has no size or place of its own to store.
+                if (WinUIConfig.InnerForm != null)
+                    ui.SaveMainFrmCinfig(this.Size, this.Location, this.WindowState == FormWindowState.Maximized);
 
                 // Any failure while saving is swallowed so hotkeys are still released and the
                 // application still exits.

@@ -3,7 +3,7 @@
  * then reloads application state. FrmBak_Load sets the database path, the default backup folder
  * and a time-stamped file name, and both click handlers rely on these values. A restore first
  * copies the current database to a temp file, then overwrites it, and then reinitialises the
- * configuration, the desktop window, the tag cache and event processing.
+ * configuration, the desktop windows, the shortcut buttons, the tag cache and event processing.
  */
 using System;
 using System.IO;
@@ -415,6 +415,8 @@ namespace Selvetix.PearlTodo.WinUI.Admin
 				//重新初始化桌面窗体
 				WinUIConfig winUIConfig=new WinUIConfig();
 				winUIConfig.ReDeskWin();
+				//重新生成快捷按钮
+				WinUIConfig.MainForm.InitToolBtn();
 				//重新缓存 标签信息
 				TagSys.TagAllCache=null;
 				//执行推送线程

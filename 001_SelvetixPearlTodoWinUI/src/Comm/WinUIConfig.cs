@@ -112,7 +112,7 @@ namespace Selvetix.PearlTodo.WinUI.Comm
         {
             get
             {
-                string p = System.Configuration.ConfigurationManager.AppSettings["BakPath"];
+                string p = System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None).AppSettings.Settings["BakPath"]?.Value;
                 // A blank setting is replaced by the dataBak folder under ConfigSys.AppPath, and
                 // that path is written back so later reads return it directly.
                 if (string.IsNullOrWhiteSpace(p))
@@ -127,7 +127,7 @@ namespace Selvetix.PearlTodo.WinUI.Comm
         {
             get
             {
-                string p = System.Configuration.ConfigurationManager.AppSettings["IsExit"];
+                string p = System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None).AppSettings.Settings["IsExit"]?.Value;
                 // Blank or missing means false; otherwise only the exact text of bool.TrueString,
                 // "True", counts, which is what SaveIsExitCinfig writes via ToString.
                 if (string.IsNullOrWhiteSpace(p)) return false;
@@ -152,7 +152,8 @@ namespace Selvetix.PearlTodo.WinUI.Comm
                 config.AppSettings.Settings.Add(key, value);
                 config.Save(System.Configuration.ConfigurationSaveMode.Modified);
                 // ConfigurationManager caches appSettings; refreshing the section makes the next
-                // AppSettings read return the value just saved.
+                // AppSettings read return the value just saved. Mono's refresh does nothing, so
+                // BakPath and IsExit, which change while the program runs, read the file itself.
                 System.Configuration.ConfigurationManager.RefreshSection("appSettings");
             }
         }
@@ -375,7 +376,8 @@ namespace Selvetix.PearlTodo.WinUI.Comm
 
 
             // When a matching toolbar button or desk window already exists, the existing window is
-            // reshown and focused instead of a new one being added.
+            // reshown and focused instead of a new one being added; one rebuilt hidden gets its
+            // list built then.
             if (new ConfigSys().IsHaveToolBtnOrMinWin(build, false))
             {
                 Common.DisFrmMsg("已有此桌面窗口", frm);
@@ -387,7 +389,7 @@ namespace Selvetix.PearlTodo.WinUI.Comm
                     if (!f.Visible)
                     {
                         f.Visible = true;
-                        f.Show();
+                        f.ShowNoActivate();
                     }
                     f.Focus();
                 }
