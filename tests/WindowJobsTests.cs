@@ -1,0 +1,321 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Selvetix.PearlTodo.Entity;
+using Selvetix.PearlTodo.Sys;
+using Selvetix.PearlTodo.WinUI;
+using Selvetix.PearlTodo.WinUI.Admin;
+using Selvetix.PearlTodo.WinUI.Alarms;
+using Selvetix.PearlTodo.WinUI.Comm;
+using Selvetix.PearlTodo.WinUI.Controls;
+using Selvetix.PearlTodo.WinUI.EventList;
+using Xunit;
+
+namespace Selvetix.PearlTodo.Tests
+{
+    /// <summary>
+    /// Desk windows, shortcut buttons, settings, backup, reminders and exit through the program's
+    /// handlers. The user32 stand-in shows and moves no desk window, so their state is checked.
+    /// </summary>
+    public class WindowJobsTests
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        static T Field<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
+        static void SetField(object o, string name, object v) { o.GetType().GetField(name, Any).SetValue(o, v); }
+        static void Call(object o, string name, params object[] args) { o.GetType().GetMethod(name, Any).Invoke(o, args); }
+        static void Click(object o, string handler) { Call(o, handler, null, EventArgs.Empty); }
+        static string Row(string key) { return (string)TestDb.Scalar("select Value from tbConfig where Key=@p0", key); }
+        static string AppSetting(string key) { return ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings[key].Value; }
+        static IList<Event> Listed(UcEvList list) { return Field<IList<Event>>(list, "_eventLs"); }
+        static void AddLine(string line) { Assert.True(new EventSys().Add(null, new EventTextParse().Parse(line, null, null), null)); }
+        static ToolBtnDeskWinConfig Btn(string factor, string text, emEventDisType type = emEventDisType.Search) { return new ToolBtnDeskWinConfig { Type = type, Factor = factor, Text = text }; }
+        static IList<string> Strip(FrmMain main) { return Field<ToolStrip>(main, "tsTool").Items.Cast<ToolStripItem>().Skip(2).Select(i => i.Text).ToList(); }
+
+        /// <summary>Answers the next confirmation (FrmMessage) once its modal loop runs.</summary>
+        static void Answer(DialogResult r)
+        {
+            EventHandler h = null;
+            h = (s, e) => { foreach (var f in Application.OpenForms.OfType<FrmMessage>().Take(1)) { Application.Idle -= h; f.DialogResult = r; } };
+            Application.Idle += h;
+        }
+
+        /// <summary>The test host's StartupPath has no img folder: blank level images as shipped.</summary>
+        static WindowJobsTests()
+        {
+            var images = new ImageList();
+            for (int i = 0; i < 5; i++) images.Images.Add(new Bitmap(10, 10));
+            typeof(EventHelper).GetField("levelImgLs", Any).SetValue(null, images);
+        }
+
+        /// <summary>The program has one main window; each test's new one gets its own inner screen.</summary>
+        static FrmMain ShowMain()
+        {
+            typeof(WinUIConfig).GetField("_innerForm", Any).SetValue(null, null);
+            WinUIConfig.MainForm = new FrmMain();
+            WinUIConfig.MainForm.Show();
+            Application.DoEvents();
+            return WinUIConfig.MainForm;
+        }
+
+        static void CloseDeskWindows()
+        {
+            foreach (FrmDesk f in WinUIConfig.DeskFrmLs.ToList()) f.Dispose();
+            WinUIConfig.DeskFrmLs.Clear();
+        }
+
+        [Fact]
+        public void DeskWindowsFromTheListAreSavedRebuiltSkinnedPlacedHiddenAndDeleted()
+        {
+            string dir = TestDb.Fresh();
+            CloseDeskWindows();
+            AddLine("buy milk");
+            var host = new Form();
+            var list = new UcEvList();
+            host.Controls.Add(list);
+            host.Show();
+            const string days = "2026-12-22T00:00:00&2026-12-23T00:00:00";
+            Action<emEventDisType, object> add = (type, term) =>
+            {
+                list.DisTerm = new EventListDisTerm { DisType = type, Term = term };
+                Click(list, "tsItmAddDesk_Click");
+            };
+            add(emEventDisType.Search, "buy");
+            add(emEventDisType.Date, days);
+            add(emEventDisType.Tag, TagSys.GetFromCache("Inbox"));
+            add(emEventDisType.OutTime, "");
+            add(emEventDisType.AllEvent, "");
+            add(emEventDisType.Search, "buy");
+
+            Assert.Equal(new[] { "搜索:buy", "日期：2026-12-22 至 2026-12-23", "标签:Inbox", "超期待办", "所有事务" }, WinUIConfig.DeskFrmLs.Select(f => f.Text));
+            Assert.Equal("buy milk", Listed(Field<UcEvList>(WinUIConfig.DeskFrmLs[0], "ucEventLs")).Single().Summary);
+            // New windows stay hidden (stand-in); the second add of the search (已有此桌面窗口) shows it.
+            Assert.True(WinUIConfig.DeskFrmLs[0].Visible);
+            Assert.False(WinUIConfig.DeskFrmLs[1].Visible);
+
+            // Saved as at exit, rebuilt as at start: the date window comes back hidden with no
+            // list, and asking for it again shows it with its list.
+            new WinUIConfig().SaveDeskConfig();
+            Assert.True(new ConfigSys().Init(dir));
+            new WinUIConfig().ReDeskWin();
+            Assert.Equal(new[] { "buy", days, "Inbox", "", "" }, WinUIConfig.DeskFrmLs.Select(f => f.ThisConfig.Factor));
+            FrmDesk date = WinUIConfig.DeskFrmLs[1];
+            Assert.Null(Field<UcEvList>(date, "ucEventLs").DisTerm);
+            add(emEventDisType.Date, days);
+            Assert.True(date.Visible);
+            Assert.Equal(days, Field<UcEvList>(date, "ucEventLs").DisTerm.Term);
+
+            FrmDesk desk = WinUIConfig.DeskFrmLs[0];
+            desk.Show();
+            Click(desk, "btnSkin_Click");
+            Field<CmsDeskWinSkin>(desk, "_cmsSkin").Items[6].PerformClick();
+            Assert.Equal(CmsDeskWinSkin.SkinColor[6], desk.BackColor);
+            // Moved above the screen, the title stays reachable.
+            desk.Location = new Point(100, -40);
+            desk.Size = new Size(300, 350);
+            Assert.Equal(new Point(100, 0), desk.Location);
+            Click(desk, "btnHide_Click");
+            Assert.False(desk.Visible);
+            new WinUIConfig().SaveDeskConfig();
+            Assert.StartsWith("type=Search;text=搜索;factor=buy;diskWin=100*0*300*350*0*248'247'182;", Row("DeskWin"));
+            Answer(DialogResult.OK);
+            Click(desk, "btnDel_Click");
+            Assert.Equal(4, WinUIConfig.DeskFrmLs.Count);
+            Assert.DoesNotContain("factor=buy", Row("DeskWin"));
+            CloseDeskWindows();
+            host.Dispose();
+        }
+
+        [Fact]
+        public void ShortcutButtonsAreRebuiltListTheirEventsAndFollowDrags()
+        {
+            TestDb.Fresh();
+            AddLine("call bob");
+            ConfigSys.ToolBtnConfig = new List<ToolBtnDeskWinConfig> { Btn("buy", "buy"), Btn("Inbox", "收集箱", emEventDisType.Tag), Btn("call", "call") };
+            FrmMain main = ShowMain();
+            Assert.Equal(new[] { "buy", "收集箱", "call" }, Strip(main));
+            ToolStrip strip = Field<ToolStrip>(main, "tsTool");
+            ToolStripItem call = strip.Items[4];
+            Call(main, "toolBtn_Click", call, EventArgs.Empty);
+            Assert.Equal("call bob", Listed(Field<UcEvList>(WinUIConfig.InnerForm, "ucEvList")).Single().Summary);
+
+            // "call" dragged over "buy" (DoDragDrop itself would wait for a real mouse).
+            SetField(main, "_drapToolBtn", call);
+            Point p = strip.PointToScreen(strip.Items[2].Bounds.Location + new Size(5, 5));
+            Func<int, DragEventArgs> at = keys => new DragEventArgs(null, keys, p.X, p.Y, DragDropEffects.Move, DragDropEffects.Move);
+            Call(main, "tsTool_DragOver", strip, at(0));
+            // Saved only when the drop reports no key or button down.
+            Call(main, "tsTool_DragDrop", strip, at(1));
+            Assert.StartsWith("type=Search;text=buy;", Row("ToolBtn"));
+            Call(main, "tsTool_DragDrop", strip, at(0));
+            Assert.StartsWith("type=Search;text=call;", Row("ToolBtn"));
+
+            Call(main, "tsTool_DragLeave", strip, EventArgs.Empty);
+            Assert.Equal(new[] { "buy", "收集箱" }, Strip(main));
+            Assert.Equal(2, Row("ToolBtn").Split('|').Length);
+            main.Dispose();
+        }
+
+        [Fact]
+        public void SettingsAreFollowedByTitleTimesCalendarBackupFolderAutorunCloseAndClear()
+        {
+            string dir = TestDb.Fresh();
+            CloseDeskWindows();
+            AddLine("meeting &2026-12-18T15:00");
+            FrmMain main = ShowMain();
+            var cal = new EventMonthCaledar();
+            main.Controls.Add(cal);
+            var set = new FrmSet();
+            set.Show();
+
+            ComboBox zones = Field<ComboBox>(set, "cbxZone");
+            TimeZoneInfo eight = zones.Items.Cast<TimeZoneInfo>().First(z => z.BaseUtcOffset == TimeSpan.FromHours(8));
+            zones.SelectedItem = eight;
+            Assert.Equal(eight.DisplayName + ";+08:00:00", Row("TimeZone"));
+            Assert.EndsWith(" " + eight.DisplayName, main.Text);
+            Assert.Equal(23, new EventSys().GetBySearch("meeting", emEventStatus.all, false).Single().DTStart.Value.Hour);
+
+            Field<ComboBox>(set, "cbxWeekOneDay").SelectedIndex = 1;
+            Assert.Equal("1", Row("WeekOneDay"));
+            Assert.Equal(Day.Monday, cal.FirstDayOfWeek);
+
+            Field<TextBox>(set, "txtBakPath").Text = dir;
+            Click(set, "btnDataBak_Click");
+            Assert.Equal(dir, new WinUIConfig().BakPath);
+
+            string lnk = Path.Combine(dir, "PearlTodo.lnk");
+            SetField(set, "_lnkPath", lnk);
+            Field<CheckBox>(set, "chkAutoRun").Checked = true;
+            Assert.Contains("Arguments=autorun", File.ReadAllLines(lnk));
+            Field<CheckBox>(set, "chkAutoRun").Checked = false;
+            Assert.False(File.Exists(lnk));
+
+            Field<RadioButton>(set, "rbtnExit").Checked = true;
+            Assert.True(new WinUIConfig().IsExit);
+            Field<RadioButton>(set, "rbtnExitNo").Checked = true;
+            Assert.False(new WinUIConfig().IsExit);
+
+            ConfigSys.ToolBtnConfig = new List<ToolBtnDeskWinConfig> { Btn("m", "m") };
+            main.InitToolBtn();
+            new WinUIConfig().AddDeskWin(set, "m", "搜索", emEventDisType.Search);
+            Answer(DialogResult.Cancel);
+            Click(set, "btnClearEvent_Click");
+            Assert.Equal(1L, TestDb.Scalar("select count(*) from tbEvent"));
+            Answer(DialogResult.OK);
+            Click(set, "btnClearEvent_Click");
+            Assert.Equal(0L, TestDb.Scalar("select count(*) from tbEvent"));
+            Assert.Equal("", Row("DeskWin") + Row("ToolBtn"));
+            Assert.Empty(WinUIConfig.DeskFrmLs);
+            Assert.Empty(Strip(main));
+
+            main.Close();
+            Assert.False(main.Visible);
+            Assert.False(main.IsDisposed);
+            set.Dispose();
+            main.Dispose();
+        }
+
+        [Fact]
+        public void BackupAndRestoreBringBackTheDataAndTheScreensFollow()
+        {
+            string dir = TestDb.Fresh();
+            AddLine("before");
+            ConfigSys.ToolBtnConfig = new List<ToolBtnDeskWinConfig> { Btn("before", "before") };
+            FrmMain main = ShowMain();
+            var bak = new FrmBak();
+            bak.Show();
+            string file = Path.Combine(dir, "mine.todoBak");
+            Field<TextBox>(bak, "txtBakPath").Text = file;
+            Click(bak, "btnBak_Click");
+            Assert.True(File.Exists(file));
+
+            AddLine("after");
+            ConfigSys.ToolBtnConfig = new List<ToolBtnDeskWinConfig>();
+            main.InitToolBtn();
+            ((FrmEventMain)WinUIConfig.InnerForm).SetList("after", emEventDisType.Search);
+            UcEvList list = Field<UcEvList>(WinUIConfig.InnerForm, "ucEvList");
+            Assert.Single(Listed(list));
+
+            // The restore keeps a safety copy in the program's temp folder.
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "temp"));
+            Field<TextBox>(bak, "txtRePath").Text = file;
+            Click(bak, "btnRe_Click");
+            Assert.Equal(0L, TestDb.Scalar("select count(*) from tbEvent where Summary=@p0", "after"));
+            Assert.Empty(Listed(list));
+            Assert.Equal(new[] { "before" }, Strip(main));
+            bak.Dispose();
+            main.Dispose();
+        }
+
+        [Fact]
+        public void DueReminderShowsItsEventOnceAndRecordsLastAlarm()
+        {
+            TestDb.Fresh();
+            AddLine("wake up &" + DateTime.Now.AddMinutes(2).ToString("yyyy-MM-ddTHH:mm") + " !5");
+            // Due three minutes ago, last fired yesterday.
+            TestDb.Scalar("update tbAlarm set LastAlarm=@p0", DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-ddTHH:mm:ss"));
+            var host = new Form();
+            host.Show();
+            var helper = new AlarmHelper();
+            // The check runs on a worker and shows its windows when done; the second check finds
+            // the alarm already fired.
+            for (int i = 0; i < 2; i++)
+            {
+                Click(helper, "_alarmTimer_Tick");
+                for (DateTime until = DateTime.Now.AddSeconds(3); DateTime.Now < until; ) Application.DoEvents();
+            }
+            FrmAlarm shown = Application.OpenForms.OfType<FrmAlarm>().Single();
+            Assert.Equal("wake up", Field<LinkLabel>(shown, "lnkEvent").Text);
+            Assert.StartsWith("开始:", Field<Label>(shown, "lblStart").Text);
+            Assert.NotNull(Field<PictureBox>(shown, "picLev").Image);
+            Assert.True((DateTime)TestDb.Scalar("select LastAlarm from tbAlarm") > DateTime.UtcNow.AddMinutes(-1));
+            shown.Dispose();
+            host.Dispose();
+        }
+
+        [Fact]
+        public void TrayShowsTheWindowAndExitSavesPlaceDeskWindowsAndThreeNewestBackups()
+        {
+            string dir = TestDb.Fresh();
+            CloseDeskWindows();
+            string bakDir = Directory.CreateDirectory(Path.Combine(dir, "bak")).FullName;
+            new WinUIConfig().SaveBakCinfig(bakDir);
+            for (int i = 1; i <= 3; i++)
+            {
+                string old = Path.Combine(bakDir, "PearlTodo2020010" + i + "-0000.todoBak");
+                File.WriteAllText(old, "");
+                File.SetLastWriteTime(old, new DateTime(2020, 1, i)); // Mono's creation time
+            }
+            FrmMain main = ShowMain();
+            main.Hide();
+            Call(main, "nfiMain_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            Assert.True(main.Visible);
+            main.Location = new Point(120, 80);
+            main.Size = new Size(900, 500);
+            new WinUIConfig().AddDeskWin(main, "buy", "搜索", emEventDisType.Search);
+            WinUIConfig.DeskFrmLs[0].Location = new Point(33, 44);
+
+            Click(main, "tsbtnExit_Click");
+            Assert.Equal("900,500", AppSetting("WinSize"));
+            Assert.Equal("120,80", AppSetting("WinLocation"));
+            Assert.Contains("diskWin=33*44*", Row("DeskWin"));
+            string[] kept = Directory.GetFiles(bakDir).Select(Path.GetFileName).OrderBy(n => n).ToArray();
+            Assert.Equal(3, kept.Length);
+            Assert.Equal("PearlTodo20200102-0000.todoBak", kept[0]);
+            Assert.Matches(@"^PearlTodo\d{8}-\d{4}\.todoBak$", kept[2]);
+            CloseDeskWindows();
+
+            // Started with autorun the window was never shown, so exit keeps the stored place.
+            typeof(WinUIConfig).GetField("_innerForm", Any).SetValue(null, null);
+            WinUIConfig.MainForm = new FrmMain();
+            Click(WinUIConfig.MainForm, "tsbtnExit_Click");
+            Assert.Equal("120,80", AppSetting("WinLocation"));
+            WinUIConfig.MainForm.Dispose();
+            main.Dispose();
+        }
+    }
+}
