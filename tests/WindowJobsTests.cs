@@ -240,10 +240,15 @@ namespace Selvetix.PearlTodo.Tests
             UcEvList list = Field<UcEvList>(WinUIConfig.InnerForm, "ucEvList");
             Assert.Single(Listed(list));
 
-            // The restore keeps a safety copy in the program's temp folder.
-            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "temp"));
+            // The restore keeps a safety copy in StartupPath\temp, here the test host's folder,
+            // so what the test makes there is removed again.
+            string temp = Path.Combine(Application.StartupPath, "temp");
+            bool made = !Directory.Exists(temp);
+            string[] there = Directory.CreateDirectory(temp).GetFiles().Select(f => f.FullName).ToArray();
             Field<TextBox>(bak, "txtRePath").Text = file;
             Click(bak, "btnRe_Click");
+            foreach (string f in Directory.GetFiles(temp).Except(there)) File.Delete(f);
+            if (made) Directory.Delete(temp);
             Assert.Equal(0L, TestDb.Scalar("select count(*) from tbEvent where Summary=@p0", "after"));
             Assert.Empty(Listed(list));
             Assert.Equal(new[] { "before" }, Strip(main));
