@@ -38,10 +38,7 @@ namespace Selvetix.PearlTodo.Tests
             dir = TestDb.Fresh();
             foreach (string line in lines)
                 Assert.True(new EventSys().Add(null, new EventTextParse().Parse(line, null, null), null));
-            typeof(WinUIConfig).GetField("_innerForm", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            WinUIConfig.MainForm = new FrmMain();
-            WinUIConfig.MainForm.Show();
-            Application.DoEvents();
+            TestDb.ShowMain();
             Click(WinUIConfig.MainForm, "tsbtnEventAll_Click");
             return WinUIConfig.MainForm;
         }

@@ -30,6 +30,19 @@ namespace Selvetix.PearlTodo.Tests
             return dir;
         }
 
+        /// <summary>
+        /// The main window as Program.Main builds and shows it. The program has one main window, so
+        /// the screen an earlier test's window left as the inner form is let go first.
+        /// </summary>
+        public static Selvetix.PearlTodo.WinUI.FrmMain ShowMain()
+        {
+            typeof(Selvetix.PearlTodo.WinUI.Comm.WinUIConfig).GetField("_innerForm", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            Selvetix.PearlTodo.WinUI.Comm.WinUIConfig.MainForm = new Selvetix.PearlTodo.WinUI.FrmMain();
+            Selvetix.PearlTodo.WinUI.Comm.WinUIConfig.MainForm.Show();
+            System.Windows.Forms.Application.DoEvents();
+            return Selvetix.PearlTodo.WinUI.Comm.WinUIConfig.MainForm;
+        }
+
         /// <summary>Reads one value from the test's database; args fill @p0, @p1...</summary>
         public static object Scalar(string sql, params object[] args)
         {

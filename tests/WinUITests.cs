@@ -15,11 +15,7 @@ namespace Selvetix.PearlTodo.Tests
         public void MainWindowOpensOnTheEventsScreen()
         {
             TestDb.Fresh();
-            // A main window of an earlier test may have left its screen as the inner form.
-            typeof(WinUIConfig).GetField("_innerForm", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            WinUIConfig.MainForm = new FrmMain();
-            WinUIConfig.MainForm.Show();
-            Application.DoEvents();
+            TestDb.ShowMain();
             try
             {
                 Assert.IsType<FrmEventMain>(WinUIConfig.InnerForm);

@@ -44,24 +44,6 @@ namespace Selvetix.PearlTodo.Tests
             Application.Idle += h;
         }
 
-        /// <summary>The test host's StartupPath has no img folder: blank level images as shipped.</summary>
-        static WindowJobsTests()
-        {
-            var images = new ImageList();
-            for (int i = 0; i < 5; i++) images.Images.Add(new Bitmap(10, 10));
-            typeof(EventHelper).GetField("levelImgLs", Any).SetValue(null, images);
-        }
-
-        /// <summary>The program has one main window; each test's new one gets its own inner screen.</summary>
-        static FrmMain ShowMain()
-        {
-            typeof(WinUIConfig).GetField("_innerForm", Any).SetValue(null, null);
-            WinUIConfig.MainForm = new FrmMain();
-            WinUIConfig.MainForm.Show();
-            Application.DoEvents();
-            return WinUIConfig.MainForm;
-        }
-
         static void CloseDeskWindows()
         {
             foreach (FrmDesk f in WinUIConfig.DeskFrmLs.ToList()) f.Dispose();
@@ -136,7 +118,7 @@ namespace Selvetix.PearlTodo.Tests
             TestDb.Fresh();
             AddLine("call bob");
             ConfigSys.ToolBtnConfig = new List<ToolBtnDeskWinConfig> { Btn("buy", "buy"), Btn("Inbox", "收集箱", emEventDisType.Tag), Btn("call", "call") };
-            FrmMain main = ShowMain();
+            FrmMain main = TestDb.ShowMain();
             Assert.Equal(new[] { "buy", "收集箱", "call" }, Strip(main));
             ToolStrip strip = Field<ToolStrip>(main, "tsTool");
             ToolStripItem call = strip.Items[4];
@@ -166,7 +148,7 @@ namespace Selvetix.PearlTodo.Tests
             string dir = TestDb.Fresh();
             CloseDeskWindows();
             AddLine("meeting &2026-12-18T15:00");
-            FrmMain main = ShowMain();
+            FrmMain main = TestDb.ShowMain();
             var cal = new EventMonthCaledar();
             main.Controls.Add(cal);
             var set = new FrmSet();
@@ -225,7 +207,7 @@ namespace Selvetix.PearlTodo.Tests
             string dir = TestDb.Fresh();
             AddLine("before");
             ConfigSys.ToolBtnConfig = new List<ToolBtnDeskWinConfig> { Btn("before", "before") };
-            FrmMain main = ShowMain();
+            FrmMain main = TestDb.ShowMain();
             var bak = new FrmBak();
             bak.Show();
             string file = Path.Combine(dir, "mine.todoBak");
@@ -295,7 +277,7 @@ namespace Selvetix.PearlTodo.Tests
                 File.WriteAllText(old, "");
                 File.SetLastWriteTime(old, new DateTime(2020, 1, i)); // Mono's creation time
             }
-            FrmMain main = ShowMain();
+            FrmMain main = TestDb.ShowMain();
             main.Hide();
             Call(main, "nfiMain_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
             Assert.True(main.Visible);
