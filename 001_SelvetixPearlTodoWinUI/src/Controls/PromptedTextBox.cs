@@ -1,6 +1,6 @@
 /*
- * A text box that shows a grey prompt while it is empty and has no focus. The prompt is a label
- * laid over the box, so Text always holds only what the user typed.
+ * A text box that draws a grey prompt over itself while it is empty and has no focus, so Text
+ * always holds only what the user typed.
  */
 using System;
 using System.Drawing;
@@ -10,44 +10,40 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 {
     public class PromptedTextBox : TextBox
     {
-        private readonly Label _prompt = new Label();
+        const int WM_PAINT = 0xF;
 
-        public PromptedTextBox()
-        {
-            _prompt.AutoSize = false;
-            _prompt.Dock = DockStyle.Fill;
-            _prompt.BackColor = Color.Transparent;
-            _prompt.ForeColor = SystemColors.GrayText;
-            _prompt.Click += delegate { Focus(); };
-            Controls.Add(_prompt);
-        }
+        private string _promptText = "";
+        private Font _promptFont = SystemFonts.DefaultFont;
+        private Color _promptForeColor = SystemColors.GrayText;
 
-        public string PromptText { get { return _prompt.Text; } set { _prompt.Text = value; } }
+        public string PromptText { get { return _promptText; } set { _promptText = value; Invalidate(); } }
 
-        public Font PromptFont { get { return _prompt.Font; } set { _prompt.Font = value; } }
+        public Font PromptFont { get { return _promptFont; } set { _promptFont = value; Invalidate(); } }
 
-        public Color PromptForeColor { get { return _prompt.ForeColor; } set { _prompt.ForeColor = value; } }
+        public Color PromptForeColor { get { return _promptForeColor; } set { _promptForeColor = value; Invalidate(); } }
 
         /// <summary>
         /// Selects all the text when the box gets the focus.
         /// </summary>
         public bool FocusSelect { get; set; }
 
-        private void SetPrompt()
+        protected override void WndProc(ref Message m)
         {
-            _prompt.Visible = !Focused && TextLength == 0;
-        }
-
-        protected override void OnTextChanged(EventArgs e)
-        {
-            base.OnTextChanged(e);
-            SetPrompt();
+            base.WndProc(ref m);
+            // The box paints itself, so the prompt goes on top once it has.
+            if (m.Msg == WM_PAINT && !Focused && TextLength == 0 && _promptText.Length > 0)
+            {
+                using (Graphics g = CreateGraphics())
+                {
+                    TextRenderer.DrawText(g, _promptText, _promptFont, ClientRectangle, _promptForeColor, BackColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+                }
+            }
         }
 
         protected override void OnGotFocus(EventArgs e)
         {
             base.OnGotFocus(e);
-            SetPrompt();
+            Invalidate();
             if (FocusSelect)
                 SelectAll();
         }
@@ -55,7 +51,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
         protected override void OnLostFocus(EventArgs e)
         {
             base.OnLostFocus(e);
-            SetPrompt();
+            Invalidate();
         }
     }
 }
