@@ -12,6 +12,7 @@ using Selvetix.PearlTodo.WinUI.Controls;
 using Selvetix.PearlTodo.WinUI.EventList;
 using Selvetix.PearlTodo.WinUI.Events;
 using Xunit;
+using static Selvetix.PearlTodo.Tests.TestDb;
 
 namespace Selvetix.PearlTodo.Tests
 {
@@ -21,11 +22,6 @@ namespace Selvetix.PearlTodo.Tests
     /// </summary>
     public class EventJobsTests
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
-
-        static object Get(object o, string name) { return o.GetType().GetField(name, Any).GetValue(o); }
-        static object Call(object o, string name, params object[] args) { return o.GetType().GetMethod(name, Any).Invoke(o, args); }
-        static void Click(object o, string handler) { Call(o, handler, null, EventArgs.Empty); }
         static object Db(string sql, params object[] args) { return TestDb.Scalar(sql, args); }
         static object Of(string title, string column) { return Db("select " + column + " from tbEvent where Summary=@p0", title); }
         static string Day(int days, string time) { return DateTime.Now.Date.AddDays(days).ToString("yyyy-MM-dd") + "T" + time; }
@@ -43,9 +39,9 @@ namespace Selvetix.PearlTodo.Tests
             return WinUIConfig.MainForm;
         }
 
-        static UcEvList List { get { return (UcEvList)Get(WinUIConfig.InnerForm, "ucEvList"); } }
-        static DataGridViewMy Grid { get { return (DataGridViewMy)Get(List, "dvUser"); } }
-        static IList<Event> Rows { get { return (IList<Event>)Get(List, "_eventLs"); } }
+        static UcEvList List { get { return (UcEvList)Field<object>(WinUIConfig.InnerForm, "ucEvList"); } }
+        static DataGridViewMy Grid { get { return (DataGridViewMy)Field<object>(List, "dvUser"); } }
+        static IList<Event> Rows { get { return (IList<Event>)Field<object>(List, "_eventLs"); } }
         static Event Row(string title) { return Rows.First(e => e.Summary == title); }
         static void Shows(params string[] titles) { Assert.Equal(titles, Rows.Select(e => e.Summary)); }
 
@@ -58,13 +54,13 @@ namespace Selvetix.PearlTodo.Tests
                 var screen = (FrmEventMain)WinUIConfig.InnerForm;
                 screen.SetList(TagSys.GetByFullName("work", TagSys.TagAllCache).UId, emEventDisType.Tag);
                 Shows("Alpha");
-                var mth = (EventMonthCaledar)Get(screen, "mth");
+                var mth = (EventMonthCaledar)Field<object>(screen, "mth");
                 Assert.Equal(DateTime.Today, mth.BoldedDates.Min());
                 mth.SetSelectionRange(DateTime.Today.AddDays(3), DateTime.Today.AddDays(3));
                 Shows("Gamma", "Beta");
 
                 Click(WinUIConfig.MainForm, "tsbtnEventAll_Click");
-                object script = Get(List, "ucListScript");
+                object script = Field<object>(List, "ucListScript");
                 Action<string, string[]> sort = (item, asc) =>
                 {
                     Click(script, "按" + item + "排序ToolStripMenuItem_Click");
@@ -90,7 +86,7 @@ namespace Selvetix.PearlTodo.Tests
             using (var main = Open("Late &" + Day(-2, "09:00~") + Day(-2, "10:00"), "Soon &" + Day(2, "09:00~") + Day(2, "10:00"), "Undated"))
             {
                 Shows("Undated", "Late", "Soon");
-                var todo = (ToolStripButton)Get(main, "tsbtnTodo");
+                var todo = (ToolStripButton)Field<object>(main, "tsbtnTodo");
                 Assert.Equal("超期待办 1", todo.Text);
                 Click(main, "tsbtnTodo_Click");
                 Shows("Late");
@@ -112,7 +108,7 @@ namespace Selvetix.PearlTodo.Tests
             using (var main = Open("Call bank", "Buy milk"))
             {
                 Db("update tbEvent set Description=@p0 where Summary='Buy milk'", "<p>ask about fees</p>");
-                var box = ((BtnTextbox)Get(main, "txtSearch")).txtMain;
+                var box = ((BtnTextbox)Field<object>(main, "txtSearch")).txtMain;
                 foreach (var find in new[] { new[] { " fees ", "Buy milk" }, new[] { "bank", "Call bank" }, new[] { "  ", "Call bank" } })
                 {
                     box.Text = find[0];
@@ -129,8 +125,8 @@ namespace Selvetix.PearlTodo.Tests
             {
                 Click(main, "tsbtnAdd_Click");
                 FrmAdd add = main.OwnedForms.OfType<FrmAdd>().Single(f => !f.IsDisposed);
-                object edit = Get(add, "ucEvent");
-                var title = (UcEventTextBox)Get(edit, "txtTitle");
+                object edit = Field<object>(add, "ucEvent");
+                var title = (UcEventTextBox)Field<object>(edit, "txtTitle");
                 title.Text = "Checkup";
                 Click(add, "btnMoreAdd_Click");
                 Assert.False(add.IsDisposed);
@@ -141,12 +137,12 @@ namespace Selvetix.PearlTodo.Tests
 
                 DateTime start = DateTime.Today.AddDays(2).AddHours(9);
                 title.Text = "Dentist";
-                ((UcLevelTextBox)Get(edit, "levEdit")).Level = 3;
-                ((UcTagsTextBox)Get(edit, "tagEdit")).TagsName = new List<string> { "health" };
-                ((MyDateTimePicker)Get(edit, "dtpStart")).Value = start;
-                ((MyDateTimePicker)Get(edit, "dtpEnd")).Value = start.AddHours(2);
+                ((UcLevelTextBox)Field<object>(edit, "levEdit")).Level = 3;
+                ((UcTagsTextBox)Field<object>(edit, "tagEdit")).TagsName = new List<string> { "health" };
+                ((MyDateTimePicker)Field<object>(edit, "dtpStart")).Value = start;
+                ((MyDateTimePicker)Field<object>(edit, "dtpEnd")).Value = start.AddHours(2);
                 // What the notes page hands back through window.external as the user types.
-                ((UcHtmlEdit)Get(edit, "htmDesc")).RequestContent("<b>bring card</b>");
+                ((UcHtmlEdit)Field<object>(edit, "htmDesc")).RequestContent("<b>bring card</b>");
                 Click(add, "btnAdd_Click");
                 Assert.True(add.IsDisposed);
 
@@ -187,7 +183,7 @@ namespace Selvetix.PearlTodo.Tests
                 Check(0, true);
                 Assert.Equal(201L, Of("Water plants", "Status"));
                 Shows("Feed cat");
-                Click(Get(List, "ucListScript"), "tsbtnStatus_Click");
+                Click(Field<object>(List, "ucListScript"), "tsbtnStatus_Click");
                 Shows("Water plants");
                 Check(0, false);
                 Assert.Equal(0L, Of("Water plants", "Status"));
@@ -232,7 +228,7 @@ namespace Selvetix.PearlTodo.Tests
                 string rid = Rows[0].Rid;
                 Answer(f =>
                 {
-                    words = new[] { "btnOne", "btnNext", "btnAll" }.Select(b => ((Button)Get(f, b)).Text).ToArray();
+                    words = new[] { "btnOne", "btnNext", "btnAll" }.Select(b => ((Button)Field<object>(f, b)).Text).ToArray();
                     Click(f, "btnOne_Click");
                 });
                 Grid.CurrentCell = Grid.Rows[0].Cells[5];
@@ -251,8 +247,8 @@ namespace Selvetix.PearlTodo.Tests
                 {
                     var f = new FrmSetTime(Row("Pay rent"));
                     f.Show();
-                    ((MyDateTimePicker)Get(f, "dtpStart")).Value = start;
-                    ((MyDateTimePicker)Get(f, "dtpEnd")).Value = end;
+                    ((MyDateTimePicker)Field<object>(f, "dtpStart")).Value = start;
+                    ((MyDateTimePicker)Field<object>(f, "dtpEnd")).Value = end;
                     Click(f, "btnOk_Click");
                     return f;
                 };
@@ -288,19 +284,19 @@ namespace Selvetix.PearlTodo.Tests
                 Action rest = () =>
                 {
                     Grid.CurrentCell = Grid.Rows[1].Cells[5];
-                    typeof(UcEvList).GetField("rowIdx", Any).SetValue(List, 0);
-                    typeof(UcEvList).GetField("colIdx", Any).SetValue(List, 5);
+                    SetField(List, "rowIdx", 0);
+                    SetField(List, "colIdx", 5);
                     Click(List, "timer1_Tick");
                     Click(List, "timer1_Tick");
                 };
                 rest();
-                var popup = (ucEventDoPopup)Get(List, "_doPopup");
+                var popup = (ucEventDoPopup)Field<object>(List, "_doPopup");
                 DateTime start = DateTime.Today.AddDays(-1).AddHours(9);
-                Assert.Equal(start.ToString("yyyy-MM-dd HH:mm") + " 至 " + start.AddHours(1).ToString("yyyy-MM-dd HH:mm"), ((Label)Get(popup, "lblTime")).Text);
-                Assert.Equal("办理中", ((Label)Get(popup, "lblStatus")).Text);
-                Assert.True(((Label)Get(popup, "lblTimeOut")).Visible);
+                Assert.Equal(start.ToString("yyyy-MM-dd HH:mm") + " 至 " + start.AddHours(1).ToString("yyyy-MM-dd HH:mm"), ((Label)Field<object>(popup, "lblTime")).Text);
+                Assert.Equal("办理中", ((Label)Field<object>(popup, "lblStatus")).Text);
+                Assert.True(((Label)Field<object>(popup, "lblTimeOut")).Visible);
 
-                Call(popup, "btnLev1_Click", Get(popup, "btnlev4"), EventArgs.Empty);
+                Call(popup, "btnLev1_Click", Field<object>(popup, "btnlev4"), EventArgs.Empty);
                 Assert.Equal(4L, Of("First", "Priority"));
                 rest();
                 Click(popup, "tsbtnDel_Click");
@@ -314,7 +310,7 @@ namespace Selvetix.PearlTodo.Tests
         {
             using (Open("Alpha &" + Day(1, "09:00"), "Beta"))
             {
-                ((FolderBrowserDialog)Get(List, "fbdOut")).SelectedPath = dir;
+                ((FolderBrowserDialog)Field<object>(List, "fbdOut")).SelectedPath = dir;
                 Answer(f => f.DialogResult = DialogResult.OK);
                 Call(List, "打印ToolStripMenuItem_Click", new ToolStripMenuItem { Tag = "htm" }, EventArgs.Empty);
                 string page = File.ReadAllText(Directory.GetFiles(dir, "*.html").Single());

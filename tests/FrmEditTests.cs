@@ -8,6 +8,7 @@ using Selvetix.PearlTodo.Sys;
 using Selvetix.PearlTodo.WinUI.Controls;
 using Selvetix.PearlTodo.WinUI.Events;
 using Xunit;
+using static Selvetix.PearlTodo.Tests.TestDb;
 
 namespace Selvetix.PearlTodo.Tests
 {
@@ -17,11 +18,6 @@ namespace Selvetix.PearlTodo.Tests
     /// </summary>
     public class FrmEditTests
     {
-
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
 
         /// <summary>Opens the edit window on ev, lets change fill the editor, and saves.</summary>
         static FrmEdit Edit(Event ev, emEventDoRange range, Action<UcEventEdit> change)

@@ -6,6 +6,7 @@ using Selvetix.PearlTodo.Entity;
 using Selvetix.PearlTodo.Sys;
 using Selvetix.PearlTodo.WinUI;
 using Xunit;
+using static Selvetix.PearlTodo.Tests.TestDb;
 
 namespace Selvetix.PearlTodo.Tests
 {
@@ -48,11 +49,6 @@ namespace Selvetix.PearlTodo.Tests
         static ListView.ListViewItemCollection Items(FrmRecy frm)
         {
             return ((ListView)frm.Controls["lvRecy"]).Items;
-        }
-
-        static void Click(FrmRecy frm, string handler)
-        {
-            typeof(FrmRecy).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frm, new object[] { null, EventArgs.Empty });
         }
 
         static long Count(string sql, params object[] args)

@@ -8,6 +8,7 @@ using Selvetix.PearlTodo.WinUI.Comm;
 using Selvetix.PearlTodo.WinUI.Controls;
 using Selvetix.PearlTodo.WinUI.Events;
 using Xunit;
+using static Selvetix.PearlTodo.Tests.TestDb;
 
 namespace Selvetix.PearlTodo.Tests
 {
@@ -17,18 +18,6 @@ namespace Selvetix.PearlTodo.Tests
     /// </summary>
     public class RepeatAlarmTests
     {
-        const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, ANY).GetValue(o);
-        }
-
-        static void Call(object o, string name, params object[] args)
-        {
-            o.GetType().GetMethod(name, ANY).Invoke(o, args);
-        }
-
         static UcEventEdit NewEdit(Event ev)
         {
             UcEventEdit edit = new UcEventEdit();

@@ -7,16 +7,12 @@ using Selvetix.PearlTodo.Sys;
 using Selvetix.PearlTodo.WinUI.Comm;
 using Selvetix.PearlTodo.WinUI.EventList;
 using Xunit;
+using static Selvetix.PearlTodo.Tests.TestDb;
 
 namespace Selvetix.PearlTodo.Tests
 {
     public class ReviewTests
     {
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
         /// <summary>Adds an event by a quick-entry line; a non-null completed time marks it done then.</summary>
         static void Add(string line, DateTime? completed)
         {

@@ -8,6 +8,7 @@ using Selvetix.PearlTodo.Sys;
 using Selvetix.PearlTodo.WinUI.Comm;
 using Selvetix.PearlTodo.WinUI.Tags;
 using Xunit;
+using static Selvetix.PearlTodo.Tests.TestDb;
 
 namespace Selvetix.PearlTodo.Tests
 {
@@ -22,11 +23,6 @@ namespace Selvetix.PearlTodo.Tests
         static TreeView Tree(UcTagList ls)
         {
             return (TreeView)typeof(UcTagList).GetField("tvTag", Priv).GetValue(ls);
-        }
-
-        static void Call(UcTagList ls, string name, params object[] args)
-        {
-            typeof(UcTagList).GetMethod(name, Priv).Invoke(ls, args);
         }
 
         static readonly FieldInfo MenuTag = typeof(UcTagList).GetField("_menuTag", Priv);

@@ -43,6 +43,19 @@ namespace Selvetix.PearlTodo.Tests
             return Selvetix.PearlTodo.WinUI.Comm.WinUIConfig.MainForm;
         }
 
+        const System.Reflection.BindingFlags Any = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+
+        /// <summary>A field of the program's own, read as the tests need it.</summary>
+        public static T Field<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
+
+        public static void SetField(object o, string name, object v) { o.GetType().GetField(name, Any).SetValue(o, v); }
+
+        /// <summary>Calls a method of the program's own, such as an event handler.</summary>
+        public static object Call(object o, string name, params object[] args) { return o.GetType().GetMethod(name, Any).Invoke(o, args); }
+
+        /// <summary>Runs a click handler as a click on its control does.</summary>
+        public static void Click(object o, string handler) { Call(o, handler, null, EventArgs.Empty); }
+
         /// <summary>Reads one value from the test's database; args fill @p0, @p1...</summary>
         public static object Scalar(string sql, params object[] args)
         {

@@ -15,6 +15,7 @@ using Selvetix.PearlTodo.WinUI.Comm;
 using Selvetix.PearlTodo.WinUI.Controls;
 using Selvetix.PearlTodo.WinUI.EventList;
 using Xunit;
+using static Selvetix.PearlTodo.Tests.TestDb;
 
 namespace Selvetix.PearlTodo.Tests
 {
@@ -24,11 +25,6 @@ namespace Selvetix.PearlTodo.Tests
     /// </summary>
     public class WindowJobsTests
     {
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-        static T Field<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
-        static void SetField(object o, string name, object v) { o.GetType().GetField(name, Any).SetValue(o, v); }
-        static void Call(object o, string name, params object[] args) { o.GetType().GetMethod(name, Any).Invoke(o, args); }
-        static void Click(object o, string handler) { Call(o, handler, null, EventArgs.Empty); }
         static string Row(string key) { return (string)TestDb.Scalar("select Value from tbConfig where Key=@p0", key); }
         static string AppSetting(string key) { return ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings[key].Value; }
         static IList<Event> Listed(UcEvList list) { return Field<IList<Event>>(list, "_eventLs"); }
@@ -297,7 +293,7 @@ namespace Selvetix.PearlTodo.Tests
             CloseDeskWindows();
 
             // Started with autorun the window was never shown, so exit keeps the stored place.
-            typeof(WinUIConfig).GetField("_innerForm", Any).SetValue(null, null);
+            typeof(WinUIConfig).GetField("_innerForm", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             WinUIConfig.MainForm = new FrmMain();
             Click(WinUIConfig.MainForm, "tsbtnExit_Click");
             Assert.Equal("120,80", AppSetting("WinLocation"));
