@@ -1,8 +1,8 @@
 /*
  * Stand-in for the Windows Script Host COM library (IWshRuntimeLibrary), which Mono lacks. It
  * holds just what FrmSet uses to make the start-with-system shortcut: WshShell.CreateShortcut
- * and the shortcut's fields. Save writes the shortcut as a plain text file of "Name=value" lines
- * at the shortcut's path, so the setting can be seen to take effect.
+ * and the shortcut's fields. Save writes, at the shortcut's path, what Linux desktops start at
+ * login: a desktop entry running the target under Mono with its arguments, in its folder.
  */
 using System.IO;
 
@@ -44,14 +44,14 @@ namespace IWshRuntimeLibrary
 
             public void Save()
             {
+                Directory.CreateDirectory(Path.GetDirectoryName(_path));
                 File.WriteAllLines(_path, new[]
                 {
-                    "TargetPath=" + TargetPath,
-                    "Arguments=" + Arguments,
-                    "WorkingDirectory=" + WorkingDirectory,
-                    "WindowStyle=" + WindowStyle,
-                    "Description=" + Description,
-                    "IconLocation=" + IconLocation
+                    "[Desktop Entry]",
+                    "Type=Application",
+                    "Name=" + Description,
+                    "Exec=env MONO_IOMAP=all mono \"" + TargetPath + "\" " + Arguments,
+                    "Path=" + WorkingDirectory
                 });
             }
         }

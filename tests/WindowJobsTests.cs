@@ -71,16 +71,16 @@ namespace Selvetix.PearlTodo.Tests
 
             Assert.Equal(new[] { "搜索:buy", "日期：2026-12-22 至 2026-12-23", "标签:Inbox", "超期待办", "所有事务" }, WinUIConfig.DeskFrmLs.Select(f => f.Text));
             Assert.Equal("buy milk", Listed(Field<UcEvList>(WinUIConfig.DeskFrmLs[0], "ucEventLs")).Single().Summary);
-            // New windows stay hidden (stand-in); the second add of the search (已有此桌面窗口) shows it.
-            Assert.True(WinUIConfig.DeskFrmLs[0].Visible);
-            Assert.False(WinUIConfig.DeskFrmLs[1].Visible);
+            Assert.All(WinUIConfig.DeskFrmLs, f => Assert.True(f.Visible));
 
-            // Saved as at exit, rebuilt as at start: the date window comes back hidden with no
-            // list, and asking for it again shows it with its list.
+            // Saved as at exit, rebuilt as at start: the hidden date window comes back hidden with
+            // no list, and asking for it again shows it with its list; the others show.
+            Click(WinUIConfig.DeskFrmLs[1], "btnHide_Click");
             new WinUIConfig().SaveDeskConfig();
             Assert.True(new ConfigSys().Init(dir));
             new WinUIConfig().ReDeskWin();
             Assert.Equal(new[] { "buy", days, "Inbox", "", "" }, WinUIConfig.DeskFrmLs.Select(f => f.ThisConfig.Factor));
+            Assert.Equal(new[] { true, false, true, true, true }, WinUIConfig.DeskFrmLs.Select(f => f.Visible));
             FrmDesk date = WinUIConfig.DeskFrmLs[1];
             Assert.Null(Field<UcEvList>(date, "ucEventLs").DisTerm);
             add(emEventDisType.Date, days);
@@ -88,7 +88,6 @@ namespace Selvetix.PearlTodo.Tests
             Assert.Equal(days, Field<UcEvList>(date, "ucEventLs").DisTerm.Term);
 
             FrmDesk desk = WinUIConfig.DeskFrmLs[0];
-            desk.Show();
             Click(desk, "btnSkin_Click");
             Field<CmsDeskWinSkin>(desk, "_cmsSkin").Items[6].PerformClick();
             Assert.Equal(CmsDeskWinSkin.SkinColor[6], desk.BackColor);
@@ -147,8 +146,12 @@ namespace Selvetix.PearlTodo.Tests
             FrmMain main = TestDb.ShowMain();
             var cal = new EventMonthCaledar();
             main.Controls.Add(cal);
+            // Mono has no Startup folder: the autorun entry goes to the user's autostart folder.
+            string xdg = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
             var set = new FrmSet();
             set.Show();
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", xdg);
 
             ComboBox zones = Field<ComboBox>(set, "cbxZone");
             TimeZoneInfo eight = zones.Items.Cast<TimeZoneInfo>().First(z => z.BaseUtcOffset == TimeSpan.FromHours(8));
@@ -165,12 +168,11 @@ namespace Selvetix.PearlTodo.Tests
             Click(set, "btnDataBak_Click");
             Assert.Equal(dir, new WinUIConfig().BakPath);
 
-            string lnk = Path.Combine(dir, "PearlTodo.lnk");
-            SetField(set, "_lnkPath", lnk);
+            string entry = Path.Combine(dir, "autostart", "PearlTodo.desktop");
             Field<CheckBox>(set, "chkAutoRun").Checked = true;
-            Assert.Contains("Arguments=autorun", File.ReadAllLines(lnk));
+            Assert.Contains(File.ReadAllLines(entry), l => l.StartsWith("Exec=") && l.EndsWith(" autorun"));
             Field<CheckBox>(set, "chkAutoRun").Checked = false;
-            Assert.False(File.Exists(lnk));
+            Assert.False(File.Exists(entry));
 
             Field<RadioButton>(set, "rbtnExit").Checked = true;
             Assert.True(new WinUIConfig().IsExit);

@@ -284,6 +284,8 @@ namespace Selvetix.PearlTodo.WinUI
             tsMain.Name = "tsMain";
             tsMain.Padding = new Padding(3, 0, 1, 3);
             tsMain.RenderMode = ToolStripRenderMode.System;
+            // Mono paints a transparent strip of system rendering black; the form's colour looks the same.
+            if (Type.GetType("Mono.Runtime") != null) tsMain.BackColor = Color.FromArgb(234, 234, 234);
             tsMain.Size = new Size(467, 26);
             tsMain.TabIndex = 0;
             tsMain.Text = "toolStrip1";

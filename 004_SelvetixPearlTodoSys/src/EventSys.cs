@@ -923,7 +923,7 @@ namespace Selvetix.PearlTodo.Sys
 
             // A task with a rule but no start is placed on tomorrow at 08:00, or at 14:00 when it
             // is already noon or later, lasting one hour. Example: a call at 15:20 gives 14:00 to
-            // 15:00 tomorrow.
+            // 15:00 tomorrow. One with a start but no end lasts one hour from its start.
             if (String.IsNullOrEmpty(r.RRule) == false)
             {
                 if (r.DTStart == null)
@@ -932,6 +932,8 @@ namespace Selvetix.PearlTodo.Sys
                     r.DTStart = dtNow.AddDays(1).Date.AddHours(dtNow.Hour >= 12 ? 14 : 8);
                     r.DTEnd = r.DTStart.Value.AddHours(1);
                 }
+                else if (r.DTEnd == null)
+                    r.DTEnd = r.DTStart.Value.AddHours(1);
             }
 
             // The same default start applies when an undated task has an alarm whose trigger

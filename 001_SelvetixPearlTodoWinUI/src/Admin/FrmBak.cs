@@ -279,7 +279,7 @@ namespace Selvetix.PearlTodo.WinUI.Admin
 			// 
 			// openDg
 			// 
-			this.openDg.Filter = "水滴事务备份文件(*.todobak)|*.todobak|所有文件|*.*";
+			this.openDg.Filter = "水滴事务备份文件(*.todoBak)|*.todoBak|所有文件|*.*";
 			this.openDg.Title = "选择备份文件";
 			// 
 			// saveDg

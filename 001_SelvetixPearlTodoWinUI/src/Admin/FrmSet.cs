@@ -47,6 +47,9 @@ namespace Selvetix.PearlTodo.WinUI.Admin {
             Comm.WinUIConfig winUIConfig = new Comm.WinUIConfig();
             this.txtBakPath.Text = winUIConfig.BakPath;
             _lnkPath = Environment.GetFolderPath(Environment.SpecialFolder.Startup) + "\\PearlTodo.lnk";
+            // Mono has no Startup folder; Linux desktops start the entries of ~/.config/autostart.
+            if (Environment.GetFolderPath(Environment.SpecialFolder.Startup) == "")
+                _lnkPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "autostart", "PearlTodo.desktop");
 
             if (System.IO.File.Exists(_lnkPath)) {
                 _isAutoInit = true;

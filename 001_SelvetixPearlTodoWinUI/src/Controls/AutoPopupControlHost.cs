@@ -111,10 +111,11 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 			{
 				_popupControl.Focus();
 			}
-			else
+			else if (Type.GetType("Mono.Runtime") != null)
 			{
 				// Mono hands the keyboard to every drop-down it shows and takes it back on
 				// ItemClicked, so an unfocused popup leaves the keys with the window below it.
+				// On .NET an ItemClicked closes the drop-down.
 				OnItemClicked(new ToolStripItemClickedEventArgs(null));
 			}
 			base.OnOpened(e);

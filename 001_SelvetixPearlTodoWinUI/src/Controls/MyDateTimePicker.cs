@@ -152,8 +152,9 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             }
             // Limits and AllowDel are refreshed every time the pop-up opens, but a null Value
             // leaves the pop-up on the last date it showed.
-            _popup.MaxDate = txtDate.MaxDate;
-            _popup.MinDate = txtDate.MinDate;
+            // Clamped to the calendar's own range (1753-01-01 .. 9998-12-31), which refuses more.
+            _popup.MaxDate = txtDate.MaxDate < DateTimePicker.MaximumDateTime ? txtDate.MaxDate : DateTimePicker.MaximumDateTime;
+            _popup.MinDate = txtDate.MinDate > DateTimePicker.MinimumDateTime ? txtDate.MinDate : DateTimePicker.MinimumDateTime;
             if (txtDate.Value != null)
                 _popup.Value = txtDate.Value.Value;
             _popup.AllowDel = AllowNull;

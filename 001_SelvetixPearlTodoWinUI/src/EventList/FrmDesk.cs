@@ -93,6 +93,8 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             // Show value 4 is the one this method is named for. InitList runs on every call and
             // rebuilds the filter term each time.
             WinAPI.ShowWindow(Handle, 4);
+            // On Windows the call has shown the form; under Mono, user32's stand-in shows nothing.
+            if (!Visible) Visible = true;
             InitList();
         }
 

@@ -67,6 +67,7 @@ namespace Selvetix.PearlTodo.WinUI.Tags
             this.tvTag.AfterLabelEdit += new System.Windows.Forms.NodeLabelEditEventHandler(this.tvTag_AfterLabelEdit);
             this.tvTag.ItemDrag += new System.Windows.Forms.ItemDragEventHandler(this.tvTag_ItemDrag);
             this.tvTag.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.tvTag_AfterSelect);
+            this.tvTag.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.tvTag_NodeMouseClick);
             this.tvTag.DragDrop += new System.Windows.Forms.DragEventHandler(this.tvTag_DragDrop);
             this.tvTag.DragOver += new System.Windows.Forms.DragEventHandler(this.tvTag_DragOver);
             // 

@@ -144,6 +144,16 @@ namespace Selvetix.PearlTodo.WinUI.Tags
             if (!_isBinding && AfterSelect != null)
                 AfterSelect(this, EventArgs.Empty);
         }
+
+        /// <summary>
+        /// The tree raises no AfterSelect for a click on the node already selected; that click
+        /// lists the tag again too. A click on another node comes before its selection.
+        /// </summary>
+        private void tvTag_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left && e.Node == tvTag.SelectedNode)
+                tvTag_AfterSelect(sender, null);
+        }
         #endregion
 
         #region 拖拽
