@@ -1,12 +1,12 @@
 using System;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using Selvetix.PearlTodo.Sys;
 using Selvetix.PearlTodo.WinUI;
 using Selvetix.PearlTodo.WinUI.Comm;
 using Selvetix.PearlTodo.WinUI.EventList;
 using Xunit;
+using static Selvetix.PearlTodo.Tests.TestDb;
 
 namespace Selvetix.PearlTodo.Tests
 {
@@ -15,12 +15,6 @@ namespace Selvetix.PearlTodo.Tests
         static string DeskToolRow()
         {
             return (string)TestDb.Scalar("select Value from tbConfig where Key=@p0", "DeskTool");
-        }
-
-        /// <summary>Calls one of the tool button's protected mouse handlers, as a user's mouse does.</summary>
-        static void Mouse(Control button, string handler, EventArgs e)
-        {
-            button.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { e });
         }
 
         [Fact]
@@ -67,17 +61,17 @@ namespace Selvetix.PearlTodo.Tests
                 Control button = tool.Controls[0];
                 var press = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
 
-                Mouse(button, "OnMouseDown", press);
-                Mouse(button, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 40, 30, 0));
-                Mouse(button, "OnMouseUp", press);
-                Mouse(button, "OnClick", EventArgs.Empty);
+                Call(button, "OnMouseDown", press);
+                Call(button, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 40, 30, 0));
+                Call(button, "OnMouseUp", press);
+                Call(button, "OnClick", EventArgs.Empty);
                 Assert.NotEqual(new Point(500, 100), tool.Location);
                 Assert.Equal(tool.Location, new Point(ConfigSys.DeskTool.DeskWinProp.x, ConfigSys.DeskTool.DeskWinProp.y));
                 Assert.True(desk.Visible);
 
-                Mouse(button, "OnMouseDown", press);
-                Mouse(button, "OnMouseUp", press);
-                Mouse(button, "OnClick", EventArgs.Empty);
+                Call(button, "OnMouseDown", press);
+                Call(button, "OnMouseUp", press);
+                Call(button, "OnClick", EventArgs.Empty);
                 Assert.False(desk.Visible);
             }
             WinUIConfig.DeskFrmLs.Clear();

@@ -139,7 +139,11 @@ namespace Selvetix.PearlTodo.Tests
                 title.Text = "Dentist";
                 ((UcLevelTextBox)Field<object>(edit, "levEdit")).Level = 3;
                 ((UcTagsTextBox)Field<object>(edit, "tagEdit")).TagsName = new List<string> { "health" };
-                ((MyDateTimePicker)Field<object>(edit, "dtpStart")).Value = start;
+                // The start is picked in its calendar popup (its button, as F4 does).
+                var dtpStart = (MyDateTimePicker)Field<object>(edit, "dtpStart");
+                Click(dtpStart, "btnSelect_Click");
+                Field<UcDateTimePopup>(dtpStart, "_popup").Value = start;
+                Assert.Equal(start, dtpStart.Value);
                 ((MyDateTimePicker)Field<object>(edit, "dtpEnd")).Value = start.AddHours(2);
                 // What the notes page hands back through window.external as the user types.
                 ((UcHtmlEdit)Field<object>(edit, "htmDesc")).RequestContent("<b>bring card</b>");

@@ -1,12 +1,12 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Selvetix.PearlTodo.Entity;
 using Selvetix.PearlTodo.Sys;
 using Selvetix.PearlTodo.WinUI.Comm;
 using Selvetix.PearlTodo.WinUI.Controls;
 using Xunit;
+using static Selvetix.PearlTodo.Tests.TestDb;
 
 namespace Selvetix.PearlTodo.Tests
 {
@@ -16,11 +16,7 @@ namespace Selvetix.PearlTodo.Tests
     /// </summary>
     public class EventTextBoxTests
     {
-        static void Key(UcEventTextBox box, Keys key)
-        {
-            typeof(UcEventTextBox).GetMethod("txtMain_KeyDown", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(box, new object[] { box.txtMain, new KeyEventArgs(key) });
-        }
+        static void Key(UcEventTextBox box, Keys key) { Call(box, "txtMain_KeyDown", box.txtMain, new KeyEventArgs(key)); }
 
         /// <summary>Types at the end one key at a time, as a user does, so each TextChanged sees the caret after it.</summary>
         static void Type(UcEventTextBox box, string text)
@@ -34,7 +30,7 @@ namespace Selvetix.PearlTodo.Tests
 
         static bool PopupOpen(UcEventTextBox box)
         {
-            var host = (ToolStripDropDown)typeof(UcEventTextBox).GetField("_host", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+            var host = Field<ToolStripDropDown>(box, "_host");
             return host != null && host.Visible;
         }
 
@@ -44,21 +40,22 @@ namespace Selvetix.PearlTodo.Tests
         }
 
         [Fact]
-        public void EnterStoresTheParsedLineAndClearsTheBox()
+        public void EnterStoresTheParsedLineFoundBySearchDateAndTag()
         {
             TestDb.Fresh();
-            const string line = "Call mom ^2 &12-25 #home";
-            Event parsed = new EventTextParse().Parse(line, null, null);
             var box = new UcEventTextBox();
-            box.Text = line;
+            box.Text = "Call mom ^2 &12-25 #home";
 
             Key(box, Keys.Return);
 
             Assert.Equal("", box.Text);
-            Event stored = EventSys.GetByTag(TagSys.GetByFullName("home", TagSys.TagAllCache), emEventStatus.todo).Single();
-            Assert.Equal(parsed.Summary, stored.Summary);
-            Assert.Equal(parsed.Priority, stored.Priority);
-            Assert.Equal(parsed.DTStart, stored.DTStart);
+            Event stored = new EventSys().GetBySearch("Call mom", emEventStatus.all, false).Single();
+            Assert.Equal(2, stored.Priority);
+            DateTime day = new DateTime(DateTime.Now.Year, 12, 25);
+            Assert.Equal(day, stored.DTStart);
+            Assert.Contains(EventSys.GetByDate(day, day.AddDays(1), emEventStatus.todo), e => e.Summary == "Call mom");
+            Assert.Equal("Call mom", EventSys.GetByTag(TagSys.GetByFullName("home", TagSys.TagAllCache), emEventStatus.todo).Single().Summary);
+            Assert.Equal(1L, TestDb.Scalar("select EventSum from tbTag where Name=@p0", "home"));
             Assert.Equal(1L, TestDb.Scalar("select count(*) from tbEvent"));
         }
 

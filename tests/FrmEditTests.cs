@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Selvetix.PearlTodo.Entity;
 using Selvetix.PearlTodo.Sys;
@@ -27,7 +26,7 @@ namespace Selvetix.PearlTodo.Tests
             frm.Show();
             UcEventEdit uc = Field<UcEventEdit>(frm, "ucEvent");
             change(uc);
-            typeof(FrmEdit).GetMethod("btnEdit_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, new object[] { null, EventArgs.Empty });
+            Click(frm, "btnEdit_Click");
             return frm;
         }
 

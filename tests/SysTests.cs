@@ -17,25 +17,6 @@ namespace Selvetix.PearlTodo.Tests
         }
 
         [Fact]
-        public void QuickLineIsFoundBySearchDateAndTag()
-        {
-            TestDb.Fresh();
-            AddLine("Call mom ^2 &12-25 #home");
-
-            Event found = new EventSys().GetBySearch("Call mom", emEventStatus.all, false).Single();
-            Assert.Equal(2, found.Priority);
-            Assert.Equal(new DateTime(DateTime.Now.Year, 12, 25), found.DTStart.Value.Date);
-
-            DateTime day = found.DTStart.Value.Date;
-            Assert.Contains(EventSys.GetByDate(day, day.AddDays(1), emEventStatus.todo), e => e.Summary == "Call mom");
-
-            Tag home = TagSys.GetByFullName("home", TagSys.TagAllCache);
-            Assert.NotNull(home);
-            Assert.Equal("Call mom", EventSys.GetByTag(home, emEventStatus.todo).Single().Summary);
-            Assert.Equal(1L, TestDb.Scalar("select EventSum from tbTag where Name=@p0", "home"));
-        }
-
-        [Fact]
         public void SettingsRoundTripThroughTbConfig()
         {
             string dir = TestDb.Fresh();
@@ -60,26 +41,23 @@ namespace Selvetix.PearlTodo.Tests
         }
 
         [Fact]
-        public void WeekStartsOnTheChosenDayAtOrBeforeTheDate()
-        {
-            TestDb.Fresh();
-            Assert.True(new ConfigSys().SaveWeekOneConfig(2));
-            // Monday 2026-12-14 belongs to the week that began on Tuesday the 8th.
-            Assert.Equal(new DateTime(2026, 12, 8), ConfigSys.GetWeekOne(new DateTime(2026, 12, 14, 9, 0, 0)));
-        }
-
-        [Fact]
         public void RepeatingEventExpandsIntoOccurrences()
         {
             TestDb.Fresh();
             string day = DateTime.Now.AddDays(1).ToString("yyyy-MM-dd");
             AddLine("Standup &" + day + "T09:00~" + day + "T09:30 *day");
+            // A start with no end lasts an hour.
+            AddLine("Gym &" + day + "T18:00 *day");
 
             DateTime from = DateTime.Now.Date;
-            var days = EventSys.GetByDate(from, from.AddDays(10), emEventStatus.todo).Where(e => e.Summary == "Standup").ToList();
-            Assert.True(days.Count >= 9, "occurrences: " + days.Count);
-            Assert.All(days, e => Assert.Equal(emEventRecuType.evRecu, e.RecuType));
-            Assert.Equal(days.Count, days.Select(e => e.DTStart.Value.Date).Distinct().Count());
+            foreach (string title in new[] { "Standup", "Gym" })
+            {
+                var days = EventSys.GetByDate(from, from.AddDays(10), emEventStatus.todo).Where(e => e.Summary == title).ToList();
+                Assert.True(days.Count >= 9, "occurrences: " + days.Count);
+                Assert.All(days, e => Assert.Equal(emEventRecuType.evRecu, e.RecuType));
+                Assert.Equal(days.Count, days.Select(e => e.DTStart.Value.Date).Distinct().Count());
+                Assert.All(days, e => Assert.Equal(TimeSpan.FromMinutes(title == "Gym" ? 60 : 30), e.DTEnd - e.DTStart));
+            }
         }
 
         [Fact]

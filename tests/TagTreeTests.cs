@@ -1,11 +1,12 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Selvetix.PearlTodo.Entity;
 using Selvetix.PearlTodo.Sys;
+using Selvetix.PearlTodo.WinUI;
 using Selvetix.PearlTodo.WinUI.Comm;
+using Selvetix.PearlTodo.WinUI.EventList;
 using Selvetix.PearlTodo.WinUI.Tags;
 using Xunit;
 using static Selvetix.PearlTodo.Tests.TestDb;
@@ -18,14 +19,7 @@ namespace Selvetix.PearlTodo.Tests
     /// </summary>
     public class TagTreeTests
     {
-        const BindingFlags Priv = BindingFlags.NonPublic | BindingFlags.Instance;
-
-        static TreeView Tree(UcTagList ls)
-        {
-            return (TreeView)typeof(UcTagList).GetField("tvTag", Priv).GetValue(ls);
-        }
-
-        static readonly FieldInfo MenuTag = typeof(UcTagList).GetField("_menuTag", Priv);
+        static TreeView Tree(UcTagList ls) { return Field<TreeView>(ls, "tvTag"); }
 
         /// <summary>A tree of all tags, shown in f as on the events screen.</summary>
         static UcTagList Show(Form f)
@@ -96,10 +90,31 @@ namespace Selvetix.PearlTodo.Tests
                 Add("A或收集", TagSys.TagAllCache, emTagType.complex, a.UId + "|Inbox");
                 Assert.Equal("Inbox(0),GTD(0)[下一步(0)],工作(0)[项目A(1)],近两天(1),A或收集(1)", Text(Tree(all).Nodes));
                 Assert.Equal("GTD(0)[下一步(0)]", Text(Tree(gtd).Nodes));
-
-                all.SelectedTag = a;
-                Assert.Equal(a.UId, all.SelectedTag.UId);
             }
+        }
+
+        [Fact]
+        public void ClickOnATagListsItEvenWhenItIsSelectedAlready()
+        {
+            TestDb.Fresh();
+            FrmMain main = TestDb.ShowMain();
+            var ls = Field<UcTagList>(WinUIConfig.InnerForm, "tagListUser");
+            Func<EventListDisTerm> term = () => Field<UcEvList>(WinUIConfig.InnerForm, "ucEvList").DisTerm;
+            // A click as the mouse gives it to the tree.
+            Action click = () =>
+            {
+                Rectangle r = Node(ls, TagSys.GetFromCache("Inbox")).Bounds;
+                var at = new MouseEventArgs(MouseButtons.Left, 1, r.X + 2, r.Y + 2, 0);
+                Call(Tree(ls), "OnMouseDown", at);
+                Call(Tree(ls), "OnMouseUp", at);
+            };
+            click();
+            Click(main, "tsbtnEventAll_Click");
+            Assert.Equal(emEventDisType.AllEvent, term().DisType);
+            click();
+            Assert.Equal(emEventDisType.Tag, term().DisType);
+            Assert.Equal("Inbox", ((Tag)term().Term).UId);
+            main.Dispose();
         }
 
         [Fact]
@@ -118,7 +133,7 @@ namespace Selvetix.PearlTodo.Tests
                 // The menu starts the edit box; the tree's handler takes what was typed.
                 Action<Tag, string> rename = (t, name) =>
                 {
-                    MenuTag.SetValue(ls, TagSys.GetFromCache(t.UId));
+                    SetField(ls, "_menuTag", TagSys.GetFromCache(t.UId));
                     Call(ls, "tsmiRename_Click", null, EventArgs.Empty);
                     Call(ls, "tvTag_AfterLabelEdit", null, new NodeLabelEditEventArgs(Node(ls, t), name));
                 };
@@ -177,7 +192,7 @@ namespace Selvetix.PearlTodo.Tests
         }
 
         [Fact]
-        public void MenuHidesAndShowsDeleteRefusesFixedTags()
+        public void MenuHidesShowsAndDeletesTagsButNotFixedOnes()
         {
             TestDb.Fresh();
             Tag work = Add("工作", TagSys.TagAllCache);
@@ -189,19 +204,26 @@ namespace Selvetix.PearlTodo.Tests
             {
                 all.BindTag();
                 shown.BindTag();
-                MenuTag.SetValue(all, TagSys.GetFromCache(work.UId));
+                SetField(all, "_menuTag", TagSys.GetFromCache(work.UId));
                 Call(all, "tsmiHide_Click", null, EventArgs.Empty);
                 Assert.Equal(201L, Db("select Status from tbTag where UId=@p0", work.UId));
                 Assert.Equal(TagHelper.TAG_HIDE_COLOR, Node(all, work).ForeColor);
                 Assert.Equal("Inbox(1),GTD(0)", Text(Tree(shown).Nodes));
 
-                MenuTag.SetValue(all, TagSys.GetFromCache(work.UId));
+                SetField(all, "_menuTag", TagSys.GetFromCache(work.UId));
                 Call(all, "tsmiHide_Click", null, EventArgs.Empty);
                 Assert.Equal(0L, Db("select Status from tbTag where UId=@p0", work.UId));
                 Assert.Equal("Inbox(1),GTD(0),工作(0)[项目A(1)]", Text(Tree(shown).Nodes));
 
-                Assert.False(new TagSys().Del(TagSys.GetFromCache("Inbox")));
-                Assert.True(new TagSys().Del(TagSys.GetFromCache(work.UId)));
+                Action<string> del = uid =>
+                {
+                    SetField(all, "_menuTag", TagSys.GetFromCache(uid));
+                    Answer(DialogResult.OK);
+                    Click(all, "tsmiDel_Click");
+                };
+                del("Inbox");
+                Assert.Equal(1L, Db("select count(*) from tbTag where UId=@p0", "Inbox"));
+                del(work.UId);
                 Assert.Equal(0L, Db("select count(*) from tbTag where UId=@p0", work.UId));
                 Assert.Equal(0L, Db("select count(*) from tbTag where UId=@p0", a.UId));
                 Assert.Equal(0L, Db("select count(*) from tbEvent_Tag where TagId=@p0", a.UId));

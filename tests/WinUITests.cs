@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
+using System.Linq;
 using System.Windows.Forms;
 using Selvetix.PearlTodo.WinUI;
 using Selvetix.PearlTodo.WinUI.Comm;
@@ -20,6 +20,14 @@ namespace Selvetix.PearlTodo.Tests
             {
                 Assert.IsType<FrmEventMain>(WinUIConfig.InnerForm);
                 Assert.Same(WinUIConfig.MainForm.panMain, WinUIConfig.InnerForm.Parent);
+                // The main strip (事务, 回顾 ...) lies on the window's grey, as on Windows.
+                Control strip = WinUIConfig.MainForm.Controls.Find("tsMain", true).First(c => c.Parent.Parent == WinUIConfig.MainForm);
+                strip.Refresh();
+                using (var shot = new System.Drawing.Bitmap(strip.Width, strip.Height))
+                {
+                    System.Drawing.Graphics.FromImage(shot).CopyFromScreen(strip.PointToScreen(System.Drawing.Point.Empty), System.Drawing.Point.Empty, strip.Size);
+                    Assert.Equal(WinUIConfig.MainForm.BackColor.ToArgb(), shot.GetPixel(1, 1).ToArgb());
+                }
             }
             finally
             {
@@ -38,7 +46,7 @@ namespace Selvetix.PearlTodo.Tests
             using (Form f = new Form())
             {
                 Hotkey.Regist(f.Handle, HotkeyModifiers.MOD_ALT | HotkeyModifiers.MOD_CONTROL, Keys.N, callback);
-                var keymap = (Dictionary<int, Hotkey.HotKeyCallBackHanlder>)typeof(Hotkey).GetField("_keymap", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                var keymap = TestDb.Field<Dictionary<int, Hotkey.HotKeyCallBackHanlder>>(typeof(Hotkey), "_keymap");
                 int id = 0;
                 foreach (var pair in keymap)
                     if (pair.Value == callback) id = pair.Key;

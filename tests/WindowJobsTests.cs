@@ -4,7 +4,6 @@ using System.Configuration;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Selvetix.PearlTodo.Entity;
 using Selvetix.PearlTodo.Sys;
@@ -31,14 +30,6 @@ namespace Selvetix.PearlTodo.Tests
         static void AddLine(string line) { Assert.True(new EventSys().Add(null, new EventTextParse().Parse(line, null, null), null)); }
         static ToolBtnDeskWinConfig Btn(string factor, string text, emEventDisType type = emEventDisType.Search) { return new ToolBtnDeskWinConfig { Type = type, Factor = factor, Text = text }; }
         static IList<string> Strip(FrmMain main) { return Field<ToolStrip>(main, "tsTool").Items.Cast<ToolStripItem>().Skip(2).Select(i => i.Text).ToList(); }
-
-        /// <summary>Answers the next confirmation (FrmMessage) once its modal loop runs.</summary>
-        static void Answer(DialogResult r)
-        {
-            EventHandler h = null;
-            h = (s, e) => { foreach (var f in Application.OpenForms.OfType<FrmMessage>().Take(1)) { Application.Idle -= h; f.DialogResult = r; } };
-            Application.Idle += h;
-        }
 
         static void CloseDeskWindows()
         {
@@ -208,6 +199,8 @@ namespace Selvetix.PearlTodo.Tests
             FrmMain main = TestDb.ShowMain();
             var bak = new FrmBak();
             bak.Show();
+            // The restore dialog's filter lists backups by the names the program writes.
+            Assert.EndsWith(Field<OpenFileDialog>(bak, "openDg").Filter.Split('|')[1].TrimStart('*'), Field<TextBox>(bak, "txtBakPath").Text);
             string file = Path.Combine(dir, "mine.todoBak");
             Field<TextBox>(bak, "txtBakPath").Text = file;
             Click(bak, "btnBak_Click");
@@ -295,7 +288,7 @@ namespace Selvetix.PearlTodo.Tests
             CloseDeskWindows();
 
             // Started with autorun the window was never shown, so exit keeps the stored place.
-            typeof(WinUIConfig).GetField("_innerForm", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            SetField(typeof(WinUIConfig), "_innerForm", null);
             WinUIConfig.MainForm = new FrmMain();
             Click(WinUIConfig.MainForm, "tsbtnExit_Click");
             Assert.Equal("120,80", AppSetting("WinLocation"));
