@@ -542,7 +542,7 @@ namespace Selvetix.PearlTodo.WinUI
                 TagSys.TagDoAfter -= new TagDoAfter(this.TagSys_TagAfterDo);
                 return;
             }
-            // 改名 updates text, 删除 removes, and 移动改父 rebuilds the whole strip from saved config;
+            // edit updates text, del removes, and setParnet rebuilds the whole strip from saved config;
             // other types are ignored.
             switch (arg.doType)
             {

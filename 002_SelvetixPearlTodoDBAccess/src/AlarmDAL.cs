@@ -50,7 +50,7 @@ namespace Selvetix.PearlTodo.DBAccess
             string sql = "select a.*,e.dtStart from tbAlarm as a inner join tbEvent as e on a.EventUId=e.UId and a.EventRId=e.RId where e.IsDel=0 and e.Status=" +
                 ((int)emEventStatus.todo).ToString("D") + " and e.RRule='';";
             // This query joins on both EventUId and EventRId. It keeps events that are not
-            // deleted, still NeedsAction, and have an empty RRule.
+            // deleted, still todo, and have an empty RRule.
             SQLiteDataReader r = DAHelper.GetDataReader(sql);
             while (r.Read())
             {

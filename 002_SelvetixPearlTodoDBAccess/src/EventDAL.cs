@@ -214,9 +214,9 @@ namespace Selvetix.PearlTodo.DBAccess
         /// <returns></returns>
         public bool Del(Event ev)
         {
-            // Statements depend on RecuType. Exist removes only that instance row and keeps the
-            // tag links, because the other rows of the UId still use them. Root removes every row
-            // of the UId plus its links. NotRecu removes its own row plus the links. Any other
+            // Statements depend on RecuType. evRecu removes only that instance row and keeps the
+            // tag links, because the other rows of the UId still use them. metaRecu removes every row
+            // of the UId plus its links. noRecu removes its own row plus the links. Any other
             // RecuType adds no statement.
             List<string> sqlLs = new List<string>();
             switch (ev.RecuType)
@@ -245,9 +245,9 @@ namespace Selvetix.PearlTodo.DBAccess
         /// <returns></returns>
         public bool ToRecycle(Event ev, emEventDoRange range)
         {
-            // Only sets IsDel=1; rows stay in the table until ClearRecy. SelfOnly flags the exact
-            // UId+RId row. SelfAndAfter flags every row of the UId whose DTStart is not earlier
-            // than this event's start. All flags every row of the UId. An unset range throws
+            // Only sets IsDel=1; rows stay in the table until ClearRecy. one flags the exact
+            // UId+RId row. next flags every row of the UId whose DTStart is not earlier
+            // than this event's start. all flags every row of the UId. An unset range throws
             // before any SQL runs.
             List<string> sqlLs = new List<string>();
             string sql;
@@ -273,7 +273,7 @@ namespace Selvetix.PearlTodo.DBAccess
 
 
             // The tag counts drop by one for each tag linked to the UId only when the whole task
-            // leaves (range All) or when the event is a base or non-recurring one. Recycling a
+            // leaves (range all) or when the event is a base or non-recurring one. Recycling a
             // single instance leaves the counts unchanged. The flag update and the count update
             // commit together.
             return DAHelper.ExecTranBySql(sqlLs, out sql) == 1;
@@ -307,8 +307,8 @@ namespace Selvetix.PearlTodo.DBAccess
         public bool ReDel(Event ev)
         {
             List<string> sqlLs = new List<string>();
-            // Clears the flag on exactly one UId+RId row, so rows recycled with SelfAndAfter or
-            // All need one call per row. Tag counts go back up by one only for NotRecu and Root
+            // Clears the flag on exactly one UId+RId row, so rows recycled with next or
+            // all need one call per row. Tag counts go back up by one only for noRecu and metaRecu
             // events.
             sqlLs.Add("update tbEvent set IsDel=0 where UId='" + Esc(ev.UId) + "' and RId='" + Esc(ev.Rid) + "';");
             if (ev.RecuType == emEventRecuType.noRecu || ev.RecuType == emEventRecuType.metaRecu)
@@ -396,7 +396,7 @@ namespace Selvetix.PearlTodo.DBAccess
             // Range overlap test. DTStart must be set (later than the '0001-01-01T00:00:00' text)
             // and not after end. DTEnd must be no earlier than st, or equal that text, which
             // stands for "no end". Example: for st at the start of day 10 and end at its last
-            // minute, an event from day 9 to day 11 passes both tests. Only live, Normal-status
+            // minute, an event from day 9 to day 11 passes both tests. Only live, todo-status
             // rows with no rule are read.
             SQLiteDataReader reader = DAHelper.GetDataReader("select DTEnd,DTStart from tbEvent where (DTStart>'0001-01-01T00:00:00' and DTStart<='" + end.ToISOString() + "') and (DTEnd>='"+st.ToISOString()
                 +"' or DTEnd='0001-01-01T00:00:00') and RRule=''  and IsDel=0 and Status="+((byte)emEventStatus.todo).ToString("D"));
@@ -512,7 +512,7 @@ namespace Selvetix.PearlTodo.DBAccess
         /// <returns></returns>
         public static IList<Event> GetBySpecificDate(DateTime dtStart, DateTime dtEnd, emEventSelectTimeRange timeRange)
         {
-            // NoLimit uses the overlap test of GetByDate across all statuses instead of a
+            // startEnd uses the overlap test of GetByDate across all statuses instead of a
             // single-column range.
             if (timeRange == emEventSelectTimeRange.startEnd)
                 return GetByDate(dtStart, dtEnd, emEventStatus.all);
@@ -569,7 +569,7 @@ namespace Selvetix.PearlTodo.DBAccess
         {
 
             // Same overlap test as GetEventListDate, but with full list columns. Passing status
-            // All adds no status clause; any other status compares against its byte value as a
+            // all adds no status clause; any other status compares against its byte value as a
             // decimal number.
             var reader = DAHelper.GetDataReader("select UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent where (DTStart>'0001-01-01T00:00:00' and DTStart<='" + dtEnd.ToISOString() + "') and (DTEnd>='"+dtStart.ToISOString()+"' or DTEnd='0001-01-01T00:00:00') and RRule=''  and IsDel=0 " + ((int)status==(int)emEventStatus.all?"":" and Status="+((byte)status).ToString("D")));
 
@@ -614,7 +614,7 @@ namespace Selvetix.PearlTodo.DBAccess
         {
 
             // Joins the events to their tag links on UId. Every live row with no rule that shares
-            // the linked UId is returned, filtered by status unless status is All.
+            // the linked UId is returned, filtered by status unless status is all.
             var reader = DAHelper.GetDataReader("select e.UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent as e inner join tbEvent_Tag as t on e.UId=t.EventId where t.TagId=" + DAHelper.Q(tagId) + " and e.IsDel=0 and RRule='' " + ((int)status == (int)emEventStatus.all ? "" : " and Status=" + ((byte)status).ToString("D")));          
 
             List<Event> ls = new List<Event>();            
@@ -740,7 +740,7 @@ namespace Selvetix.PearlTodo.DBAccess
         /// <returns></returns>
         public IList<Event> GetOutTimeTodo(DateTime now)
         {
-            // Overdue means an end date is set and earlier than now, with status Normal, the row
+            // Overdue means an end date is set and earlier than now, with status todo, the row
             // live and no rule. Example: with now at 12:00, an event ending 09:00 the same day is
             // listed, and one ending 15:00 is not.
             var reader = DAHelper.GetDataReader("select UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent where DTEnd!='0001-01-01T00:00:00' and DTEnd<'" + now.ToISOString() + "' and RRule='' and IsDel=0 and Status=" + ((byte)emEventStatus.todo).ToString("D"));
@@ -776,7 +776,7 @@ namespace Selvetix.PearlTodo.DBAccess
         public bool IsAllCompleteRecuEvent(Event ev)
         {
             // Counts instance rows of the UId, other than ev's own RId, whose status is still
-            // Normal; recycled rows are counted too. Example: r1 completed and r2 Normal with
+            // todo; recycled rows are counted too. Example: r1 completed and r2 todo with
             // ev.Rid 'r2' gives 0, so the result is true.
             string sql = "select count(*) from tbEvent where UId='" + Esc(ev.UId) + "' and RId!='' and RId!='"+Esc(ev.Rid)+"' and Status=" + ((byte)emEventStatus.todo).ToString("D")+";";
             return int.Parse(DAHelper.ExecScalar(sql).ToString()) <1;

@@ -129,7 +129,7 @@ namespace Selvetix.PearlTodo.DBAccess
         }
 
         /// <summary>
-        /// Same as GetAddEventTagsSql plus MinusAtEvent, which removes the link and writes the
+        /// Same as GetAddEventTagsSql plus existTagMinusEvent, which removes the link and writes the
         /// tag's count.
         /// </summary>
         internal IList<string> GetEditEventTagsSql(IList<Tag> tagLs, string eventId)

@@ -215,7 +215,7 @@ namespace Selvetix.PearlTodo.Sys
         public static IList<Event> GetByTag(Tag t, emEventStatus status)
         {
             // Chooses a query by tag kind. A tag that TagSys recognises as a time tag becomes a
-            // date-range query; a composite (copm) tag is split into its two parts and combined;
+            // date-range query; a composite (complex) tag is split into its two parts and combined;
             // any other tag is a direct DAL lookup by tag UId. A null tag returns null rather than
             // an empty list.
             if (t == null) return null;
@@ -464,7 +464,7 @@ namespace Selvetix.PearlTodo.Sys
 
         private bool EditNext(Event oldEv, Event newEv)
         {
-            // A single-type (one) event has no tail to split off, so next is refused for it.
+            // A single-type (metaRecu) event has no tail to split off, so next is refused for it.
             if (oldEv.RecuType == emEventRecuType.metaRecu)
             {
                 return false;
@@ -502,7 +502,7 @@ namespace Selvetix.PearlTodo.Sys
             newEv.Rid = oldEv.Rid;
             newEv.LastMod = DateTime.Now.ToUtcTime();
 
-            // Any event that is not plain (RecuType no) gets an empty rule here, so the detached
+            // Any event that is not plain (RecuType noRecu) gets an empty rule here, so the detached
             // occurrence never expands into occurrences of its own.
             if (oldEv.RecuType != emEventRecuType.noRecu)//如果这个是重复事件只设置为一个时，把rrule设为空
                 newEv.RRule = "";
@@ -541,7 +541,7 @@ namespace Selvetix.PearlTodo.Sys
 
             IList<Tag> retLs = new List<Tag>();
             // With no old tags, the new list is returned as it is, which may be null. With no new
-            // tags, every old tag is marked delRel and its EventSum lowered by one.
+            // tags, every old tag is marked existTagMinusEvent and its EventSum lowered by one.
             if (oldLs == null || oldLs.Count < 1)
             {
                 retLs = newLs;
@@ -562,8 +562,8 @@ namespace Selvetix.PearlTodo.Sys
                 else
                 {
                     // The result first holds tags that are only in the new list, unmarked,
-                    // followed by removed tags marked delRel. Example: old {A, B} and new {B, C}
-                    // give {C, A with delRel and EventSum one lower}; B, kept on both sides, is
+                    // followed by removed tags marked existTagMinusEvent. Example: old {A, B} and new {B, C}
+                    // give {C, A with existTagMinusEvent and EventSum one lower}; B, kept on both sides, is
                     // left out.
                     foreach (Tag t in newLs)
                     {
@@ -1192,7 +1192,7 @@ namespace Selvetix.PearlTodo.Sys
             bool flag = dal.ReDel(ev);
             if (flag)
             {
-                // Restoring an occurrence of a series (recu) leaves tag counts alone; plain and
+                // Restoring an occurrence of a series (evRecu) leaves tag counts alone; plain and
                 // single-type events raise each of their tags' cached counts by one.
                 if (ev.RecuType != emEventRecuType.evRecu)
                 {

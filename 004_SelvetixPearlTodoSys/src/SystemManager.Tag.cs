@@ -310,7 +310,7 @@ namespace Selvetix.PearlTodo.Sys
             // or as an intermediate level, is not added twice.
             if (GetTagFromList(fullName, tagLs) != null)
                 return;
-            // An existing tag is added as a clone marked OldAndOld with EventSum already raised by
+            // An existing tag is added as a clone marked existTagAddEvent with EventSum already raised by
             // one, ready for UpdateTagCache to copy onto the cache.
             Tag t = GetByFullName(fullName, TagAllCache);
             if (t != null)
@@ -338,8 +338,8 @@ namespace Selvetix.PearlTodo.Sys
         {
             // Example for "work.home" when only "work" exists: index 0 finds "work" in the cache,
             // but since it is not last it is not added and only serves as parent. Index 1 creates
-            // "home" with work's UId as ParentId, Aider Normal and EventSum 1. If "work" were also
-            // missing, it would first be created as OldButNew with EventSum 0.
+            // "home" with work's UId as ParentId, Aider newTag and EventSum 1. If "work" were also
+            // missing, it would first be created as newParent with EventSum 0.
             if (parseIndex > fullName.Length - 1)
                 return;
             // The prefix up to parseIndex, e.g. index 1 of ["a","b","c"] gives "a.b".
@@ -374,7 +374,7 @@ namespace Selvetix.PearlTodo.Sys
             else if (isEnd)
             {
                 // An existing intermediate level is neither added nor counted; only an existing
-                // last level gets OldAndOld and one more event.
+                // last level gets existTagAddEvent and one more event.
                 t1.Aider = emTagAddType.existTagAddEvent;
                 t1.EventSum++;
                 tagLs.Add(t1);
@@ -403,7 +403,7 @@ namespace Selvetix.PearlTodo.Sys
         /// <returns>-3:事件中已有该标签,-2:该归档标签,-1:sql错误,0:False,1:True</returns>
         public int EventAddTag(Event ev, Tag t, bool triggerTagAfterDo)
         {
-            // Non-Normal tags return -2 before any database read, and a tag already on the event
+            // Non-general tags return -2 before any database read, and a tag already on the event
             // returns -3; otherwise the result is 1 or 0 from the DAL.
             if (t.TagType != emTagType.general)
                 return -2;
@@ -439,7 +439,7 @@ namespace Selvetix.PearlTodo.Sys
         {
             if (t.TagType != emTagType.general)
                 return -2;
-            // Checked after the type test, so a non-Normal tag on an archive event still returns
+            // Checked after the type test, so a non-general tag on an evRecu event still returns
             // -2.
             if (ev.RecuType == emEventRecuType.evRecu)
                 return -4;
@@ -487,7 +487,7 @@ namespace Selvetix.PearlTodo.Sys
         {
             //标签时间树特殊处理
             DateTime[] date;
-            // Time-set tags count WillCome events in the range converted to UTC, and relation tags
+            // Time-set tags count todo events in the range converted to UTC, and relation tags
             // count matching events through EventSys. Every other tag, including a time-set tag
             // whose value fails to parse, returns its stored EventSum.
             if (IsTimeTag(t, out date))
@@ -557,8 +557,8 @@ namespace Selvetix.PearlTodo.Sys
         }
 
         /// <summary>
-        /// 将指定的TimeSet类型的标签value转换到 时间范围
-        /// <para>注意：TimeSet类型的标签某一方面为空表示无限制</para> 
+        /// 将指定的date类型的标签value转换到 时间范围
+        /// <para>注意：date类型的标签某一方面为空表示无限制</para> 
         /// </summary>
         /// <param name="s"></param>
         /// <param name="d"></param>
@@ -734,7 +734,7 @@ namespace Selvetix.PearlTodo.Sys
             if (sameT != null)
             {
                 // Renaming onto a sibling's name merges the two tags, which is allowed only when
-                // both are Normal; otherwise the result is -3.
+                // both are general; otherwise the result is -3.
                 if (t.TagType != emTagType.general || sameT.TagType != t.TagType)
                     return -3;
                 // A merge changes links across the tree, so the cache is dropped rather than

@@ -82,7 +82,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 		private void EventSys_EventDoAfter(EventDoArgs arg)
 		{
 			// Only changes that add, remove, edit or move tasks queue a full re-query. Status
-			// changes and ClearAll leave the bold days as they are.
+			// changes and clearAll leave the bold days as they are.
 			switch (arg.handleType)
 			{
 				case emEventDoType.add:

@@ -84,7 +84,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             dtpStart.Value = oldEv.DTStart;
             alarmEdit.Alarms = oldEv.AlarmList;
             repeatEdit.RecuRule = string.IsNullOrEmpty(oldEv.RRule) ? null : new RRule(oldEv.RRule);
-            // A repeating task edited with the Normal range keeps its rule locked. Any other
+            // A repeating task edited with the one range keeps its rule locked. Any other
             // range, or a non-repeating task, leaves the rule editable.
             repeatEdit.ReadOnly = range == emEventDoRange.one && oldEv.RecuType == emEventRecuType.evRecu;
             htmDesc.Html = oldEv.Description;

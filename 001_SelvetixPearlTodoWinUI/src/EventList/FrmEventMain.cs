@@ -54,7 +54,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         /// </summary>
         internal void SetList(string s, emEventDisType t)
         {
-            // For Tag, s is a cache key; for Time, s must have the "start&end" form built in
+            // For Tag, s is a cache key; for Date, s must have the "start&end" form built in
             // mth_DateChange. Any other type leaves the list unchanged.
             switch (t)
             {
@@ -90,7 +90,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
 
         private void mth_DateChange(object sender, DateRangeEventArgs e)
         {
-            // Both ends are joined with '&' to form the Time term.
+            // Both ends are joined with '&' to form the Date term.
             string dtStr = this.mth.SelectionStart.ToISOString() + "&" + this.mth.SelectionEnd.ToISOString();
             this.SetTimeList(dtStr);
         }

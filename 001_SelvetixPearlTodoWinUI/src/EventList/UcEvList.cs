@@ -905,7 +905,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             }
         }
         /// <summary>
-        /// A non-recurring task opens the edit form straight away with range Null. A recurring task
+        /// A non-recurring task opens the edit form straight away with range all. A recurring task
         /// first asks which occurrences to edit, and cancelling that dialog aborts the edit. An
         /// open inline title edit is ended first, so the reload after saving cannot commit it.
         /// </summary>
@@ -933,7 +933,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         }
         /// <summary>
         /// With no selected row this does nothing. Recurring tasks ask for a range first, and
-        /// cancelling keeps the task. The list refresh comes from EventDoAfter with ToRecycle.
+        /// cancelling keeps the task. The list refresh comes from EventDoAfter with toRecycle.
         /// </summary>
         private void Del()
         {

@@ -99,7 +99,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
                 if (_disStatus == value)
                     return;
                 _disStatus = value;
-                // The label shows 待办 for UnComplete and 已完成 for any other status.
+                // The label shows 待办 for todo and 已完成 for any other status.
                 tsbtnStatus.Text = value == emEventStatus.todo ? "待办" : "已完成";
                 if (DisStautsChanged != null)
                     DisStautsChanged(this, EventArgs.Empty);
@@ -168,7 +168,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         private void tsbtnStatus_Click(object sender, EventArgs e)
         {
             // Toggles through the property so the label and DisStautsChanged follow. Any status
-            // other than UnComplete flips back to UnComplete.
+            // other than todo flips back to todo.
             DisStatus = _disStatus == emEventStatus.todo ? emEventStatus.finish : emEventStatus.todo;
         }
 

@@ -149,7 +149,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             }
 
             // The event is changed in place, and only when there is a subscriber. For btnLev3,
-            // Priority becomes 3 before the SetLevel notification.
+            // Priority becomes 3 before the setLev notification.
             _currEvent.Priority = int.Parse(((Button)sender).Tag.ToString());
             ed(new EventDoArgs(_currEvent, emEventDoType.setLev));
         }

@@ -54,12 +54,12 @@ namespace Selvetix.PearlTodo.WinUI.Events
         /// </summary>
         private void Init()
         {
-            // For an event whose RecuType is 按周期, only the all button stays visible and panMeta's
+            // For an event whose RecuType is metaRecu, only the all button stays visible and panMeta's
             // note is shown; other events also get the one and future buttons.
             bool isRecu = _currEvent.RecuType == emEventRecuType.metaRecu;
             switch (_doType)
             {
-                // Only DRecudel relabels the buttons for deletion; any other type keeps the
+                // Only toRecycle relabels the buttons for deletion; any other type keeps the
                 // designer's edit captions.
                 case emEventDoType.toRecycle:
                     this.btnAll.Text = "删除全部 &A";
