@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Selvetix.PearlTodo.Entity;
 using Selvetix.PearlTodo.Sys;
@@ -103,7 +102,8 @@ namespace Selvetix.PearlTodo.Tests
             FillBin();
             using (FrmRecy frm = OpenBin(true))
             {
-                Assert.True(new EventSys().Del(frm.GetSelectedEvents()));
+                Answer(DialogResult.OK);
+                Click(frm, "btnDel_Click");
             }
             Assert.Empty(new EventSys().GetRecy());
             Assert.Equal(0L, Count("select count(*) from tbEvent where Summary in ('Milk','Standup')"));
@@ -116,8 +116,12 @@ namespace Selvetix.PearlTodo.Tests
         public void EmptyingLeavesNoRecycledRowsAndRecountsTags()
         {
             FillBin();
-            Assert.True(new EventSys().ClearRecy());
-            Assert.Empty(new EventSys().GetRecy());
+            using (FrmRecy frm = OpenBin(false))
+            {
+                Answer(DialogResult.OK);
+                Click(frm, "btnClear_Click");
+                Assert.Empty(Items(frm));
+            }
             Assert.Equal(0L, Count("select count(*) from tbEvent where IsDel=1"));
             Assert.Equal(0L, Links("Milk") + Links("Standup"));
             Assert.Equal(0L, EventSum("home"));

@@ -54,7 +54,7 @@ namespace Selvetix.PearlTodo.WinUI
         /// 选中行的事务；循环事务的原始数据也在回收站时放在最前，
         /// 恢复时先恢复它，删除时它带走整个循环事务和标签关联
         /// </summary>
-        internal IList<Event> GetSelectedEvents()
+        private IList<Event> GetSelectedEvents()
         {
             List<Event> ls = new List<Event>();
             foreach (ListViewItem item in lvRecy.SelectedItems)
