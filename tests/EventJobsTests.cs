@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Selvetix.PearlTodo.Entity;
 using Selvetix.PearlTodo.Sys;
@@ -33,7 +32,7 @@ namespace Selvetix.PearlTodo.Tests
         {
             dir = TestDb.Fresh();
             foreach (string line in lines)
-                Assert.True(new EventSys().Add(null, new EventTextParse().Parse(line, null, null), null));
+                AddLine(line);
             TestDb.ShowMain();
             Click(WinUIConfig.MainForm, "tsbtnEventAll_Click");
             return WinUIConfig.MainForm;
@@ -207,20 +206,6 @@ namespace Selvetix.PearlTodo.Tests
                 Shows("Feed cat");
                 Assert.Equal(1L, Of("Feed cat", "count(*)"));
             }
-        }
-
-        /// <summary>Runs act on the next dialog that opens modal, from inside its modal loop.</summary>
-        static void Answer(Action<Form> act)
-        {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal);
-                if (f == null) return;
-                timer.Dispose();
-                act(f);
-            };
-            timer.Start();
         }
 
         [Fact]

@@ -39,7 +39,7 @@ namespace Selvetix.PearlTodo.Tests
         public void PlainEventSavesTitleLevelTagsAndTimes()
         {
             TestDb.Fresh();
-            Assert.True(new EventSys().Add(null, new EventTextParse().Parse("Buy milk #home", null, null), null));
+            AddLine("Buy milk #home");
             Event ev = new EventSys().GetBySearch("Buy milk", emEventStatus.all, false).Single();
             DateTime start = DateTime.Today.AddDays(2).AddHours(9);
 
@@ -69,7 +69,7 @@ namespace Selvetix.PearlTodo.Tests
         public void InvalidInputKeepsWindowOpenAndSavesNothing()
         {
             TestDb.Fresh();
-            Assert.True(new EventSys().Add(null, new EventTextParse().Parse("Buy milk", null, null), null));
+            AddLine("Buy milk");
             Event ev = new EventSys().GetBySearch("Buy milk", emEventStatus.all, false).Single();
 
             FrmEdit frm = Edit(ev, emEventDoRange.all, uc =>
@@ -95,7 +95,7 @@ namespace Selvetix.PearlTodo.Tests
             Assert.True(new ConfigSys().SaveTimeZoneConfig("Beijing", new TimeSpan(8, 0, 0)));
             Assert.True(new ConfigSys().Init(dir));
             string day = DateTime.Now.AddDays(1).ToString("yyyy-MM-dd");
-            Assert.True(new EventSys().Add(null, new EventTextParse().Parse("Standup &" + day + "T09:00~" + day + "T09:30 *day", null, null), null));
+            AddLine("Standup &" + day + "T09:00~" + day + "T09:30 *day");
             prepare(Standups());
 
             FrmEdit frm = Edit(Standups()[2], range, uc => Title(uc, "Sync"));

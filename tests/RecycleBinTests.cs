@@ -15,7 +15,7 @@ namespace Selvetix.PearlTodo.Tests
         static void AddTasks()
         {
             string day = DateTime.Now.AddDays(1).ToString("yyyy-MM-dd");
-            Assert.True(new EventSys().Add(null, new EventTextParse().Parse("Milk #home", null, null), null));
+            AddLine("Milk #home");
             foreach (string name in new[] { "Standup", "Review" })
                 Assert.True(new EventSys().Add(null, new EventTextParse().Parse(name + " &" + day + "T09:00~" + day + "T09:30 #work", null, null), new RRule("FREQ=DAILY;COUNT=3")));
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Selvetix.PearlTodo.Entity;
 using Selvetix.PearlTodo.Sys;
@@ -16,7 +15,7 @@ namespace Selvetix.PearlTodo.Tests
         /// <summary>Adds an event by a quick-entry line; a non-null completed time marks it done then.</summary>
         static void Add(string line, DateTime? completed)
         {
-            Assert.True(new EventSys().Add(null, new EventTextParse().Parse(line, null, null), null));
+            AddLine(line);
             if (completed != null)
                 TestDb.Scalar("update tbEvent set Status=201, Completed=@p0 where Summary=@p1", completed.Value.ToUtcTime().ToISOString(), line.Split(' ')[0]);
         }

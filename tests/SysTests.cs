@@ -9,13 +9,6 @@ namespace Selvetix.PearlTodo.Tests
 {
     public class SysTests
     {
-        static Event AddLine(string line)
-        {
-            Event ev = new EventTextParse().Parse(line, null, null);
-            Assert.True(new EventSys().Add(null, ev, null));
-            return ev;
-        }
-
         [Fact]
         public void SettingsRoundTripThroughTbConfig()
         {
@@ -41,38 +34,17 @@ namespace Selvetix.PearlTodo.Tests
         }
 
         [Fact]
-        public void RepeatingEventExpandsIntoOccurrences()
+        public void RepeatingLineWithAStartAndNoEndExpandsIntoHourLongOccurrences()
         {
             TestDb.Fresh();
-            string day = DateTime.Now.AddDays(1).ToString("yyyy-MM-dd");
-            AddLine("Standup &" + day + "T09:00~" + day + "T09:30 *day");
-            // A start with no end lasts an hour.
-            AddLine("Gym &" + day + "T18:00 *day");
+            TestDb.AddLine("Gym &" + DateTime.Now.AddDays(1).ToString("yyyy-MM-dd") + "T18:00 *day");
 
             DateTime from = DateTime.Now.Date;
-            foreach (string title in new[] { "Standup", "Gym" })
-            {
-                var days = EventSys.GetByDate(from, from.AddDays(10), emEventStatus.todo).Where(e => e.Summary == title).ToList();
-                Assert.True(days.Count >= 9, "occurrences: " + days.Count);
-                Assert.All(days, e => Assert.Equal(emEventRecuType.evRecu, e.RecuType));
-                Assert.Equal(days.Count, days.Select(e => e.DTStart.Value.Date).Distinct().Count());
-                Assert.All(days, e => Assert.Equal(TimeSpan.FromMinutes(title == "Gym" ? 60 : 30), e.DTEnd - e.DTStart));
-            }
-        }
-
-        [Fact]
-        public void AlarmComesDueBeforeStartAndOnlyOnce()
-        {
-            TestDb.Fresh();
-            DateTime start = DateTime.Now.AddMinutes(20);
-            Event ev = AddLine("Dentist &" + start.ToString("yyyy-MM-ddTHH:mm") + " !15");
-            Assert.Equal("TRIGGER:-PT15M", ev.AlarmList.Single().Trigger);
-
-            var alarms = new AlarmSys();
-            Assert.Empty(alarms.GetDueAlarm(DateTime.Now));
-            Alarm due = alarms.GetDueAlarm(DateTime.Now.AddMinutes(6)).Single();
-            Assert.True(alarms.SetLastAlarmTime(due.UId, DateTime.Now.AddMinutes(6)));
-            Assert.Empty(alarms.GetDueAlarm(DateTime.Now.AddMinutes(7)));
+            var days = EventSys.GetByDate(from, from.AddDays(10), emEventStatus.todo).Where(e => e.Summary == "Gym").ToList();
+            Assert.True(days.Count >= 9, "occurrences: " + days.Count);
+            Assert.All(days, e => Assert.Equal(emEventRecuType.evRecu, e.RecuType));
+            Assert.Equal(days.Count, days.Select(e => e.DTStart.Value.Date).Distinct().Count());
+            Assert.All(days, e => Assert.Equal(TimeSpan.FromHours(1), e.DTEnd - e.DTStart));
         }
     }
 }

@@ -54,7 +54,7 @@ namespace Selvetix.PearlTodo.Tests
         /// <summary>Adds a quick-entry line and reads back the stored event.</summary>
         static Event AddEvent(string summary, string marks = "")
         {
-            Assert.True(new EventSys().Add(null, new EventTextParse().Parse(summary + marks, null, null), null));
+            AddLine(summary + marks);
             return new EventSys().GetBySearch(summary, emEventStatus.all, false).Single();
         }
 

@@ -1,7 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Selvetix.PearlTodo.Sys;
+using Selvetix.PearlTodo.WinUI;
+using Selvetix.PearlTodo.WinUI.Comm;
 using Xunit;
 using Xunit.Sdk;
 
@@ -26,9 +30,9 @@ namespace Selvetix.PearlTodo.Tests
             static readonly string Config = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
             string _settings;
 
-            public override void Before(System.Reflection.MethodInfo test) { _settings = File.ReadAllText(Config); }
+            public override void Before(MethodInfo test) { _settings = File.ReadAllText(Config); }
 
-            public override void After(System.Reflection.MethodInfo test)
+            public override void After(MethodInfo test)
             {
                 File.WriteAllText(Config, _settings);
                 if (_dir != null) Directory.Delete(_dir, true);
@@ -46,10 +50,10 @@ namespace Selvetix.PearlTodo.Tests
             TagSys.TagAllCache = null;
             // The level icons load from img/ under Application.StartupPath, which here is the test
             // host's folder; the program's copies beside the tests stand in.
-            var levels = new System.Windows.Forms.ImageList();
+            var levels = new ImageList();
             for (int i = 1; i < 6; i++)
                 levels.Images.Add(System.Drawing.Image.FromFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "img", "lev" + i + ".gif")));
-            SetField(typeof(Selvetix.PearlTodo.WinUI.Comm.EventHelper), "levelImgLs", levels);
+            SetField(typeof(EventHelper), "levelImgLs", levels);
             return dir;
         }
 
@@ -57,16 +61,16 @@ namespace Selvetix.PearlTodo.Tests
         /// The main window as Program.Main builds and shows it. The program has one main window, so
         /// the screen an earlier test's window left as the inner form is let go first.
         /// </summary>
-        public static Selvetix.PearlTodo.WinUI.FrmMain ShowMain()
+        public static FrmMain ShowMain()
         {
-            SetField(typeof(Selvetix.PearlTodo.WinUI.Comm.WinUIConfig), "_innerForm", null);
-            Selvetix.PearlTodo.WinUI.Comm.WinUIConfig.MainForm = new Selvetix.PearlTodo.WinUI.FrmMain();
-            Selvetix.PearlTodo.WinUI.Comm.WinUIConfig.MainForm.Show();
-            System.Windows.Forms.Application.DoEvents();
-            return Selvetix.PearlTodo.WinUI.Comm.WinUIConfig.MainForm;
+            SetField(typeof(WinUIConfig), "_innerForm", null);
+            WinUIConfig.MainForm = new FrmMain();
+            WinUIConfig.MainForm.Show();
+            Application.DoEvents();
+            return WinUIConfig.MainForm;
         }
 
-        const System.Reflection.BindingFlags Any = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
         /// <summary>A field of the program's own, read as the tests need it; o is the type for a static one.</summary>
         public static T Field<T>(object o, string name) { return (T)(o as Type ?? o.GetType()).GetField(name, Any).GetValue(o); }
@@ -79,13 +83,18 @@ namespace Selvetix.PearlTodo.Tests
         /// <summary>Runs a click handler as a click on its control does.</summary>
         public static void Click(object o, string handler) { Call(o, handler, null, EventArgs.Empty); }
 
-        /// <summary>Answers the next confirmation (FrmMessage) once its modal loop runs.</summary>
-        public static void Answer(System.Windows.Forms.DialogResult r)
+        /// <summary>Runs act on the next dialog that opens modal, from inside its modal loop.</summary>
+        public static void Answer(Action<Form> act)
         {
             EventHandler h = null;
-            h = (s, e) => { foreach (var f in System.Windows.Forms.Application.OpenForms.OfType<Selvetix.PearlTodo.WinUI.Controls.FrmMessage>().Take(1)) { System.Windows.Forms.Application.Idle -= h; f.DialogResult = r; } };
-            System.Windows.Forms.Application.Idle += h;
+            h = (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.Modal).Take(1)) { Application.Idle -= h; act(f); } };
+            Application.Idle += h;
         }
+
+        public static void Answer(DialogResult r) { Answer(f => f.DialogResult = r); }
+
+        /// <summary>Adds a quick-entry line as the program stores it.</summary>
+        public static void AddLine(string line) { Assert.True(new EventSys().Add(null, new EventTextParse().Parse(line, null, null), null)); }
 
         /// <summary>Reads one value from the test's database; args fill @p0, @p1...</summary>
         public static object Scalar(string sql, params object[] args)

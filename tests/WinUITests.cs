@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Selvetix.PearlTodo.WinUI;
@@ -23,9 +24,9 @@ namespace Selvetix.PearlTodo.Tests
                 // The main strip (事务, 回顾 ...) lies on the window's grey, as on Windows.
                 Control strip = WinUIConfig.MainForm.Controls.Find("tsMain", true).First(c => c.Parent.Parent == WinUIConfig.MainForm);
                 strip.Refresh();
-                using (var shot = new System.Drawing.Bitmap(strip.Width, strip.Height))
+                using (var shot = new Bitmap(strip.Width, strip.Height))
                 {
-                    System.Drawing.Graphics.FromImage(shot).CopyFromScreen(strip.PointToScreen(System.Drawing.Point.Empty), System.Drawing.Point.Empty, strip.Size);
+                    Graphics.FromImage(shot).CopyFromScreen(strip.PointToScreen(Point.Empty), Point.Empty, strip.Size);
                     Assert.Equal(WinUIConfig.MainForm.BackColor.ToArgb(), shot.GetPixel(1, 1).ToArgb());
                 }
             }

@@ -27,7 +27,6 @@ namespace Selvetix.PearlTodo.Tests
         static string Row(string key) { return (string)TestDb.Scalar("select Value from tbConfig where Key=@p0", key); }
         static string AppSetting(string key) { return ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings[key].Value; }
         static IList<Event> Listed(UcEvList list) { return Field<IList<Event>>(list, "_eventLs"); }
-        static void AddLine(string line) { Assert.True(new EventSys().Add(null, new EventTextParse().Parse(line, null, null), null)); }
         static ToolBtnDeskWinConfig Btn(string factor, string text, emEventDisType type = emEventDisType.Search) { return new ToolBtnDeskWinConfig { Type = type, Factor = factor, Text = text }; }
         static IList<string> Strip(FrmMain main) { return Field<ToolStrip>(main, "tsTool").Items.Cast<ToolStripItem>().Skip(2).Select(i => i.Text).ToList(); }
 
@@ -234,7 +233,8 @@ namespace Selvetix.PearlTodo.Tests
         {
             TestDb.Fresh();
             AddLine("wake up &" + DateTime.Now.AddMinutes(2).ToString("yyyy-MM-ddTHH:mm") + " !5");
-            // Due three minutes ago, last fired yesterday.
+            AddLine("later &" + DateTime.Now.AddMinutes(30).ToString("yyyy-MM-ddTHH:mm") + " !5");
+            // wake up is due three minutes ago, later in 25 minutes; both last fired yesterday.
             TestDb.Scalar("update tbAlarm set LastAlarm=@p0", DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-ddTHH:mm:ss"));
             var host = new Form();
             host.Show();
