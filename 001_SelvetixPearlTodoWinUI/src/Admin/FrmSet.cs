@@ -46,9 +46,10 @@ namespace Selvetix.PearlTodo.WinUI.Admin {
 
             Comm.WinUIConfig winUIConfig = new Comm.WinUIConfig();
             this.txtBakPath.Text = winUIConfig.BakPath;
-            _lnkPath = Environment.GetFolderPath(Environment.SpecialFolder.Startup) + "\\PearlTodo.lnk";
+            string startup = Environment.GetFolderPath(Environment.SpecialFolder.Startup);
+            _lnkPath = startup + "\\PearlTodo.lnk";
             // Mono has no Startup folder; Linux desktops start the entries of ~/.config/autostart.
-            if (Environment.GetFolderPath(Environment.SpecialFolder.Startup) == "")
+            if (startup == "")
                 _lnkPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "autostart", "PearlTodo.desktop");
 
             if (System.IO.File.Exists(_lnkPath)) {
