@@ -138,10 +138,16 @@ namespace Selvetix.PearlTodo.Tests
                 title.Text = "Dentist";
                 ((UcLevelTextBox)Field<object>(edit, "levEdit")).Level = 3;
                 ((UcTagsTextBox)Field<object>(edit, "tagEdit")).TagsName = new List<string> { "health" };
-                // The start is picked in its calendar popup (its button, as F4 does).
+                // The start is picked in its calendar popup (its button, as F4 does): the day, then
+                // the time. F12 leaves the popup open; only Esc closes it.
                 var dtpStart = (MyDateTimePicker)Field<object>(edit, "dtpStart");
                 Click(dtpStart, "btnSelect_Click");
-                Field<UcDateTimePopup>(dtpStart, "_popup").Value = start;
+                var host = Field<AutoPopupControlHost>(dtpStart, "_host");
+                Call(host, "ProcessDialogKey", Keys.F12);
+                Assert.True(host.Visible);
+                var popup = Field<UcDateTimePopup>(dtpStart, "_popup");
+                Field<MonthCalendar>(popup, "monthCal").SetDate(start);
+                Field<DateTimePicker>(popup, "datePick").Value = start;
                 Assert.Equal(start, dtpStart.Value);
                 ((MyDateTimePicker)Field<object>(edit, "dtpEnd")).Value = start.AddHours(2);
                 // What the notes page hands back through window.external as the user types.

@@ -217,6 +217,12 @@ namespace Selvetix.PearlTodo.Tests
             string temp = Path.Combine(Application.StartupPath, "temp");
             bool made = !Directory.Exists(temp);
             string[] there = Directory.CreateDirectory(temp).GetFiles().Select(f => f.FullName).ToArray();
+            // A file that is no backup is refused, and the data stays as it was.
+            string bad = Path.Combine(dir, "bad.todoBak");
+            File.WriteAllText(bad, "no backup");
+            Field<TextBox>(bak, "txtRePath").Text = bad;
+            Click(bak, "btnRe_Click");
+            Assert.Equal(1L, TestDb.Scalar("select count(*) from tbEvent where Summary=@p0", "after"));
             Field<TextBox>(bak, "txtRePath").Text = file;
             Click(bak, "btnRe_Click");
             foreach (string f in Directory.GetFiles(temp).Except(there)) File.Delete(f);
@@ -251,6 +257,11 @@ namespace Selvetix.PearlTodo.Tests
             Assert.StartsWith("开始:", Field<Label>(shown, "lblStart").Text);
             Assert.NotNull(Field<PictureBox>(shown, "picLev").Image);
             Assert.True((DateTime)TestDb.Scalar("select LastAlarm from tbAlarm") > DateTime.UtcNow.AddMinutes(-1));
+            // A failed check, and a reminder whose event is gone, show nothing more.
+            Call(helper, "DoAlarm", null, new System.ComponentModel.RunWorkerCompletedEventArgs(null, new IOException(), false));
+            var gone = new List<Alarm> { new Alarm { UId = "a", EventUId = "gone", EventRId = "" } };
+            Call(helper, "DoAlarm", null, new System.ComponentModel.RunWorkerCompletedEventArgs(gone, null, false));
+            Assert.Same(shown, Application.OpenForms.OfType<FrmAlarm>().Single());
             shown.Dispose();
             host.Dispose();
         }

@@ -347,11 +347,11 @@ namespace Selvetix.PearlTodo.WinUI.Admin
 		private void btnBak_Click(object sender, System.EventArgs e)
 		{
 			string bakTo=txtBakPath.Text.Trim();
-			// An empty path opens the save dialog and returns without copying, so the user must
-			// press Backup again.
+			// An empty path opens the save dialog and returns without copying; the chosen file
+			// fills the path, so the user presses Backup again.
 			if(bakTo==string.Empty)
 			{
-				saveDg.ShowDialog();
+				btnBakSelect_Click(sender,e);
 				return;
 			}
 
@@ -403,11 +403,13 @@ namespace Selvetix.PearlTodo.WinUI.Admin
 			{
 				File.Copy(reFrom,_dbPtah,true);
 				ConfigSys cm=new ConfigSys();
-				// By this point the database has already been replaced. A false result only shows
-				// a message and leaves the safety copy in the temp folder.
+				// By this point the database has already been replaced. A false result puts the
+				// safety copy back and reads it again before showing the message.
 				bool breRead=cm.Init(ConfigSys.AppPath);
 				if(!breRead)
 				{
+					File.Copy(reBakPath,_dbPtah,true);
+					cm.Init(ConfigSys.AppPath);
 					Common.DisFrmMsg("恢复失败，请检查恢复文件是否是此软件备份文件！或备份文件已损坏",this);
 					return;
 				}

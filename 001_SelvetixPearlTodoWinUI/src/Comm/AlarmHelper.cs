@@ -65,13 +65,15 @@ namespace Selvetix.PearlTodo.WinUI.Comm
 		}
 		private void DoAlarm(object sender, RunWorkerCompletedEventArgs e)
 		{
-			if (e.Cancelled) return;
+			if (e.Cancelled || e.Error != null) return;
             IList<Entity.Alarm> ls = (IList<Entity.Alarm>)e.Result;
-			// Nothing is shown when the worker was cancelled or the query returned null.
+			// Nothing is shown when the worker was cancelled or failed, or the query returned
+			// null. A reminder whose event is gone closes itself while it is made.
 			if (ls == null) return;
 			foreach (Entity.Alarm a in ls)
 			{
-				new FrmAlarm(a).Show();
+				FrmAlarm f = new FrmAlarm(a);
+				if (!f.IsDisposed) f.Show();
 			}
 		}
 

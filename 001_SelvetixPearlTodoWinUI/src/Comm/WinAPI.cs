@@ -79,7 +79,7 @@ namespace Selvetix.PearlTodo.WinUI.Comm
         public const int SW_SHOWMINIMIZE = 2;
         public const int SW_SHOWMAXIMIZE = 3;
         public const int SW_SHOWNOACTIVATE = 4;
-        public const int SW_RESTORE = 5;
+        public const int SW_RESTORE = 9;
         public const int SW_SHOWNA = 8;
 
         [DllImport("user32.dll", ExactSpelling = true, CharSet = CharSet.Auto)]

@@ -85,7 +85,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 
 		protected override bool ProcessDialogKey(Keys keyData)
 		{
-			if ((keyData & Keys.Escape) == Keys.Escape)
+			if ((keyData & Keys.KeyCode) == Keys.Escape)
 				Close();
 
 			return base.ProcessDialogKey(keyData);

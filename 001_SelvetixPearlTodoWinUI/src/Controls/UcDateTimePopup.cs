@@ -1,8 +1,8 @@
 /*
  * Pairs a month calendar with an hours-and-minutes spinner so a popup can yield one nullable
  * date-time, or set it to the current moment, or clear it. Value takes the day from the calendar
- * and the time from the spinner, and _value is both the cached result and the empty flag. Calendar
- * and spinner changes raise DateChanged. Picking a day or pressing the now button raises
+ * and the time from the spinner, and _value is both the cached result and the empty flag, which a
+ * day picked in the calendar clears. Calendar and spinner changes raise DateChanged. Picking a day or pressing the now button raises
  * DateSelected, and the clear button raises both events.
  */
 using System;
@@ -128,11 +128,14 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 
         private void monthCal_DateChanged(object sender, DateRangeEventArgs e)
         {
+            // A day picked in the calendar gives an empty popup a value again.
+            _value = e.Start;
             SetDateChanged();
         }
 
         private void monthCal_DateSelected(object sender, DateRangeEventArgs e)
         {
+            _value = e.Start;
             SetDateSelected();
         }
 

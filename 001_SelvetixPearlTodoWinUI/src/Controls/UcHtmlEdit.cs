@@ -1,7 +1,7 @@
 /*
  * Hosts the rich-text editor as a local page from the application's htmEdit folder and keeps its
- * HTML in a field. Both Html and Load push that text into the page through the script function
- * setContent. Page script can call the public methods back through window.external, because the
+ * HTML in a field. Html, and the page once it has loaded, push that text into the page through the
+ * script function setContent. Page script can call the public methods back through window.external, because the
  * control registers itself as ObjectForScripting.
  */
 namespace Selvetix.PearlTodo.WinUI.Controls
@@ -37,6 +37,13 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             this.Html = this._html;
         }
 
+        protected override void OnDocumentCompleted(WebBrowserDocumentCompletedEventArgs e)
+        {
+            base.OnDocumentCompleted(e);
+            // The page loads after Load returns, so the text is pushed again once it is there.
+            this.Html = this._html;
+        }
+
         [Description("编辑器内容"), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public string Html
         {
@@ -45,8 +52,8 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             {
                 _html = value;
 
-                // Before a document exists, only the field is updated, and Load pushes it to the
-                // page later.
+                // Before a document exists, only the field is updated, and the loaded page gets it
+                // later.
                 if (this.Document == null)
                 {
                     return;

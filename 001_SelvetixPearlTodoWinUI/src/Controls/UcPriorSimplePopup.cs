@@ -235,6 +235,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             }
 
             // 高度=记录数*23(行高)
+            dvUser.Rows[0].Selected = true;
             _selectStr = dvUser.Rows[0].Cells[2].Value.ToString();
             // The height follows the 23-pixel row template. Five rows give 115, one row gives 23,
             // and the cap is 210.

@@ -122,6 +122,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 				_selectStr="";
 				return;
 			}
+			dvUser.Rows[0].Selected = true;
 			_selectStr = dvUser.Rows[0].Cells[1].Value.ToString();
 			// Rows are 23 pixels high, so 4 rows give 92 and 10 rows give 230, which is capped at
 			// 210 with the rest reached by scrolling.
