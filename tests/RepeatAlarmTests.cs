@@ -73,6 +73,13 @@ namespace Selvetix.PearlTodo.Tests
             Assert.Equal("每2周周一三," + until.ToString("yyyy-MM-dd") + "结束", repeat.txtMain.Text);
             Call(repeat, "ShowDropDown");
             Assert.Equal(rule, Field<UcRepeatPopup>(repeat, "_ucPopup").RecuRule.ToICalString());
+
+            // Opened for this occurrence alone, the rule is read-only: Delete keeps it.
+            UcEventEdit one = new UcEventEdit();
+            one.EditInit(ev, emEventDoRange.one);
+            repeat = Field<UcRepeatSelect>(one, "repeatEdit");
+            Call(repeat, "txtMain_KeyDown", null, new KeyEventArgs(Keys.Delete));
+            Assert.Equal(rule, repeat.RecuRule.ToICalString());
         }
 
         [Theory]

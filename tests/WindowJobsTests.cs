@@ -121,6 +121,14 @@ namespace Selvetix.PearlTodo.Tests
             Call(main, "tsTool_DragDrop", strip, at(0));
             Assert.StartsWith("type=Search;text=call;", Row("ToolBtn"));
 
+            // Text from another program dragged across the strip moves and removes nothing.
+            Call(main, "tsTool_DragEnter", strip, new DragEventArgs(new DataObject("text"), 0, p.X, p.Y, DragDropEffects.Copy, DragDropEffects.None));
+            Call(main, "tsTool_DragOver", strip, at(0));
+            Call(main, "tsTool_DragLeave", strip, EventArgs.Empty);
+            Assert.Equal(new[] { "call", "buy", "收集箱" }, Strip(main));
+
+            // "call" dragged again, off the strip.
+            SetField(main, "_drapToolBtn", call);
             Call(main, "tsTool_DragLeave", strip, EventArgs.Empty);
             Assert.Equal(new[] { "buy", "收集箱" }, Strip(main));
             Assert.Equal(2, Row("ToolBtn").Split('|').Length);

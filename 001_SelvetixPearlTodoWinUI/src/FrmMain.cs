@@ -1002,6 +1002,8 @@ namespace Selvetix.PearlTodo.WinUI
                 e.Effect = e.AllowedEffect;
                 return;
             }
+            // Anything else, such as text from another program, leaves no shortcut to move.
+            this._drapToolBtn = null;
             e.Effect = DragDropEffects.None;
             return;
         }

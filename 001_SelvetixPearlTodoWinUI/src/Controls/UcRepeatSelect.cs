@@ -2,7 +2,8 @@
  * A read-only recurrence picker built on BtnTextbox. The text box shows a description of the
  * current rule. Clicking it, focusing it or pressing Enter opens a popup, which is created on
  * first use and reused afterwards. When the popup reports completion, its rule is copied back, the
- * popup closes and focus moves on. The button and the Delete key clear the rule.
+ * popup closes and focus moves on. Unless the control is read-only, the button and the Delete key
+ * clear the rule.
  */
 using Selvetix.PearlTodo.Sys;
 using Selvetix.PearlTodo.WinUI.Comm;
@@ -63,7 +64,9 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             set
             {
                 _readOnly = value;
-                // ReadOnly is copied to the popup's Enabled only when the popup is first created.
+                // ReadOnly is copied to the popup's Enabled here and when the popup is created.
+                if (_ucPopup != null)
+                    _ucPopup.Enabled = !_readOnly;
                 BtnVisible = !_readOnly;
             }
         }
@@ -105,6 +108,9 @@ namespace Selvetix.PearlTodo.WinUI.Controls
                     Close();
                     break;
                 case Keys.Delete:
+                    // Like the clear button, Delete is hidden from a read-only control.
+                    if (_readOnly)
+                        break;
                     RecuRule = null;
                     // After the rule is cleared, focus moves to the next control, as it does after
                     // a popup choice.
