@@ -127,6 +127,10 @@ namespace Selvetix.PearlTodo.Tests
             Tag sub = Add("子", b);
             Event ev = AddEvent("开会");
             Assert.Equal(1, new TagSys().EventAddTag(ev, b, true));
+            // A task on both merged tags keeps one link and is counted once.
+            Event both = AddEvent("周报");
+            Assert.Equal(1, new TagSys().EventAddTag(both, a, true));
+            Assert.Equal(1, new TagSys().EventAddTag(both, b, true));
             using (var f = new Form())
             {
                 UcTagList ls = Show(f);
@@ -148,13 +152,14 @@ namespace Selvetix.PearlTodo.Tests
                 Assert.Equal(0L, Db("select count(*) from tbTag where UId=@p0", b.UId));
                 Assert.Equal(a.UId, Db("select TagId from tbEvent_Tag where TagId<>'Inbox' and EventId=@p0", ev.UId));
                 Assert.Equal(a.UId, Db("select ParentId from tbTag where UId=@p0", sub.UId));
-                Assert.Equal(1L, Db("select EventSum from tbTag where UId=@p0", a.UId));
-                Assert.Equal("Inbox(1),GTD(0),事业(0)[项目C(1)[子(0)]]", Text(Tree(ls).Nodes));
+                Assert.Equal(1L, Db("select count(*) from tbEvent_Tag where TagId<>'Inbox' and EventId=@p0", both.UId));
+                Assert.Equal(2L, Db("select EventSum from tbTag where UId=@p0", a.UId));
+                Assert.Equal("Inbox(2),GTD(0),事业(0)[项目C(2)[子(0)]]", Text(Tree(ls).Nodes));
 
                 // Fixed tags keep their name, and the node gets its count back.
                 rename(TagSys.GetFromCache("Inbox"), "收件箱");
                 Assert.Equal("Inbox", Db("select Name from tbTag where UId=@p0", "Inbox"));
-                Assert.Equal("Inbox(1)", Node(ls, TagSys.GetFromCache("Inbox")).Text);
+                Assert.Equal("Inbox(2)", Node(ls, TagSys.GetFromCache("Inbox")).Text);
             }
         }
 

@@ -3,9 +3,9 @@
  * strings and passing them to DAHelper. Public methods either run one update statement or gather
  * several statements and run them together through DAHelper.ExecTranBySql, reporting success only
  * when that call returns 1. The internal Get...Sql methods return statement lists without running
- * them, so another caller can fold tag changes into its own transaction. EventSum is kept in two
- * ways: written as a given absolute value, shifted by one per call, or recomputed from scratch by
- * ReSetTagEventSum.
+ * them, so another caller can fold tag changes into its own transaction. EventSum is kept in three
+ * ways: written as a given absolute value, shifted by one per call, or recomputed from the links by
+ * ReSetTagEventSum, and by MargeTag for the merge's target.
  */
 using System;
 using System.Collections.Generic;
@@ -372,13 +372,16 @@ namespace Selvetix.PearlTodo.DBAccess
             }
             IList<string> sqls = new List<string>();
 
-            // Children of the source are re-parented first so none point at the row deleted last.
-            sqls.Add("update tbTag set ParentId=" + DAHelper.Q(tagTo.UId) + " where ParentId=" + DAHelper.Q(tag.UId) + ";");
-            // Task links move to the target, so each task keeps its tag under the target's id.
+            // Children of the source are re-parented first so none point at the row deleted last;
+            // a target that is itself a child of the source takes the source's parent instead.
+            sqls.Add("update tbTag set ParentId=case when UId=" + DAHelper.Q(tagTo.UId) + " then (select ParentId from tbTag where UId=" + DAHelper.Q(tag.UId) + ") else " + DAHelper.Q(tagTo.UId) + " end where ParentId=" + DAHelper.Q(tag.UId) + ";");
+            // Task links move to the target, so each task keeps its tag under the target's id; a
+            // task linked to both keeps a single link row.
             sqls.Add("update tbEvent_Tag set TagId=" + DAHelper.Q(tagTo.UId) + " where TagId=" + DAHelper.Q(tag.UId) + ";");
-            // The source's count is added to the target's, e.g. 2 and 5 give 7; no task is counted
-            // twice by this step.
-            sqls.Add("update tbTag set EventSum=EventSum+" + tag.EventSum.ToString() + " where UId=" + DAHelper.Q(tagTo.UId) + ";");
+            sqls.Add("delete from tbEvent_Tag where rowid not in (select min(rowid) from tbEvent_Tag group by EventId,TagId);");
+            // The target's count is taken again from its links as ReSetTagEventSum counts them, so a
+            // task linked to both tags is counted once.
+            sqls.Add("update tbTag set EventSum=(select count(*) from tbEvent_Tag as t inner join tbEvent as e on t.EventId=e.UId where t.TagId=tbTag.UId and e.Status=" + emEventStatus.todo.ToString("D") + " and e.IsDel=0 and e.RId='') where UId=" + DAHelper.Q(tagTo.UId) + ";");
             // The source row is deleted only after all references to it have been moved.
             sqls.Add("delete from tbTag where UId=" + DAHelper.Q(tag.UId)+";");
 
