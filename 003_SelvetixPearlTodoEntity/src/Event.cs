@@ -184,7 +184,7 @@ namespace Selvetix.PearlTodo.Entity {
 
         public string ToICalString() {
             StringBuilder sd = new StringBuilder();
-            foreach (Alarm alarm in _alarmList) {
+            foreach (Alarm alarm in _alarmList ?? Enumerable.Empty<Alarm>()) {
                 sd.Append(alarm.ToICalString());
             }
 

@@ -168,16 +168,16 @@ namespace Selvetix.PearlTodo.Entity {
         }
 
         /// <summary>
-        /// Name is reassigned through the filtering setter, which leaves an already filtered name
-        /// unchanged. ChildTags is copied from the field, so a clone of a tag whose list was never
-        /// created gets its own list on first read. An existing list is shared between the original
-        /// and the clone.
+        /// Name is copied as stored, past the filtering setter, so a tag whose Name was never set
+        /// clones with a null name. ChildTags is copied from the field, so a clone of a tag whose
+        /// list was never created gets its own list on first read. An existing list is shared
+        /// between the original and the clone.
         /// </summary>
         public Tag Clone() {
             Tag td = new Tag();
             td.Aider = _aider;
             td.UId = _uid;
-            td.Name = _name;
+            td._name = _name;
             td.Created = _created;
             td.EventSum = _eventSum;
             td.Img = _img;
