@@ -55,6 +55,14 @@ namespace Selvetix.PearlTodo.Tests
                 Shows("Alpha");
                 var mth = (EventMonthCaledar)Field<object>(screen, "mth");
                 Assert.Equal(DateTime.Today, mth.BoldedDates.Min());
+                // The refresh an edit queues finds the calendar gone when its form closed meanwhile.
+                var gone = new EventMonthCaledar();
+                using (var f = new Form()) { f.Controls.Add(gone); f.Show(); }
+                Exception err = null;
+                var pool = new System.Threading.Thread(() => { try { typeof(EventMonthCaledar).GetMethod("DoEventAfter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new[] { typeof(object) }, null).Invoke(gone, new object[] { null }); } catch (Exception ex) { err = ex; } });
+                pool.Start();
+                pool.Join();
+                Assert.Null(err);
                 mth.SetSelectionRange(DateTime.Today.AddDays(3), DateTime.Today.AddDays(3));
                 Shows("Gamma", "Beta");
 

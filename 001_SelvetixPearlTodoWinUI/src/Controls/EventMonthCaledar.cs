@@ -113,9 +113,10 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 		private void DoEventAfter(Object obj)
 		{
 			// Runs on a thread-pool thread, so this delay never blocks the UI before the refresh
-			// is marshalled over.
+			// is marshalled over; a calendar whose form closed meanwhile is left alone.
 			Thread.Sleep(200);
-			this.DoEventAfter();
+			if (!this.IsDisposed)
+				this.DoEventAfter();
 		}
 		private delegate void dgDoEventAfter();
 		/// <summary>
