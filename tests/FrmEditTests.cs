@@ -66,6 +66,39 @@ namespace Selvetix.PearlTodo.Tests
         }
 
         [Fact]
+        public void StartTypedAndSteppedByKeysIsSavedAsShown()
+        {
+            TestDb.Fresh();
+            AddLine("Buy milk");
+            Event ev = new EventSys().GetBySearch("Buy milk", emEventStatus.all, false).Single();
+            Action<TextDateTime, int, object> key = (box, at, k) =>
+            {
+                box.SelectionStart = at;
+                if (k is char) Call(box, "OnKeyPress", new KeyPressEventArgs((char)k)); else Call(box, "OnKeyDown", new KeyEventArgs((Keys)k));
+            };
+
+            Edit(ev, emEventDoRange.all, uc =>
+            {
+                TextDateTime box = Field<MyDateTimePicker>(uc, "dtpStart").txtDate;
+                box.Focus();
+                // A month half typed outlives a read of the value; a year half typed is completed
+                // from this decade on leaving.
+                box.Value = new DateTime(2027, 3, 5, 9, 0, 0);
+                key(box, 5, '0');
+                Assert.Null(box.Value);
+                key(box, 5, '4');
+                key(box, 0, '7');
+                Call(box, "OnLeave", EventArgs.Empty);
+                Assert.Equal(new DateTime(DateTime.Now.Year / 10 * 10 + 7, 4, 5, 9, 0, 0), box.Value);
+                // A month stepped from March 31 ends on April 30.
+                box.Value = new DateTime(2027, 3, 31, 9, 0, 0);
+                key(box, 5, Keys.Up);
+            });
+
+            Assert.Equal(new DateTime(2027, 4, 30, 9, 0, 0), new EventSys().Get(ev).DTStart);
+        }
+
+        [Fact]
         public void InvalidInputKeepsWindowOpenAndSavesNothing()
         {
             TestDb.Fresh();

@@ -57,7 +57,8 @@ namespace Selvetix.PearlTodo.WinUI.Controls
         public DateTime? Value
         {
             // Reparses the text on every read rather than trusting _value, so edits made through
-            // dateArr (typing, wheel, Home/End) show up here; empty or blank text gives null.
+            // dateArr (typing, wheel, Home/End) show up here; empty, blank or unparsable text gives
+            // null and is left as it is.
             get
             {
                 if (this.Text.Trim() == string.Empty)
@@ -68,15 +69,15 @@ namespace Selvetix.PearlTodo.WinUI.Controls
                     if (DateTime.TryParse(this.Text.Trim(), out dtTemp))
                         _value = dtTemp;
                     else
-                        Value = null;
+                        _value = null;
                 }
                 return _value;
             }
             set
             {
-                // An equal value returns early, so no ValueChanged is raised and the text is not
-                // reformatted.
-                if (_value == value)
+                // An equal value that the text already shows returns early, so no ValueChanged is
+                // raised and the text is not reformatted.
+                if (_value == value && this.Text == (value == null ? "" : value.Value.ToString(dateFormatStr)))
                     return;
 
                 if (value == null && !allowNull) value = DateTime.Now;
@@ -483,10 +484,12 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 
         protected override void OnLeave(EventArgs e)
         {
-            // Leaving commits the text through the Value setter, which clamps and reformats it and
-            // may raise ValueChanged; text that does not parse becomes null, or the current time
-            // when nulls are not allowed.
+            // Leaving completes partly typed fields and commits the text through the Value setter,
+            // which clamps and reformats it and may raise ValueChanged; text that does not parse
+            // becomes null, or the current time when nulls are not allowed.
             base.OnLeave(e);
+            if (this.Text.Trim() != string.Empty)
+                SetTextFromDateArrPadLeft();
             DateTime dtTemp;
             if (DateTime.TryParse(this.Text.Trim(), out dtTemp))
                 Value = dtTemp;
@@ -575,7 +578,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
                         temp = minDate.Year;
                     else if (temp < minDate.Year)
                         temp = maxDate.Year;
-                    dateArr[0] = temp.ToString();
+                    dateArr[0] = temp.ToString().PadLeft(4, '0');
                     break;
                 case emCurLocation.month:
                     temp = Int32.Parse(dateArr[1].Trim());
@@ -617,6 +620,9 @@ namespace Selvetix.PearlTodo.WinUI.Controls
                     dateArr[4] = temp.ToString();
                     break;
             }
+            // A day past the end of the new month or year, such as 31 in April, becomes its last day.
+            int dimNew = DateTime.DaysInMonth(Int32.Parse(dateArr[0].Trim()), Int32.Parse(dateArr[1].Trim()));
+            if (Int32.Parse(dateArr[2].Trim()) > dimNew) dateArr[2] = dimNew.ToString();
 
             // Padding restores two-digit fields, so minute 59 stepped up becomes 0 and is shown as
             // "00".
@@ -639,8 +645,8 @@ namespace Selvetix.PearlTodo.WinUI.Controls
                     // Home sets the field to its lowest value and End to its highest, taking the
                     // year from MinDate/MaxDate and the last day from the current year and month
                     // fields.
-                    dateArr[0] = isHome ?
-                        minDate.Year.ToString() : maxDate.Year.ToString();
+                    dateArr[0] = (isHome ?
+                        minDate.Year.ToString() : maxDate.Year.ToString()).PadLeft(4, '0');
                     break;
                 case emCurLocation.month:
                     dateArr[1] = isHome ? "1" : "12";
@@ -656,6 +662,8 @@ namespace Selvetix.PearlTodo.WinUI.Controls
                     dateArr[4] = isHome ? "0" : "59";
                     break;
             }
+            int dimNew = DateTime.DaysInMonth(Int32.Parse(dateArr[0].Trim()), Int32.Parse(dateArr[1].Trim()));
+            if (Int32.Parse(dateArr[2].Trim()) > dimNew) dateArr[2] = dimNew.ToString();
             SetTextFromDateArrPadLeft();
             SetSelection(eclTemp);
             if (ValueChanged != null)
