@@ -74,6 +74,14 @@ namespace Selvetix.PearlTodo.Tests
             Assert.Equal("Read book", stored.Summary);
             Assert.Equal(day, stored.DTStart);
             Assert.Equal(1L, TestDb.Scalar("select count(*) from tbEvent_Tag where TagId=@p0", gtd.UId));
+
+            // A typed start earlier than the window's date takes the hour-long end along.
+            DateTime at = day.AddDays(-1).AddHours(9);
+            box.Text = "Swim &" + at.ToString("yyyy-MM-ddTHH:mm");
+            Key(box, Keys.Return);
+            Event swim = new EventSys().GetBySearch("Swim", emEventStatus.all, false).Single();
+            Assert.Equal(at, swim.DTStart);
+            Assert.Equal(at.AddHours(1), swim.DTEnd);
         }
 
         [Fact]

@@ -176,11 +176,13 @@ namespace Selvetix.PearlTodo.Sys
             {
                 // Expects the format SaveTimeZoneConfig writes, such as "name;+08:00:00": the part
                 // after ';' is split on ':', and its first two pieces become hours and minutes,
-                // with int.Parse accepting the leading sign.
+                // with int.Parse accepting the leading sign, which the minutes take too, so
+                // "-03:30:00" reads back as minus three and a half hours.
                 string[] s = str.Split(';');
                 DateTimeSys.TodoZoneName = s[0];
                 string[] zone = s[1].Split(':');
-                DateTimeSys.TodoUtcOffset = new TimeSpan(int.Parse(zone[0]), int.Parse(zone[1]), 0);
+                int minutes = int.Parse(zone[1]);
+                DateTimeSys.TodoUtcOffset = new TimeSpan(int.Parse(zone[0]), zone[0].StartsWith("-") ? -minutes : minutes, 0);
             }
             catch
             {

@@ -1398,6 +1398,9 @@ namespace Selvetix.PearlTodo.Sys
             bool isCount = r.Count > 0 ? true : false;
             DateTime endDt = r.UntilDate == null ? GetRecuNoEndTime(ev, 100) : r.UntilDate.Value;
             int cTmp = 0;
+            // A rule without BYMONTH counts from January, so BYDAY=1MO,2TU gives the year's first
+            // Monday and second Tuesday.
+            if (r.ByMonth == null) r.ByMonth = new List<int> { 1 };
 
             //找到第一个大于开始时间的值
 

@@ -115,7 +115,12 @@ namespace Selvetix.PearlTodo.Sys
 
             DateTime dt;
             if (temp[0].Length > 0 && (TryParseTime(temp[0], out dt)))
+            {
+                // A typed start takes the default end along, so it stays one hour later.
+                if (ev.DTEnd != null)
+                    ev.DTEnd = dt.AddHours(1);
                 ev.DTStart = dt;
+            }
 
             if (temp.Length > 1 && temp[1].Length > 0 && TryParseTime(temp[1], out dt))
                 ev.DTEnd = dt;
@@ -204,10 +209,10 @@ namespace Selvetix.PearlTodo.Sys
 
         /// <summary>
         /// Builds an iCalendar RRULE, where a number in the text gives INTERVAL (default 1) and the
-        /// word picks the frequency. For example, "2week" gives FREQ=WEEKLY;BYDAY=&lt;today's two
-        /// letters&gt;;INTERVAL=2;UNTIL=start+2 years. BYDAY, BYMONTH and BYMONTHDAY come from
-        /// today's date, not from DTStart; "work" ignores the number, and an unknown word gives an
-        /// empty rule.
+        /// word picks the frequency. For example, "2week" gives FREQ=WEEKLY;BYDAY=&lt;the start's
+        /// two letters&gt;;INTERVAL=2;UNTIL=start+2 years. BYDAY, BYMONTH and BYMONTHDAY come from
+        /// DTStart, or from today's date when there is no start; "work" ignores the number, and an
+        /// unknown word gives an empty rule.
         /// </summary>
         private string GetParseRecuStr(string s, Event ev)
         {
@@ -222,7 +227,8 @@ namespace Selvetix.PearlTodo.Sys
             // The word must follow the number: "week2" has no word boundary after "week", so
             // nothing matches and the default case returns "".
             m = Regex.Match(s, @"\D+\b", RegexOptions.IgnoreCase);
-            DateTime until = ev.DTStart ?? System.DateTime.Now;
+            DateTime start = ev.DTStart ?? System.DateTime.Now;
+            DateTime until = start;
 
             switch (m.Value)
             {
@@ -237,17 +243,17 @@ namespace Selvetix.PearlTodo.Sys
                     break;
 
                 case "week":
-                    reStr += "WEEKLY;BYDAY=" + System.DateTime.Now.DayOfWeek.ToString().Substring(0, 2).ToUpper() + ";INTERVAL=" + d;
+                    reStr += "WEEKLY;BYDAY=" + start.DayOfWeek.ToString().Substring(0, 2).ToUpper() + ";INTERVAL=" + d;
                     until = until.AddYears(2);
                     break;
 
                 case "month":
-                    reStr += "MONTHLY;BYMONTHDAY=" + System.DateTime.Now.Day + ";INTERVAL=" + d;
+                    reStr += "MONTHLY;BYMONTHDAY=" + start.Day + ";INTERVAL=" + d;
                     until = until.AddYears(3);
                     break;
 
                 case "year":
-                    reStr += "YEARLY;BYMONTH=" + System.DateTime.Now.Month + ";BYMONTHDAY=" + System.DateTime.Now.Day + ";INTERVAL=" + d;
+                    reStr += "YEARLY;BYMONTH=" + start.Month + ";BYMONTHDAY=" + start.Day + ";INTERVAL=" + d;
                     until = until.AddYears(100);
                     break;
 
