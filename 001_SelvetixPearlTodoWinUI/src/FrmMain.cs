@@ -499,8 +499,8 @@ namespace Selvetix.PearlTodo.WinUI
             }
             catch
             {
-                this.Location = new System.Drawing.Point((ret.Width - this.Width) / 2, (ret.Height - this.Height) / 2);
                 this.Size = new System.Drawing.Size(1000, 550);
+                this.Location = new System.Drawing.Point((ret.Width - this.Width) / 2, (ret.Height - this.Height) / 2);
             }
         }
         

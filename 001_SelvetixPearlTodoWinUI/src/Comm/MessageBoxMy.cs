@@ -1,8 +1,9 @@
 /*
  * WinMsg shows the standard MessageBox with an OK button only. Every MsgBoxMy overload builds a
- * FrmMessage, shows it modally over the given owner and returns its DialogResult. The overloads
- * differ only in which FrmMessage arguments the caller supplies, and any left out fall back to the
- * title 提醒, the captions 确 定 and 取 消, the Info icon and true for the default-OK flag.
+ * FrmMessage, shows it modally over the given owner, disposes it and returns its DialogResult. The
+ * overloads differ only in which FrmMessage arguments the caller supplies, and any left out fall
+ * back to the title 提醒, the captions 确 定 and 取 消, the Info icon and true for the default-OK
+ * flag.
  */
 using Selvetix.PearlTodo.WinUI.Controls;
 using System.Windows.Forms;
@@ -32,7 +33,7 @@ namespace Selvetix.PearlTodo.WinUI.Comm
         {
             // Shortest form: only the message varies and every other argument takes its default.
             FrmMessage frmMsg = new FrmMessage(msg, "提醒", "确 定", "取 消", emMsgIcon.Info, true);
-            return frmMsg.ShowDialog(frm);
+            using (frmMsg) return frmMsg.ShowDialog(frm);
         }
 
         /// <summary>
@@ -46,7 +47,7 @@ namespace Selvetix.PearlTodo.WinUI.Comm
             // Same as the message-only overload, except that the caller chooses the default-OK
             // flag, which is passed through unchanged.
             FrmMessage frmMsg = new FrmMessage(msg, "提醒", "确 定", "取 消", emMsgIcon.Info, isOkDef);
-            return frmMsg.ShowDialog(frm);
+            using (frmMsg) return frmMsg.ShowDialog(frm);
         }
 
         /// <summary>
@@ -60,7 +61,7 @@ namespace Selvetix.PearlTodo.WinUI.Comm
             // The caller supplies the title, while the icon and the default-OK flag stay at Info
             // and true.
             FrmMessage frmMsg = new FrmMessage(msg, title, "确 定", "取 消", emMsgIcon.Info, true);
-            return frmMsg.ShowDialog(frm);
+            using (frmMsg) return frmMsg.ShowDialog(frm);
         }
 
         /// <summary>
@@ -73,7 +74,7 @@ namespace Selvetix.PearlTodo.WinUI.Comm
         public static DialogResult MsgBoxMy(IWin32Window frm, string msg, string title, MessageBoxMy.emMsgIcon icon)
         {
             FrmMessage frmMsg = new FrmMessage(msg, title, "确 定", "取 消", icon, true);
-            return frmMsg.ShowDialog(frm);
+            using (frmMsg) return frmMsg.ShowDialog(frm);
         }
 
         /// <summary>
@@ -89,7 +90,7 @@ namespace Selvetix.PearlTodo.WinUI.Comm
             // The caller chooses the title, icon and default-OK flag, and only the button captions
             // stay fixed.
             FrmMessage frmMsg = new FrmMessage(msg, title, "确 定", "取 消", icon, isOkDef);
-            return frmMsg.ShowDialog(frm);
+            using (frmMsg) return frmMsg.ShowDialog(frm);
         }
         /// <summary>
         /// 消息框
@@ -103,7 +104,7 @@ namespace Selvetix.PearlTodo.WinUI.Comm
             // Custom button captions, for example 是 and 否 in place of 确 定 and 取 消, with the
             // default-OK flag left true.
             FrmMessage frmMsg = new FrmMessage(msg, title, okBtnTxt, noBtnTxt, icon, true);
-            return frmMsg.ShowDialog(frm);
+            using (frmMsg) return frmMsg.ShowDialog(frm);
         }
 
         /// <summary>
@@ -118,7 +119,7 @@ namespace Selvetix.PearlTodo.WinUI.Comm
         {
             // The most general overload: every FrmMessage argument comes from the caller.
             FrmMessage frmMsg = new FrmMessage(msg, title, okBtnTxt, noBtnTxt, icon, isOkDef);
-            return frmMsg.ShowDialog(frm);
+            using (frmMsg) return frmMsg.ShowDialog(frm);
         }
 
         /// <summary>

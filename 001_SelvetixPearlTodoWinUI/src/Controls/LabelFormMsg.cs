@@ -32,13 +32,16 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 			set
 			{
 				this._disSec = value;
+				if (this._timer != null)
+					this._timer.Interval = value * 1000;
 			}
 		}
 		/// <summary>
-		/// Read only in the constructor, so the timer always uses the value held at construction: 3
+		/// The timer starts with this value and DisSec set later restarts it with the new one: 3
 		/// gives a 3000 ms delay.
 		/// </summary>
 		private int _disSec = 3;
+		private System.Timers.Timer _timer;
 		/// <summary>
 		/// 构造函数 
 		/// </summary>
@@ -70,7 +73,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 			this.Location = p;
 			this.BringToFront();
 
-			System.Timers.Timer t = new System.Timers.Timer(this._disSec * 1000);
+			System.Timers.Timer t = this._timer = new System.Timers.Timer(this._disSec * 1000);
 			t.AutoReset = false;
 			t.Elapsed += new ElapsedEventHandler(this.OnMsgTimedEvent);
 			t.Start();
@@ -83,6 +86,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 		/// </summary>
 		private void OnMsgTimedEvent(object source, ElapsedEventArgs e)
 		{
+			((System.Timers.Timer)source).Dispose();
 			try
 			{
 				this.HideThis();

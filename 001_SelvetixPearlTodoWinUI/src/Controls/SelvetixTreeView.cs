@@ -61,9 +61,11 @@ namespace Selvetix.PearlTodo.WinUI.Controls
         protected override void OnMouseLeave(EventArgs e)
         {
             base.OnMouseLeave(e);
-            // Only the color is reset when the mouse leaves.
+            // The color is reset and the node forgotten when the mouse leaves, so coming back onto
+            // the same node highlights it again.
             if (_enNode != null)
                 _enNode.BackColor = Color.Transparent;
+            _enNode = null;
         }
 
         protected override void OnNodeMouseClick(TreeNodeMouseClickEventArgs e)

@@ -58,8 +58,11 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             set
             {
                 // Clear raises ControlRemoved, so the removal handler runs before the new editors
-                // are added.
+                // are added; the old editors are disposed.
+                Control[] old = new Control[flowPlan.Controls.Count];
+                flowPlan.Controls.CopyTo(old, 0);
                 flowPlan.Controls.Clear();
+                foreach (Control c in old) c.Dispose();
                 if (value == null)
                 {
                     return;
@@ -85,7 +88,10 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 
         private void btnClear_Click(object sender, EventArgs e)
         {
+            Control[] old = new Control[flowPlan.Controls.Count];
+            flowPlan.Controls.CopyTo(old, 0);
             flowPlan.Controls.Clear();
+            foreach (Control c in old) c.Dispose();
             // Reuses the confirm path, so clearing also raises SetComplete, with the panel now
             // empty.
             this.btnOk_Click(sender, e);

@@ -121,13 +121,13 @@ namespace Selvetix.PearlTodo.WinUI.Controls
                 e.SuppressKeyPress = true;
                 return;
             }
-            // Only these keys get past the nested range checks: number-row 1–5, numpad 1–5, Home
-            // through the arrow keys, the numpad operator keys and Enter.
+            // Only these keys get past the nested range checks: number-row 1–5, numpad 1–5, End,
+            // Home and the arrow keys, the numpad operator keys and Enter.
             if (e.KeyCode < Keys.D1 || e.KeyCode > Keys.D5)
             {
                 if (e.KeyCode < Keys.NumPad1 || e.KeyCode > Keys.NumPad5)
                 {
-                    if (e.KeyCode < Keys.Home || e.KeyCode > Keys.Down)
+                    if (e.KeyCode < Keys.End || e.KeyCode > Keys.Down)
                     {
                         if (e.KeyCode < Keys.Add || e.KeyCode > Keys.Divide)
                         {

@@ -265,6 +265,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 			}
 			Graphics g=lblMain.CreateGraphics();
 			SizeF size=g.MeasureString(_tagName, lblMain.Font);
+			g.Dispose();
 			// Width is the text width plus 25, capped at 140: a 60.4-pixel tag gives 85, and a
 			// 130-pixel tag gives 140.
 			int w=(int)size.Width+25;

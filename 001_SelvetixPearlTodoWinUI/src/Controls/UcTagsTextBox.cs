@@ -109,8 +109,11 @@ namespace Selvetix.PearlTodo.WinUI.Controls
                 
                 flowPlan.SuspendLayout();
                 // Clear raises ControlRemoved for each box, and isSet keeps that handler from
-                // reacting.
+                // reacting; the old boxes are disposed.
+                Control[] old = new Control[flowPlan.Controls.Count];
+                flowPlan.Controls.CopyTo(old, 0);
                 flowPlan.Controls.Clear();
+                foreach (Control c in old) c.Dispose();
                 
                 if (value != null)
                 {
@@ -160,7 +163,9 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             }
             else
             {
-                this.AddUcEdit(string.Empty).Focus();
+                // A blank box already at the end takes the focus instead of a new one.
+                var last = (UcTagTextBox)flowPlan.Controls[flowPlan.Controls.Count - 1];
+                (last.TagName == string.Empty ? last : this.AddUcEdit(string.Empty)).Focus();
             }
         }
 

@@ -243,7 +243,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             {
                 hit = 4;
             }
-            else if (e.X > Width - 10 & e.Y > Height - 20)
+            else if (e.X > Width - 20 & e.Y > Height - 20)
             {
                 hit = 8;
             }
