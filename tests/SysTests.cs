@@ -74,6 +74,7 @@ namespace Selvetix.PearlTodo.Tests
             var days = EventSys.GetByDate(start, start.AddYears(6), emEventStatus.todo).Where(e => e.Summary == "Board").Select(e => e.DTStart.Value).OrderBy(d => d).ToList();
             Assert.Equal(new[] { 0, 0, 2, 2, 4, 4 }, days.Select(d => d.Year - start.Year));
             Assert.All(days, d => Assert.Equal(1, d.Month));
+            Assert.All(days, d => Assert.Equal(d.DayOfWeek == DayOfWeek.Monday ? 1 : 2, (d.Day + 6) / 7));
             Assert.Equal(new[] { DayOfWeek.Monday, DayOfWeek.Tuesday }, days.Select(d => d.DayOfWeek).Distinct().OrderBy(d => d).ToArray());
         }
     }

@@ -74,19 +74,20 @@ namespace Selvetix.PearlTodo.Entity {
                 //本月第一天
                 dt = d.DayOfWeek == DayOfWeek.Sunday ? d : d.AddDays(-(int)d.DayOfWeek);
                 dt = dt.AddDays((week - 1) * 7 + Convert.ToInt32(day));
-                // A result that lands outside d's month is moved forward one week.
-                return (dt.Month == d.Month) ? dt : dt.AddDays(7);
+                // When the weekday of the first week lands before d's month, every week is moved
+                // forward one week: 2027-01-01 is a Friday, so week 2 and Tuesday give 2027-01-12.
+                return (dt.AddDays(-(week - 1) * 7).Month == d.Month) ? dt : dt.AddDays(7);
             } else {
                 // A negative week counts back from the next month: it takes the Sunday strictly
                 // before that month's date, then adds (week + 1) weeks and the weekday. Example: d
                 // = 2016-02-01, week -1, Friday: 2016-03-01 leads to Sunday 2016-02-28, and adding
-                // 5 days gives 2016-03-04. That is outside February, so one week is taken off,
-                // giving 2016-02-26.
+                // 5 days gives 2016-03-04. The last week's weekday is outside February, so every
+                // week is taken back one week, giving 2016-02-26.
                 d = d.AddMonths(1);
                 //本月最后一天
                 DateTime dt1 = d.DayOfWeek == DayOfWeek.Sunday ? d.AddDays(-7) : d.AddDays(-Convert.ToInt32(d.DayOfWeek));
                 dt = dt1.AddDays((week + 1) * 7 + Convert.ToInt32(day));
-                return (dt.Month == d.AddMonths(-1).Month) ? dt : dt.AddDays(-7);
+                return (dt.AddDays(-(week + 1) * 7).Month == d.AddMonths(-1).Month) ? dt : dt.AddDays(-7);
             }
         }
 
