@@ -46,6 +46,18 @@ namespace Selvetix.PearlTodo.WinUI.Comm
         #endregion
 
 
+        /// <summary>
+        /// Clears the collection, which raises ControlRemoved for each control, and disposes what
+        /// it held.
+        /// </summary>
+        internal static void ClearAndDispose(Control.ControlCollection cs)
+        {
+            Control[] old = new Control[cs.Count];
+            cs.CopyTo(old, 0);
+            cs.Clear();
+            foreach (Control c in old) c.Dispose();
+        }
+
         internal static void ToNextControl(Control c, bool isNoTabStopFocus)
         {
             Control currFrm = c.FindForm();

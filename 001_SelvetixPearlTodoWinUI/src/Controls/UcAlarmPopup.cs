@@ -12,6 +12,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Selvetix.PearlTodo.Entity;
+using Selvetix.PearlTodo.WinUI.Comm;
 
 namespace Selvetix.PearlTodo.WinUI.Controls
 {
@@ -59,10 +60,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             {
                 // Clear raises ControlRemoved, so the removal handler runs before the new editors
                 // are added; the old editors are disposed.
-                Control[] old = new Control[flowPlan.Controls.Count];
-                flowPlan.Controls.CopyTo(old, 0);
-                flowPlan.Controls.Clear();
-                foreach (Control c in old) c.Dispose();
+                Common.ClearAndDispose(flowPlan.Controls);
                 if (value == null)
                 {
                     return;
@@ -88,10 +86,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 
         private void btnClear_Click(object sender, EventArgs e)
         {
-            Control[] old = new Control[flowPlan.Controls.Count];
-            flowPlan.Controls.CopyTo(old, 0);
-            flowPlan.Controls.Clear();
-            foreach (Control c in old) c.Dispose();
+            Common.ClearAndDispose(flowPlan.Controls);
             // Reuses the confirm path, so clearing also raises SetComplete, with the panel now
             // empty.
             this.btnOk_Click(sender, e);

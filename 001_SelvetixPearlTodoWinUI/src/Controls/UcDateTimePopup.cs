@@ -2,8 +2,8 @@
  * Pairs a month calendar with an hours-and-minutes spinner so a popup can yield one nullable
  * date-time, or set it to the current moment, or clear it. Value takes the day from the calendar
  * and the time from the spinner, and _value is both the cached result and the empty flag, which a
- * day picked in the calendar clears. Calendar and spinner changes raise DateChanged. Picking a day or pressing the now button raises
- * DateSelected, and the clear button raises both events.
+ * day picked in the calendar clears. Calendar and spinner changes raise DateChanged. Picking a day
+ * or pressing the now button raises DateSelected, and the clear button raises both events.
  */
 using System;
 using System.Windows.Forms;

@@ -1,8 +1,8 @@
 /*
  * Hosts the rich-text editor as a local page from the application's htmEdit folder and keeps its
  * HTML in a field. Html, and the page once it has loaded, push that text into the page through the
- * script function setContent. Page script can call the public methods back through window.external, because the
- * control registers itself as ObjectForScripting.
+ * script function setContent. Page script can call the public methods back through
+ * window.external, because the control registers itself as ObjectForScripting.
  */
 namespace Selvetix.PearlTodo.WinUI.Controls
 {

@@ -110,10 +110,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
                 flowPlan.SuspendLayout();
                 // Clear raises ControlRemoved for each box, and isSet keeps that handler from
                 // reacting; the old boxes are disposed.
-                Control[] old = new Control[flowPlan.Controls.Count];
-                flowPlan.Controls.CopyTo(old, 0);
-                flowPlan.Controls.Clear();
-                foreach (Control c in old) c.Dispose();
+                Common.ClearAndDispose(flowPlan.Controls);
                 
                 if (value != null)
                 {

@@ -57,10 +57,7 @@ namespace Selvetix.PearlTodo.WinUI.Events
 
         private void btnClear_Click(object sender, EventArgs e)
         {
-            Control[] old = new Control[flowPlan.Controls.Count];
-            flowPlan.Controls.CopyTo(old, 0);
-            flowPlan.Controls.Clear();
-            foreach (Control c in old) c.Dispose();
+            Common.ClearAndDispose(flowPlan.Controls);
         }
 
         private void btnAdd_Click(object sender, EventArgs e)
