@@ -1,5 +1,5 @@
 /*
- * Declares the tag action kinds; the callback run after a tag action is in SystemManager.Tag.cs.
+ * Declares the tag action kinds; the callback run after a tag action is in TagSys.cs.
  */
 namespace Selvetix.PearlTodo.Sys
 {
