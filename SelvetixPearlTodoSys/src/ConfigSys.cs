@@ -158,8 +158,7 @@ namespace Selvetix.PearlTodo.Sys
         {
             if ((int)d.DayOfWeek < WeekOneDay)
             {
-                DateTime dd = d.AddDays(-(int)d.DayOfWeek + WeekOneDay - 7);
-                return dd.Date;
+                return d.AddDays(-(int)d.DayOfWeek + WeekOneDay - 7).Date;
             }
             return d.AddDays(-(int)d.DayOfWeek + WeekOneDay).Date;
         }

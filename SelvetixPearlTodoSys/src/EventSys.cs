@@ -208,7 +208,7 @@ namespace Selvetix.PearlTodo.Sys
         }
 
         /// <summary>
-        /// 所有(根据copmtag和有选项状态)
+        /// 所有(根据comptag和有选项状态)
         /// </summary>
         /// <param name="t"></param>
         /// <returns></returns>
@@ -228,9 +228,9 @@ namespace Selvetix.PearlTodo.Sys
             }
             if (t.TagType == emTagType.complex)
             {
-                // ToList materialises the deferred Intersect or Union from GetByCopmTag, so the
+                // ToList materialises the deferred Intersect or Union from GetByCompTag, so the
                 // caller receives a real list.
-                return GetByCopmTag(t, status).ToList();
+                return GetByCompTag(t, status).ToList();
             }
             IList<Event> evList = new EventDAL().GetByTag(t.UId, status);
             int leg = evList.Count;
@@ -295,7 +295,7 @@ namespace Selvetix.PearlTodo.Sys
         /// </summary>
         /// <param name="t"></param>
         /// <returns></returns>
-        public static IEnumerable<Event> GetByCopmTag(Tag t, emEventStatus status)
+        public static IEnumerable<Event> GetByCompTag(Tag t, emEventStatus status)
         {
             // Both part lists are fetched right away, but the Intersect or Union itself is
             // deferred until the returned sequence is enumerated.
@@ -437,7 +437,7 @@ namespace Selvetix.PearlTodo.Sys
             {
                 // Occurrences are regenerated for next (the new series), and for all only when the
                 // time or rule changed. Editing a single occurrence never rebuilds the series.
-                if (t == emEventDoRange.next || (t == emEventDoRange.all && isRecuChange != false))
+                if (t == emEventDoRange.next || (t == emEventDoRange.all && isRecuChange))
                 {
                     ReBuildOneRecuEvent(newEv);
                 }
@@ -657,7 +657,7 @@ namespace Selvetix.PearlTodo.Sys
             if (flag)
             {
                 //add tag
-                Tag tInbox = TagSys.GetFromCache("Inbox");
+                Tag tInbox = TagSys.GetFromCache(TagSys.INBOX_ID);
                 // Inbox membership follows whether the task has a date. Gaining a start removes
                 // the Inbox tag, losing the start adds it back, and moving between two dates
                 // leaves the tags alone. This matches SetEventRule, which puts undated tasks in
@@ -1037,7 +1037,7 @@ namespace Selvetix.PearlTodo.Sys
                 // Inbox is recognised by a UId of "Inbox". When it is absent, the cached Inbox
                 // tag's FullName is parsed into the list, the same path that user-entered tags
                 // take.
-                if (ev.TagList.FirstOrDefault(a => a.UId == "Inbox") != null)
+                if (ev.TagList.FirstOrDefault(a => a.UId == TagSys.INBOX_ID) != null)
                 {
                     return;
                 }
@@ -1048,7 +1048,7 @@ namespace Selvetix.PearlTodo.Sys
             }
 
 
-            Tag t = TagSys.GetFromCache("Inbox");
+            Tag t = TagSys.GetFromCache(TagSys.INBOX_ID);
             // A local variable is needed because C# cannot pass a property by ref.
             IList<Tag> tagLs = ev.TagList;
             TagSys.ParseFullName(t.FullName, ref tagLs);
@@ -1395,7 +1395,7 @@ namespace Selvetix.PearlTodo.Sys
             DateTime newDtTime = start;
             DateTime fytStart = new DateTime(start.Year, 1, 1, start.Hour, start.Minute, start.Second);
             // When Count is above zero it takes precedence, and UntilDate is never consulted.
-            bool isCount = r.Count > 0 ? true : false;
+            bool isCount = r.Count > 0;
             DateTime endDt = r.UntilDate == null ? GetRecuNoEndTime(ev, 100) : r.UntilDate.Value;
             int cTmp = 0;
             // A rule without BYMONTH counts from January, so BYDAY=1MO,2TU gives the year's first
@@ -1600,7 +1600,7 @@ namespace Selvetix.PearlTodo.Sys
             DateTime newDtTime = dtTime;
             //定位到每个月的第一天
             DateTime dyyStart = dtTime.AddDays(-dtTime.Day + 1);
-            bool isCount = r.Count > 0 ? true : false;
+            bool isCount = r.Count > 0;
             // Open-ended monthly rules expand three years past the start. As with yearly rules, a
             // positive Count overrides UntilDate.
             DateTime endDt = r.UntilDate == null ? GetRecuNoEndTime(ev, 3) : r.UntilDate.Value;
@@ -1767,7 +1767,7 @@ namespace Selvetix.PearlTodo.Sys
             // earlier at 10:00. BYDAY=MO maps to anchor plus 1, which is before the start, so it
             // is skipped in the first week.
             DateTime dyzStart = start.AddDays(-(int)start.DayOfWeek);
-            bool isCount = r.Count > 0 ? true : false;
+            bool isCount = r.Count > 0;
             // Open-ended weekly rules expand two years past the start, and a positive Count
             // overrides UntilDate.
             DateTime endDt = r.UntilDate == null ? GetRecuNoEndTime(ev, 2) : r.UntilDate.Value;
@@ -1929,13 +1929,13 @@ namespace Selvetix.PearlTodo.Sys
             // The occurrence id is the start converted to UTC and written as an iCal date-time, so
             // occurrences in a series are keyed by start time. Two candidates with the same start
             // would share a Rid.
-            string Rid = s.ToUtcTime().ToICalString(true);
+            string rid = s.ToUtcTime().ToICalString(true);
             // An occurrence copies only UId, Summary and Priority from the series and always
             // starts uncompleted. Its start and end are still local here; BuildRecuEventOne
             // converts them afterwards.
             Event ev2 = new Event();
             ev2.UId = ev.UId;
-            ev2.Rid = Rid;
+            ev2.Rid = rid;
             ev2.Summary = ev.Summary;
             ev2.DTStart = s;
             ev2.DTEnd = (s + ts);

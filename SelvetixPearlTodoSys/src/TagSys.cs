@@ -157,7 +157,7 @@ namespace Selvetix.PearlTodo.Sys
             _tagAllCache.Name = "root";
             // One DAL call loads the rows for the status value given; the tree is then assembled
             // in memory from ParentId links.
-            IList<Tag> ls = new TagDAL().GetAll((emTagStatus)255);
+            IList<Tag> ls = new TagDAL().GetAll(emTagStatus.all);
             //构建第一级标签
             var lsf = from a in ls
                       where a.ParentId == "0" 
@@ -506,7 +506,7 @@ namespace Selvetix.PearlTodo.Sys
         static int GetCountByComp(Tag t)
         {
             // A null list from EventSys counts as zero.
-            var ls = EventSys.GetByCopmTag(t, emEventStatus.todo);
+            var ls = EventSys.GetByCompTag(t, emEventStatus.todo);
             if (ls != null)
                 return ls.Count();
             return 0;

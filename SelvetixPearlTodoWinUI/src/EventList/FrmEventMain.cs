@@ -39,7 +39,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
                 int i = Settings.Default.StartOne;
                 Settings.Default.StartOne = ++i;
                 Settings.Default.Save();
-                this.tagListUser.SelectedTag = TagSys.GetFromCache("Inbox");
+                this.tagListUser.SelectedTag = TagSys.GetFromCache(TagSys.INBOX_ID);
             }
             else
             {
