@@ -53,13 +53,13 @@ namespace Selvetix.PearlTodo.Tests
                 var screen = (FrmEventMain)WinUIConfig.InnerForm;
                 screen.SetList(TagSys.GetByFullName("work", TagSys.TagAllCache).UId, emEventDisType.Tag);
                 Shows("Alpha");
-                var mth = (EventMonthCaledar)Field<object>(screen, "mth");
+                var mth = (EventMonthCalendar)Field<object>(screen, "mth");
                 Assert.Equal(DateTime.Today, mth.BoldedDates.Min());
                 // The refresh an edit queues finds the calendar gone when its form closed meanwhile.
-                var gone = new EventMonthCaledar();
+                var gone = new EventMonthCalendar();
                 using (var f = new Form()) { f.Controls.Add(gone); f.Show(); }
                 Exception err = null;
-                var pool = new System.Threading.Thread(() => { try { typeof(EventMonthCaledar).GetMethod("DoEventAfter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new[] { typeof(object) }, null).Invoke(gone, new object[] { null }); } catch (Exception ex) { err = ex; } });
+                var pool = new System.Threading.Thread(() => { try { typeof(EventMonthCalendar).GetMethod("DoEventAfter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new[] { typeof(object) }, null).Invoke(gone, new object[] { null }); } catch (Exception ex) { err = ex; } });
                 pool.Start();
                 pool.Join();
                 Assert.Null(err);
@@ -299,7 +299,7 @@ namespace Selvetix.PearlTodo.Tests
                 Assert.Equal("办理中", ((Label)Field<object>(popup, "lblStatus")).Text);
                 Assert.True(((Label)Field<object>(popup, "lblTimeOut")).Visible);
 
-                Call(popup, "btnLev1_Click", Field<object>(popup, "btnlev4"), EventArgs.Empty);
+                Call(popup, "btnLev1_Click", Field<object>(popup, "btnLev4"), EventArgs.Empty);
                 Assert.Equal(4L, Of("First", "Priority"));
                 rest();
                 Click(popup, "tsbtnDel_Click");

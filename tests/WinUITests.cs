@@ -43,11 +43,11 @@ namespace Selvetix.PearlTodo.Tests
         public void HotkeyCallsItsCallbackUntilUnregistered()
         {
             // As FrmMain does: each call makes a new delegate of the same method.
-            Hotkey.HotKeyCallBackHanlder callback = new Hotkey.HotKeyCallBackHanlder(this.OnHotkey);
+            Hotkey.HotKeyCallBackHandler callback = new Hotkey.HotKeyCallBackHandler(this.OnHotkey);
             using (Form f = new Form())
             {
                 Hotkey.Regist(f.Handle, HotkeyModifiers.MOD_ALT | HotkeyModifiers.MOD_CONTROL, Keys.N, callback);
-                var keymap = TestDb.Field<Dictionary<int, Hotkey.HotKeyCallBackHanlder>>(typeof(Hotkey), "_keymap");
+                var keymap = TestDb.Field<Dictionary<int, Hotkey.HotKeyCallBackHandler>>(typeof(Hotkey), "_keymap");
                 int id = 0;
                 foreach (var pair in keymap)
                     if (pair.Value == callback) id = pair.Key;
@@ -58,7 +58,7 @@ namespace Selvetix.PearlTodo.Tests
                 Hotkey.ProcessHotKey(hotkey);
                 Assert.Equal(1, calls);
 
-                Hotkey.UnRegist(f.Handle, new Hotkey.HotKeyCallBackHanlder(this.OnHotkey));
+                Hotkey.UnRegist(f.Handle, new Hotkey.HotKeyCallBackHandler(this.OnHotkey));
                 Hotkey.ProcessHotKey(hotkey);
                 Assert.Equal(1, calls);
             }

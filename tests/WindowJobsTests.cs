@@ -111,7 +111,7 @@ namespace Selvetix.PearlTodo.Tests
             Assert.Equal("call bob", Listed(Field<UcEvList>(WinUIConfig.InnerForm, "ucEvList")).Single().Summary);
 
             // "call" dragged over "buy" (DoDragDrop itself would wait for a real mouse).
-            SetField(main, "_drapToolBtn", call);
+            SetField(main, "_dragToolBtn", call);
             Point p = strip.PointToScreen(strip.Items[2].Bounds.Location + new Size(5, 5));
             Func<int, DragEventArgs> at = keys => new DragEventArgs(null, keys, p.X, p.Y, DragDropEffects.Move, DragDropEffects.Move);
             Call(main, "tsTool_DragOver", strip, at(0));
@@ -128,7 +128,7 @@ namespace Selvetix.PearlTodo.Tests
             Assert.Equal(new[] { "call", "buy", "收集箱" }, Strip(main));
 
             // "call" dragged again, off the strip.
-            SetField(main, "_drapToolBtn", call);
+            SetField(main, "_dragToolBtn", call);
             Call(main, "tsTool_DragLeave", strip, EventArgs.Empty);
             Assert.Equal(new[] { "buy", "收集箱" }, Strip(main));
             Assert.Equal(2, Row("ToolBtn").Split('|').Length);
@@ -142,7 +142,7 @@ namespace Selvetix.PearlTodo.Tests
             CloseDeskWindows();
             AddLine("meeting &2026-12-18T15:00");
             FrmMain main = TestDb.ShowMain();
-            var cal = new EventMonthCaledar();
+            var cal = new EventMonthCalendar();
             main.Controls.Add(cal);
             // Mono has no Startup folder: the autorun entry goes to the user's autostart folder.
             string xdg = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
@@ -280,7 +280,7 @@ namespace Selvetix.PearlTodo.Tests
             string dir = TestDb.Fresh();
             CloseDeskWindows();
             string bakDir = Directory.CreateDirectory(Path.Combine(dir, "bak")).FullName;
-            new WinUIConfig().SaveBakCinfig(bakDir);
+            new WinUIConfig().SaveBakConfig(bakDir);
             for (int i = 1; i <= 3; i++)
             {
                 string old = Path.Combine(bakDir, "PearlTodo2020010" + i + "-0000.todoBak");

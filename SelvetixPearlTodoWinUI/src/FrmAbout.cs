@@ -28,7 +28,7 @@ namespace Selvetix.PearlTodo.WinUI
         private void btnUpdate_Click(object sender, EventArgs e)
         {
             // True makes the updater tell the user when there is no update.
-            new WinUIConfig().RunAutoUpdata(true);
+            new WinUIConfig().RunAutoUpdate(true);
         }
 
         protected override void Dispose(bool disposing)

@@ -264,7 +264,7 @@ namespace Selvetix.PearlTodo.WinUI
             this.txtSearch.Location = new Point(500, 2);
             this.txtSearch.Name = "txtSearch";
             this.txtSearch.Padding = new Padding(1);
-            this.txtSearch.PrompteText = "搜索";
+            this.txtSearch.PromptText = "搜索";
             this.txtSearch.PromptFont = new Font("宋体", 12f, FontStyle.Regular, GraphicsUnit.Pixel);
             this.txtSearch.PromptForeColor = SystemColors.GrayText;
             this.txtSearch.Size = new Size(160, 21);
@@ -477,9 +477,9 @@ namespace Selvetix.PearlTodo.WinUI
                 // Each side under 100 is replaced, so "80,600" gives 500 by 600.
                 this.Size = new System.Drawing.Size(w < 100 ? 500 : w, h < 100 ? 300 : h);
                 //窗体位置：
-                string[] winPiont = appconfig["WinLocation"].Split(',');
-                int x = int.Parse(winPiont[0]);
-                int y = int.Parse(winPiont[1]);
+                string[] winPoint = appconfig["WinLocation"].Split(',');
+                int x = int.Parse(winPoint[0]);
+                int y = int.Parse(winPoint[1]);
                 // A negative y or an x beyond the last screen's right edge minus 5 recenters the
                 // window in the primary working area; for a 1920x1040 area and a 1000x550 window
                 // that is (460, 245).
@@ -768,7 +768,7 @@ namespace Selvetix.PearlTodo.WinUI
         /// <summary>
         /// 设置对应的事务列表
         /// </summary>
-        private void SetEventList(string trem, emEventDisType t)
+        private void SetEventList(string term, emEventDisType t)
         {
             // Only a search keeps the typed text; every other list clears the box so it does not
             // look like a filter.
@@ -779,7 +779,7 @@ namespace Selvetix.PearlTodo.WinUI
             // SetFrm must run first: the cast below expects WinUIConfig.InnerForm to be the
             // FrmEventMain just loaded.
             this.SetFrm(typeof(FrmEventMain).FullName);
-            ((FrmEventMain)WinUIConfig.InnerForm).SetList(trem, t);
+            ((FrmEventMain)WinUIConfig.InnerForm).SetList(term, t);
         }
 
         #region 操作
@@ -900,7 +900,7 @@ namespace Selvetix.PearlTodo.WinUI
                 // time. A window never shown (started with autorun) has not run Load, which opens
                 // the inner screen, so it has no size or place of its own to store.
                 if (WinUIConfig.InnerForm != null)
-                    ui.SaveMainFrmCinfig(this.Size, this.Location, this.WindowState == FormWindowState.Maximized);
+                    ui.SaveMainFrmConfig(this.Size, this.Location, this.WindowState == FormWindowState.Maximized);
 
                 // Any failure while saving is swallowed so hotkeys are still released and the
                 // application still exits.
@@ -957,10 +957,10 @@ namespace Selvetix.PearlTodo.WinUI
                 {
                     return;
                 }
-                this._drapToolBtn = (ToolStripButton)sender;
+                this._dragToolBtn = (ToolStripButton)sender;
                 // Passes the button itself as drag data, which tsTool_DragEnter recognises by its
                 // ToolStripButton type.
-                this.tsTool.DoDragDrop(this._drapToolBtn, DragDropEffects.Move);
+                this.tsTool.DoDragDrop(this._dragToolBtn, DragDropEffects.Move);
             }
         }
 
@@ -969,7 +969,7 @@ namespace Selvetix.PearlTodo.WinUI
         /// The button being placed during a drag: set from MouseMove for an existing shortcut or
         /// built in DragEnter for a dropped tag; null means the drag is rejected.
         /// </summary>
-        private ToolStripButton _drapToolBtn;
+        private ToolStripButton _dragToolBtn;
 
         private void tsTool_DragEnter(object sender, DragEventArgs e)
         {
@@ -985,25 +985,25 @@ namespace Selvetix.PearlTodo.WinUI
                 ConfigSys cfg = new ConfigSys();
                 if (cfg.IsHaveToolBtnOrMinWin(ts, true))
                 {
-                    this._drapToolBtn = null;
+                    this._dragToolBtn = null;
                     e.Effect = DragDropEffects.None;
                 }
                 else
                 {
                     e.Effect = e.AllowedEffect;
-                    this._drapToolBtn = this.BuildToolBtn(ts);
+                    this._dragToolBtn = this.BuildToolBtn(ts);
                 }
                 return;
             }
             else if (e.Data.GetData(typeof(ToolStripButton)) != null)//工具栏按钮拖拽过来
             {
-                // An existing shortcut is accepted; _drapToolBtn was already set when the drag
+                // An existing shortcut is accepted; _dragToolBtn was already set when the drag
                 // began.
                 e.Effect = e.AllowedEffect;
                 return;
             }
             // Anything else, such as text from another program, leaves no shortcut to move.
-            this._drapToolBtn = null;
+            this._dragToolBtn = null;
             e.Effect = DragDropEffects.None;
             return;
         }
@@ -1015,22 +1015,22 @@ namespace Selvetix.PearlTodo.WinUI
         private int _overX;
         private void tsTool_DragOver(object sender, DragEventArgs e)
         {
-            if (this._drapToolBtn == null || Math.Abs(_overX - e.X) < 10)
+            if (this._dragToolBtn == null || Math.Abs(_overX - e.X) < 10)
             {
                 return;
             }
             // Drag coordinates are screen based, so they are converted to strip coordinates before
             // finding the button under the cursor.
             ToolStripButton curBtn = (ToolStripButton)this.tsTool.GetItemAt(this.tsTool.PointToClient(new Point(e.X, e.Y)));
-            if (curBtn == null || curBtn == this._drapToolBtn)
+            if (curBtn == null || curBtn == this._dragToolBtn)
             {
                 return;
             }
             int i = this.tsTool.Items.IndexOf(curBtn);
             // Indexes 0 and 1 map to 2, so a shortcut is never placed before the two fixed
             // buttons.
-            this.tsTool.Items.Insert(i > 1 ? i : 2, this._drapToolBtn);
-            this._drapToolBtn.Select();
+            this.tsTool.Items.Insert(i > 1 ? i : 2, this._dragToolBtn);
+            this._dragToolBtn.Select();
             this._overX = e.X;
         }
         private void tsTool_DragDrop(object sender, DragEventArgs e)
@@ -1048,11 +1048,11 @@ namespace Selvetix.PearlTodo.WinUI
         {
             // Dragging a shortcut off the strip removes it and saves the shorter list, so leaving
             // the strip deletes the shortcut.
-            if (this._drapToolBtn == null)
+            if (this._dragToolBtn == null)
             {
                 return;
             }
-            this.tsTool.Items.Remove(this._drapToolBtn);
+            this.tsTool.Items.Remove(this._dragToolBtn);
             this.SaveToolBtnConfig();
         }
 
@@ -1088,8 +1088,8 @@ namespace Selvetix.PearlTodo.WinUI
                 // tray menu texts; a failed registration is ignored so construction still
                 // finishes.
                 Hotkey.Regist(this.Handle, HotkeyModifiers.MOD_ALT | HotkeyModifiers.MOD_CONTROL,
-                    Keys.N, new Hotkey.HotKeyCallBackHanlder(this.OpenAdd));
-                Hotkey.Regist(this.Handle, HotkeyModifiers.MOD_CONTROL, Keys.D, new Hotkey.HotKeyCallBackHanlder(this.DisMain));
+                    Keys.N, new Hotkey.HotKeyCallBackHandler(this.OpenAdd));
+                Hotkey.Regist(this.Handle, HotkeyModifiers.MOD_CONTROL, Keys.D, new Hotkey.HotKeyCallBackHandler(this.DisMain));
             }
             catch { }
         }
@@ -1097,8 +1097,8 @@ namespace Selvetix.PearlTodo.WinUI
         {
             // Called from Exit before Application.Exit, using the same handle and callbacks as
             // RegHotkey.
-            Hotkey.UnRegist(this.Handle, new Hotkey.HotKeyCallBackHanlder(this.OpenAdd));
-            Hotkey.UnRegist(this.Handle, new Hotkey.HotKeyCallBackHanlder(this.DisMain));
+            Hotkey.UnRegist(this.Handle, new Hotkey.HotKeyCallBackHandler(this.OpenAdd));
+            Hotkey.UnRegist(this.Handle, new Hotkey.HotKeyCallBackHandler(this.DisMain));
         }
 
         protected override void WndProc(ref Message m)

@@ -1,5 +1,5 @@
 /*
- * Stand-in for AutoUpdate.exe, the updater the program starts (WinUIConfig.RunAutoUpdata) two
+ * Stand-in for AutoUpdate.exe, the updater the program starts (WinUIConfig.RunAutoUpdate) two
  * minutes after start when its last check is over ten days old, or from the About box. The real
  * one asks the maker's update server, which can't be had; this one never finds an update. Its only
  * argument is "True" or "False": with True it tells the user that no update is available, with

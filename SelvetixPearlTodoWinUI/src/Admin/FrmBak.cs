@@ -39,7 +39,7 @@ namespace Selvetix.PearlTodo.WinUI.Admin
 		/// <summary>
 		/// Full path of the live database file, set in FrmBak_Load.
 		/// </summary>
-		string _dbPtah;
+		string _dbPath;
 		string _bakPath;//存放备份文件的路径
 
 		/// <summary>
@@ -320,7 +320,7 @@ namespace Selvetix.PearlTodo.WinUI.Admin
 
 		private void FrmBak_Load(object sender, EventArgs e)
 		{
-			_dbPtah=ConfigSys.AppPath+@"\data\PearlTodo.db";	
+			_dbPath=ConfigSys.AppPath+@"\data\PearlTodo.db";	
 			_bakPath=new WinUIConfig().BakPath;
 			// The name has minute resolution (yyyyMMdd-HHmm), so two backups made in the same
 			// minute get the same default name, and the second replaces the first because the copy
@@ -359,7 +359,7 @@ namespace Selvetix.PearlTodo.WinUI.Admin
 			{
 				// The third argument allows overwriting an existing target. Only IOException is
 				// caught here.
-				System.IO.File.Copy(_dbPtah,bakTo,true);				
+				System.IO.File.Copy(_dbPath,bakTo,true);				
 				Common.DisFrmMsg("备份成功",this);
 			}
 			catch (System.IO.IOException ex)
@@ -396,19 +396,19 @@ namespace Selvetix.PearlTodo.WinUI.Admin
 
 			//备份原来的文件
 			string reBakPath=Application.StartupPath +@"\temp\reBakTemp"+System.DateTime.Now.Ticks.ToString()+".bak";
-			File.Copy(_dbPtah,reBakPath,true) ;
+			File.Copy(_dbPath,reBakPath,true) ;
 
 			//恢复
 			try 
 			{
-				File.Copy(reFrom,_dbPtah,true);
+				File.Copy(reFrom,_dbPath,true);
 				ConfigSys cm=new ConfigSys();
 				// By this point the database has already been replaced. A false result puts the
 				// safety copy back and reads it again before showing the message.
 				bool breRead=cm.Init(ConfigSys.AppPath);
 				if(!breRead)
 				{
-					File.Copy(reBakPath,_dbPtah,true);
+					File.Copy(reBakPath,_dbPath,true);
 					cm.Init(ConfigSys.AppPath);
 					Common.DisFrmMsg("恢复失败，请检查恢复文件是否是此软件备份文件！或备份文件已损坏",this);
 					return;

@@ -151,7 +151,7 @@ namespace Selvetix.PearlTodo.WinUI.Admin {
             }
 
             Comm.WinUIConfig winUIConfig = new Comm.WinUIConfig();
-            winUIConfig.SaveBakCinfig(sBakPath);
+            winUIConfig.SaveBakConfig(sBakPath);
             Comm.Common.DisFrmMsg("保存成功", this);
         }
         #endregion
@@ -199,7 +199,7 @@ namespace Selvetix.PearlTodo.WinUI.Admin {
             }
 
             Comm.WinUIConfig winUIConfig = new Comm.WinUIConfig();
-            winUIConfig.SaveIsExitCinfig(this.rbtnExit.Checked);
+            winUIConfig.SaveIsExitConfig(this.rbtnExit.Checked);
             Comm.Common.DisFrmMsg("设置成功", this);
         }
         #endregion

@@ -67,10 +67,10 @@ namespace Selvetix.PearlTodo.WinUI.Alarms
             // priority outside the range from 1 to the image count throws.
             this.picLev.Image = EventHelper.LevelImgLs.Images[_thisEvent.Priority - 1];
             this.lnkEvent.Text = _thisEvent.Summary;
-            this.lblStart.Text = !(_thisEvent.DTStart.HasValue ? true : false)
+            this.lblStart.Text = !_thisEvent.DTStart.HasValue
                 ? ""
                 : "开始:" + _thisEvent.DTStart.ToShortDateTimeStr();
-            this.lblEnd.Text = !(_thisEvent.DTEnd.HasValue ? true : false)
+            this.lblEnd.Text = !_thisEvent.DTEnd.HasValue
                 ? ""
                 : "截止:" + _thisEvent.DTEnd.ToShortDateTimeStr();
             Rectangle bounds = Screen.GetWorkingArea(this);

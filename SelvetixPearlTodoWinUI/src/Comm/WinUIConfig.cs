@@ -67,7 +67,7 @@ namespace Selvetix.PearlTodo.WinUI.Comm
             // period's check.
             SaveAppConfig("SysUpLastDate", DateTime.Now.ToShortDateTimeStr());
 
-            try { RunAutoUpdata(false); }
+            try { RunAutoUpdate(false); }
             catch (Exception ex) { LogSys.WriteLog("SysUpdate error:" + ex.Message); }
         }
 
@@ -80,14 +80,14 @@ namespace Selvetix.PearlTodo.WinUI.Comm
             _sysUpdateTimer.Start();
         }
 
-        public void RunAutoUpdata(bool isDisNoUpMsg)
+        public void RunAutoUpdate(bool isDisNoUpMsg)
         {
             // The flag is passed as its string form, "True" or "False", as the updater's only
             // argument; the timer path always passes false.
             System.Diagnostics.Process.Start(Application.StartupPath + "\\AutoUpdate.exe", isDisNoUpMsg.ToString());
         }
 
-        internal void SaveMainFrmCinfig(Size s, Point location, bool isMax)
+        internal void SaveMainFrmConfig(Size s, Point location, bool isMax)
         {
             // All three keys go through one open-and-save of the config file; a 1024 by 768 window
             // is stored as "1024,768".
@@ -98,12 +98,12 @@ namespace Selvetix.PearlTodo.WinUI.Comm
             SaveAppConfig(nc);
         }
 
-        internal void SaveBakCinfig(string bakPath)
+        internal void SaveBakConfig(string bakPath)
         {
             SaveAppConfig("BakPath", bakPath);
         }
 
-        internal void SaveIsExitCinfig(bool isExit)
+        internal void SaveIsExitConfig(bool isExit)
         {
             SaveAppConfig("IsExit", isExit.ToString());
         }
@@ -129,7 +129,7 @@ namespace Selvetix.PearlTodo.WinUI.Comm
             {
                 string p = System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None).AppSettings.Settings["IsExit"]?.Value;
                 // Blank or missing means false; otherwise only the exact text of bool.TrueString,
-                // "True", counts, which is what SaveIsExitCinfig writes via ToString.
+                // "True", counts, which is what SaveIsExitConfig writes via ToString.
                 if (string.IsNullOrWhiteSpace(p)) return false;
                 return p == bool.TrueString;
             }
@@ -211,7 +211,7 @@ namespace Selvetix.PearlTodo.WinUI.Comm
 
             // The new form is built and shown before the old one is closed, so the panel is never
             // left empty if creation throws.
-            Form newF = CreatForm(frmClassName);
+            Form newF = CreateForm(frmClassName);
             newF.Size = MainForm.panMain.Size;
             // A form must stop being top-level before it can be parented to a control such as
             // panMain.
@@ -231,7 +231,7 @@ namespace Selvetix.PearlTodo.WinUI.Comm
         /// 得到窗体的实例
         /// </summary>
         /// <param name="formType">窗体类名</param>
-        public static Form CreatForm(string formType)
+        public static Form CreateForm(string formType)
         {
             if (string.IsNullOrEmpty(formType)) return null;
             try
@@ -416,7 +416,7 @@ namespace Selvetix.PearlTodo.WinUI.Comm
             int maxH = System.Windows.Forms.SystemInformation.WorkingArea.Height - ts.DeskWinProp.h;
             // Steps down 30 px at a time while another desk window sits at exactly this point,
             // wrapping back to y = 10 once the window would pass the bottom of the work area.
-            while (IsHaveLocationDescWin(ts.DeskWinProp.x, ts.DeskWinProp.y))
+            while (IsHaveLocationDeskWin(ts.DeskWinProp.x, ts.DeskWinProp.y))
             {
                 ts.DeskWinProp.y = ts.DeskWinProp.y + 30;
                 if (ts.DeskWinProp.y > maxH) ts.DeskWinProp.y = 10;//防止工作格子大时超出屏幕
@@ -426,7 +426,7 @@ namespace Selvetix.PearlTodo.WinUI.Comm
         /// <summary>
         /// 判断坐标是否有窗体
         /// </summary>
-        private bool IsHaveLocationDescWin(int x, int y)
+        private bool IsHaveLocationDeskWin(int x, int y)
         {
             foreach (FrmDesk f in DeskFrmLs)
             {

@@ -1,6 +1,6 @@
 /*
  * Hosts one control in a borderless ToolStripDropDown and pops it up just below a reference
- * control, keeping it inside that screen's working area. SetPopuoControl must run before any Show,
+ * control, keeping it inside that screen's working area. SetPopupControl must run before any Show,
  * because Show, OnOpening and OnOpened all read the hosted control. Every Show overload ends in
  * Show(Rectangle,bool). That method sizes the drop-down to the control plus one pixel of padding
  * on each side, works out a position and opens it. OnSizeChanged then stretches the host item to
@@ -139,7 +139,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 			ControlPaint.DrawBorder(e.Graphics, this.ClientRectangle, _borderColor, ButtonBorderStyle.Solid);
 		}
 
-		public void SetPopuoControl(Control control)
+		public void SetPopupControl(Control control)
 		{
 			// Passing the same control again keeps the existing host. A different control gets a
 			// new host item, which replaces the only item.
@@ -194,16 +194,16 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 			// becomes the starting point in screen coordinates, so it can be compared with the
 			// working area.
 			Point loc = _regionControl.PointToScreen(new Point(rect.Left, rect.Bottom));
-			Rectangle wark = Screen.FromControl(_regionControl).WorkingArea;
+			Rectangle workArea = Screen.FromControl(_regionControl).WorkingArea;
 			if (center)
 			{
 				// Centred case, example: with loc.X 100, a rectangle width of 80 and a popup width
-				// of 202, the right edge would be 100+(80+202)/2=241. If that is past wark.Right,
+				// of 202, the right edge would be 100+(80+202)/2=241. If that is past workArea.Right,
 				// the popup is pinned to the right edge. Otherwise X becomes 100-(202-80)/2=39,
 				// and 39+202 is again 241.
-				if (loc.X + (rect.Width + Size.Width) / 2 > wark.Right)
+				if (loc.X + (rect.Width + Size.Width) / 2 > workArea.Right)
 				{
-					loc.X =wark.Right - Size.Width;
+					loc.X =workArea.Right - Size.Width;
 				}
 				else
 				{
@@ -212,14 +212,14 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 			}
 			else
 			{
-				if (loc.X + Size.Width > wark.Left + wark.Width)
+				if (loc.X + Size.Width > workArea.Left + workArea.Width)
 				{
-					loc.X = wark.Left + wark.Width - Size.Width;
+					loc.X = workArea.Left + workArea.Width - Size.Width;
 				}
 			}
 			// If the popup would run below the working area, it moves up by its own height plus
 			// the rectangle height, so its bottom meets the top of the rectangle.
-			if (loc.Y + Size.Height > wark.Top + wark.Height)
+			if (loc.Y + Size.Height > workArea.Top + workArea.Height)
 			{
 				loc.Y = loc.Y - (Size.Height + rect.Height);
 			}

@@ -61,9 +61,9 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             this.btnMain.TabIndex = 1;
             this.btnMain.TabStop = false;
             this.btnMain.Text = "A";
-            this.btnMain.Click += new System.EventHandler(this.picBtn_Click);
-            this.btnMain.MouseLeave += new System.EventHandler(this.picBtn_MouseLeave);
-            this.btnMain.MouseHover += new System.EventHandler(this.picBtn_MouseHover);
+            this.btnMain.Click += new System.EventHandler(this.btnMain_Click);
+            this.btnMain.MouseLeave += new System.EventHandler(this.btnMain_MouseLeave);
+            this.btnMain.MouseHover += new System.EventHandler(this.btnMain_MouseHover);
             // 
             // BtnTextbox
             // 

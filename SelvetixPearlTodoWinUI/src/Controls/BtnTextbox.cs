@@ -71,7 +71,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
         [Description("Btn ForeColor")]
         public Color BtnForeColor { get => btnMain.ForeColor; set => btnMain.ForeColor = value; }
         [Description("textBox promptText")]
-        public string PrompteText { get => txtMain.PromptText; set => txtMain.PromptText = value; }
+        public string PromptText { get => txtMain.PromptText; set => txtMain.PromptText = value; }
         [Description("textBox promptText Font")]
         public Font PromptFont { get => txtMain.PromptFont; set => txtMain.PromptFont = value; }
         [Description("textBox promptText ForeColor")]
@@ -193,18 +193,18 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             SetBtnVis();
         }
 
-        private void picBtn_MouseHover(object sender, System.EventArgs e)
+        private void btnMain_MouseHover(object sender, System.EventArgs e)
         {
             if (_btnHoverImg != null)
                 btnMain.BackgroundImage = _btnHoverImg;
         }
 
-        private void picBtn_MouseLeave(object sender, System.EventArgs e)
+        private void btnMain_MouseLeave(object sender, System.EventArgs e)
         {
             btnMain.BackgroundImage = _btnImg;
         }
 
-        private void picBtn_Click(object sender, System.EventArgs e)
+        private void btnMain_Click(object sender, System.EventArgs e)
         {
             // 当Click事件不为NULL时，触发Click事件
             if (BtnClick != null)

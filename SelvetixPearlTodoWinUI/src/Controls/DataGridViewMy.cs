@@ -19,9 +19,9 @@ namespace Selvetix.PearlTodo.WinUI.Controls
     public sealed class DataGridViewMy : DataGridView
     {
         /// <summary>
-        /// One underlined font instance, shared by every cell marked through SetDvCellStyleFinansh.
+        /// One underlined font instance, shared by every cell marked through SetDvCellStyleFinish.
         /// </summary>
-        private readonly Font finanshFont = new Font("宋体", 12, FontStyle.Underline, GraphicsUnit.Pixel);
+        private readonly Font finishFont = new Font("宋体", 12, FontStyle.Underline, GraphicsUnit.Pixel);
 
         public DataGridViewMy()
         {
@@ -119,9 +119,9 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             return sb.ToString();
         }
 
-        public void SetDvCellStyleFinansh(int rowIndex, int cellIndex)
+        public void SetDvCellStyleFinish(int rowIndex, int cellIndex)
         {
-            Rows[rowIndex].Cells[cellIndex].Style.Font = finanshFont;
+            Rows[rowIndex].Cells[cellIndex].Style.Font = finishFont;
             Rows[rowIndex].Cells[cellIndex].Style.ForeColor = SystemColors.GrayText;
         }
 

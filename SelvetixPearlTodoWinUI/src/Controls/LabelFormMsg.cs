@@ -69,8 +69,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 			parent.Controls.Add(this);
 			// Width is read after Add, when AutoSize has sized the label to its text. X is half
 			// the form width minus half the label width, and Y sits 2 px from the top.
-			Point p = new Point(parent.Width / 2 - this.Width / 2, 2);
-			this.Location = p;
+			this.Location = new Point(parent.Width / 2 - this.Width / 2, 2);
 			this.BringToFront();
 
 			System.Timers.Timer t = this._timer = new System.Timers.Timer(this._disSec * 1000);

@@ -139,11 +139,11 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             if (_popup == null )
             {
                 var popup = new UcDateTimePopup();
-                popup.DateChanged += UcDateTimeSelectPopup_DateChanged;
-                popup.DateSelected += new EventHandler(UcDateTimeSelectPopup_DateSelected);
+                popup.DateChanged += popup_DateChanged;
+                popup.DateSelected += new EventHandler(popup_DateSelected);
                 _popup = popup;
                 _host = new AutoPopupControlHost(this);
-                _host.SetPopuoControl(popup);
+                _host.SetPopupControl(popup);
                 _host.Closed += new ToolStripDropDownClosedEventHandler(_host_Closed);
                 _host.AutoClose = true;
                 // The hover colour is copied only once, here, so later changes to BorderColorHover
@@ -162,12 +162,12 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             _popup.Focus();
         }
 
-        void UcDateTimeSelectPopup_DateSelected(object sender, EventArgs e)
+        void popup_DateSelected(object sender, EventArgs e)
         {
             _host.Hide();
         }
 
-        void UcDateTimeSelectPopup_DateChanged(object sender, EventArgs e)
+        void popup_DateChanged(object sender, EventArgs e)
         {
             // Runs on every change in the pop-up, so the box follows the calendar live before any
             // final pick.

@@ -17,10 +17,10 @@ namespace Selvetix.PearlTodo.WinUI.Controls {
             base.WndProc(ref m);
 
             if (base.DesignMode) { return; }
-            if (m.Msg == 0x201) { //当鼠标左键按下的时 
+            if (m.Msg == WinAPI.WM_LBUTTONDOWN) { //当鼠标左键按下的时 
                 // Capture is released first so the following mouse input is not held by the panel.
                 WinAPI.ReleaseCapture();
-                WinAPI.SendMessage(this.FindForm().Handle, 0xA1, 2, 0);
+                WinAPI.SendMessage(this.FindForm().Handle, WinAPI.WM_NCLBUTTONDOWN, WinAPI.HTCAPTION, 0);
             }
         }  
     }

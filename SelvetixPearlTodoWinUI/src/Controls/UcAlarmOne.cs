@@ -148,7 +148,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 
             bool dMode = cbxType.SelectedIndex == 5;
 
-            SetDateModel(dMode);
+            SetDateMode(dMode);
             if (dMode)
             {
                 if (!dtMain.Value.HasValue)
@@ -158,7 +158,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 
         }
 
-        private void SetDateModel(bool isDateMode)
+        private void SetDateMode(bool isDateMode)
         {
             // Returns early when the layout already matches, so switching between relative units
             // does not move or resize anything.

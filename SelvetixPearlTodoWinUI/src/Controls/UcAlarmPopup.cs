@@ -67,10 +67,10 @@ namespace Selvetix.PearlTodo.WinUI.Controls
                 }
 
                 UcAlarmOne uc;
-                foreach (var mm in value)
+                foreach (var alarm in value)
                 {
                     uc = new UcAlarmOne();
-                    uc.Alarm = mm;
+                    uc.Alarm = alarm;
                     flowPlan.Controls.Add(uc);
                 }
 

@@ -68,7 +68,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             this.BtnImg = Properties.Resources.close;
             this.BtnText = "";
             this.Name = "UcAlarmSelect";
-            this.PrompteText = "无提醒";
+            this.PromptText = "无提醒";
             this.Size = new System.Drawing.Size(132, 22);
             this.BtnClick += new System.EventHandler(this.btn_Click);
             this.Leave += new EventHandler(UcAlarmSelect_Leave);
@@ -119,7 +119,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
                 _ucPopup = new UcAlarmPopup();
                 _ucPopup.SetComplete += Popup_SetComplete;
                 _host = new AutoPopupControlHost(this);
-                _host.SetPopuoControl(_ucPopup);
+                _host.SetPopupControl(_ucPopup);
                 _host.OpenFocused = true;
                 _host.AutoClose = false;
                 _host.BorderColor = BorderColorHover;

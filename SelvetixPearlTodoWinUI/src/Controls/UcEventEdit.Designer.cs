@@ -33,7 +33,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
         private void InitializeComponent()
         {
             System.Windows.Forms.Label lblTag;
-            System.Windows.Forms.FlowLayoutPanel panProTag;
+            System.Windows.Forms.FlowLayoutPanel panTimes;
             System.Windows.Forms.Panel panStart;
             System.Windows.Forms.Label lblStart;
             System.Windows.Forms.Panel panEnd;
@@ -57,7 +57,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             this.htmDesc = new Selvetix.PearlTodo.WinUI.Controls.UcHtmlEdit();
             this.txtTitle = new Selvetix.PearlTodo.WinUI.Controls.UcEventTextBox();
             lblTag = new System.Windows.Forms.Label();
-            panProTag = new System.Windows.Forms.FlowLayoutPanel();
+            panTimes = new System.Windows.Forms.FlowLayoutPanel();
             panStart = new System.Windows.Forms.Panel();
             lblStart = new System.Windows.Forms.Label();
             panEnd = new System.Windows.Forms.Panel();
@@ -69,7 +69,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             panLev = new System.Windows.Forms.Panel();
             lblLevel = new System.Windows.Forms.Label();
             lblBakKey = new System.Windows.Forms.Label();
-            panProTag.SuspendLayout();
+            panTimes.SuspendLayout();
             panStart.SuspendLayout();
             panEnd.SuspendLayout();
             panAlarm.SuspendLayout();
@@ -88,18 +88,18 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             lblTag.TabIndex = 0;
             lblTag.Text = "标签&T：";
             // 
-            // panProTag
+            // panTimes
             // 
-            panProTag.AutoSize = true;
-            panProTag.Controls.Add(panStart);
-            panProTag.Controls.Add(panEnd);
-            panProTag.Controls.Add(panAlarm);
-            panProTag.Controls.Add(panRepeat);
-            panProTag.Dock = System.Windows.Forms.DockStyle.Top;
-            panProTag.Location = new System.Drawing.Point(0, 47);
-            panProTag.Name = "flowLayoutPanel1";
-            panProTag.Size = new System.Drawing.Size(680, 26);
-            panProTag.TabIndex = 4;
+            panTimes.AutoSize = true;
+            panTimes.Controls.Add(panStart);
+            panTimes.Controls.Add(panEnd);
+            panTimes.Controls.Add(panAlarm);
+            panTimes.Controls.Add(panRepeat);
+            panTimes.Dock = System.Windows.Forms.DockStyle.Top;
+            panTimes.Location = new System.Drawing.Point(0, 47);
+            panTimes.Name = "panTimes";
+            panTimes.Size = new System.Drawing.Size(680, 26);
+            panTimes.TabIndex = 4;
             // 
             // panStart
             // 
@@ -203,7 +203,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             this.alarmEdit.Location = new System.Drawing.Point(43, 4);
             this.alarmEdit.Name = "alarmEdit";
             this.alarmEdit.Padding = new System.Windows.Forms.Padding(1);
-            this.alarmEdit.PrompteText = "无提醒";
+            this.alarmEdit.PromptText = "无提醒";
             this.alarmEdit.PromptFont = new System.Drawing.Font("宋体", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
             this.alarmEdit.PromptForeColor = System.Drawing.SystemColors.GrayText;
             this.alarmEdit.Size = new System.Drawing.Size(75, 18);
@@ -247,7 +247,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             this.repeatEdit.Location = new System.Drawing.Point(39, 4);
             this.repeatEdit.Name = "repeatEdit";
             this.repeatEdit.Padding = new System.Windows.Forms.Padding(1);
-            this.repeatEdit.PrompteText = "一次性";
+            this.repeatEdit.PromptText = "一次性";
             this.repeatEdit.PromptFont = new System.Drawing.Font("宋体", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
             this.repeatEdit.PromptForeColor = System.Drawing.SystemColors.GrayText;
             this.repeatEdit.ReadOnly = false;
@@ -369,7 +369,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             this.txtTitle.Location = new System.Drawing.Point(0, 0);
             this.txtTitle.Name = "txtTitle";
             this.txtTitle.Padding = new System.Windows.Forms.Padding(1);
-            this.txtTitle.PrompteText = "输入事务标题，F5 显示快捷输入说明";
+            this.txtTitle.PromptText = "输入事务标题，F5 显示快捷输入说明";
             this.txtTitle.PromptFont = new System.Drawing.Font("宋体", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
             this.txtTitle.PromptForeColor = System.Drawing.SystemColors.GrayText;
             this.txtTitle.Size = new System.Drawing.Size(680, 22);
@@ -381,7 +381,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             this.BackColor = System.Drawing.Color.Transparent;
             this.Controls.Add(lblBakKey);
             this.Controls.Add(this.htmDesc);
-            this.Controls.Add(panProTag);
+            this.Controls.Add(panTimes);
             this.Controls.Add(this.panProTag);
             this.Controls.Add(this.txtTitle);
             this.Font = new System.Drawing.Font("宋体", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
@@ -389,8 +389,8 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             this.Size = new System.Drawing.Size(680, 314);
             this.Load += new System.EventHandler(this.EventEdit_Load);
             this.SizeChanged += new System.EventHandler(this.UcEventEdit_SizeChanged);
-            panProTag.ResumeLayout(false);
-            panProTag.PerformLayout();
+            panTimes.ResumeLayout(false);
+            panTimes.PerformLayout();
             panStart.ResumeLayout(false);
             panStart.PerformLayout();
             panEnd.ResumeLayout(false);

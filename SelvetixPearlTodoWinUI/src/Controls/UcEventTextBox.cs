@@ -235,7 +235,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
                 _host.BorderColor = BorderColorHover;
             }
             _popup = GetPopup(_markType);
-            _host.SetPopuoControl((Control)_popup);
+            _host.SetPopupControl((Control)_popup);
 
             int si = txtMain.SelectionStart;
             _popup.BindData(EventTextParse.GetKeyStr(txtMain.Text.Substring(0, si), _markType));

@@ -240,7 +240,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             // The height follows the 23-pixel row template. Five rows give 115, one row gives 23,
             // and the cap is 210.
             int height = dvUser.Rows.Count * 23;
-            this.Height = height > 210 ? 210 : height;
+            this.Height = height > Common.POPUP_MAX_HEIGHT ? Common.POPUP_MAX_HEIGHT : height;
         }
 
         #endregion

@@ -161,7 +161,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
                 _ucPopup.SetComplete += Popup_SetComplete;
                 _ucPopup.Enabled = !ReadOnly;
                 _host = new AutoPopupControlHost(this);
-                _host.SetPopuoControl(_ucPopup);
+                _host.SetPopupControl(_ucPopup);
                 _host.OpenFocused = true;
                 _host.AutoClose = false;
                 _host.BorderColor = BorderColorHover;

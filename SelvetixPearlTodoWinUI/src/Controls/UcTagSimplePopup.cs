@@ -92,7 +92,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             // give 92, while 10 rows give 230, which is cut to 210 and the grid scrolls. No rows
             // give a height of 0.
             int h = dvUser.Rows.Count * 23;
-            this.Height = h > 210 ? 210 : h;
+            this.Height = h > Common.POPUP_MAX_HEIGHT ? Common.POPUP_MAX_HEIGHT : h;
 
         }
 

@@ -77,7 +77,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 			this.btnMain.Size = new System.Drawing.Size(12, 17);
 			this.btnMain.TabIndex = 0;
 			this.btnMain.Visible = false;
-			this.btnMain.Click += new System.EventHandler(this.picBtn_Click);
+			this.btnMain.Click += new System.EventHandler(this.btnMain_Click);
 			this.btnMain.MouseLeave += new System.EventHandler(this.Set_MouseLeave);
 			// 
 			// UcTagTextBox

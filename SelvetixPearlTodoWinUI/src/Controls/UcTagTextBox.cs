@@ -100,7 +100,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 			}
 			btnMain.Visible = RectangleToScreen(ClientRectangle).Contains(Cursor.Position);
 		}
-		private void picBtn_Click(object sender, EventArgs e)
+		private void btnMain_Click(object sender, EventArgs e)
 		{
 			// Removing the control from its parent deletes the tag.
 			Parent.Controls.Remove(this);
@@ -114,10 +114,10 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 				// After the base paint, this fills a rounded rectangle with 4-pixel corner arcs
 				// and draws its edge: no edge for an empty text box, silver otherwise, and the
 				// hover colour when focused.
-				using (Graphics g5 = this.CreateGraphics())
+				using (Graphics g = this.CreateGraphics())
 				{
 					int a=4;
-					g5.SmoothingMode = SmoothingMode.AntiAlias;
+					g.SmoothingMode = SmoothingMode.AntiAlias;
 					using (GraphicsPath path=new GraphicsPath())
 					{
 						path.AddArc(0,0,a,a,180,90);
@@ -125,14 +125,14 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 						path.AddArc(this.Width-a-1,this.Height-a-1,a,a,0,90);
 						path.AddArc(0,this.Height-a-1,a,a,90,90);
 						path.CloseFigure();
-						g5.FillPath(Brushes.White, path);
+						g.FillPath(Brushes.White, path);
 						Color c=txtMain.Visible&&txtMain.Text==string.Empty ? Color.Transparent : Color.Silver;
 						if (txtMain.Focused) {
 							c=_borderColorHover;
 						}
 						using (Pen pen=new Pen(c))
 						{
-							g5.DrawPath(pen, path);
+							g.DrawPath(pen, path);
 						}
 					}
 				}
@@ -283,7 +283,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 				this._host.AutoClose = false;
 				this._host.BorderColor=this._borderColorHover;
 				this._tagPopup = new UcTagSimplePopup();
-				this._host.SetPopuoControl((Control)this._tagPopup);
+				this._host.SetPopupControl((Control)this._tagPopup);
 				this._tagPopup.Selected+=new EventHandler(_tagPopup_Selected);
 			}
 			// The caret position is saved and restored around Focus so that typing continues where

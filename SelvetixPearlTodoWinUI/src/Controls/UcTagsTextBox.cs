@@ -137,13 +137,13 @@ namespace Selvetix.PearlTodo.WinUI.Controls
         {
             var ck = new UcTagTextBox();
             ck.TagName = s;
-            ck.SetComplete += this.c_SetComplete;
+            ck.SetComplete += this.tagBox_SetComplete;
             flowPlan.Controls.Add(ck);
             
             return ck;
         }
 
-        private void c_SetComplete(object sender, EventArgs e)
+        private void tagBox_SetComplete(object sender, EventArgs e)
         {
             // Estimates the used row width as each box's width plus 5 for spacing. For example,
             // three 50-wide boxes give 165, and 165 + 100 is more than the default width of 220,

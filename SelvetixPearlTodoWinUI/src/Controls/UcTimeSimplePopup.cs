@@ -127,7 +127,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 			// Rows are 23 pixels high, so 4 rows give 92 and 10 rows give 230, which is capped at
 			// 210 with the rest reached by scrolling.
 			int h=dvUser.Rows.Count * 23;
-			Height =h > 210 ? 210 :h;//每行高度23
+			Height =h > Common.POPUP_MAX_HEIGHT ? Common.POPUP_MAX_HEIGHT :h;//每行高度23
 		}
 		
 		private void dvUser_CellClick(object sender, DataGridViewCellEventArgs e)

@@ -26,7 +26,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             this.btnSkin = new System.Windows.Forms.Button();
             this.btnDel = new System.Windows.Forms.Button();
             this.btnHide = new System.Windows.Forms.Button();
-            this.lblTitle = new Selvetix.PearlTodo.WinUI.Controls.LabalMoveFrm();
+            this.lblTitle = new Selvetix.PearlTodo.WinUI.Controls.LabelMoveFrm();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             panel1 = new System.Windows.Forms.Panel();
             panel1.SuspendLayout();
@@ -86,7 +86,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             this.txtEvent.Location = new System.Drawing.Point(0, 245);
             this.txtEvent.Name = "txtEvent";
             this.txtEvent.Padding = new System.Windows.Forms.Padding(1);
-            this.txtEvent.PrompteText = "添加事务，F5快捷输入帮助";
+            this.txtEvent.PromptText = "添加事务，F5快捷输入帮助";
             this.txtEvent.PromptFont = new System.Drawing.Font("宋体", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
             this.txtEvent.PromptForeColor = System.Drawing.SystemColors.GrayText;
             this.txtEvent.Size = new System.Drawing.Size(226, 23);
@@ -198,7 +198,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         private Selvetix.PearlTodo.WinUI.Controls.UcEventTextBox txtEvent;
         private System.Windows.Forms.Panel panLs;
         private UcEvList ucEventLs;
-        private Selvetix.PearlTodo.WinUI.Controls.LabalMoveFrm lblTitle;
+        private Selvetix.PearlTodo.WinUI.Controls.LabelMoveFrm lblTitle;
         private System.Windows.Forms.Button btnHide;
         private System.Windows.Forms.Button btnSkin;
         private System.Windows.Forms.ToolTip toolTip1;

@@ -90,9 +90,9 @@ namespace Selvetix.PearlTodo.WinUI.EventList
 
         internal void ShowNoActivate()
         {
-            // Show value 4 is the one this method is named for. InitList runs on every call and
-            // rebuilds the filter term each time.
-            WinAPI.ShowWindow(Handle, 4);
+            // SW_SHOWNOACTIVATE is the one this method is named for. InitList runs on every call
+            // and rebuilds the filter term each time.
+            WinAPI.ShowWindow(Handle, WinAPI.SW_SHOWNOACTIVATE);
             // On Windows the call has shown the form; under Mono, user32's stand-in shows nothing.
             if (!Visible) Visible = true;
             InitList();
@@ -116,8 +116,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
                     // Factor holds "start&end". If the '&' part is missing or a date fails to
                     // parse, indexing or DateTime.Parse throws.
                     string[] str = _thisConfig.Factor.Split('&');
-                    DateTime dtb1 = DateTime.Parse(str[0]);
-                    var dtb = dtb1.Date;
+                    var dtb = DateTime.Parse(str[0]).Date;
                     // Drops the time, adds a day, then subtracts a second, so the range runs to
                     // the last second of the end day, 23:59:59.
                     var dte = DateTime.Parse(str[1]).Date.AddDays(1).AddSeconds(-1);
@@ -171,13 +170,13 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             term.DisType = t;
             if (t == emEventDisType.Tag)
             {
-                var tagName = TagSys.GetFromCache(_thisConfig.Factor);
+                var tag = TagSys.GetFromCache(_thisConfig.Factor);
                 // Repeats the cache check, since the tag may have been removed between InitTitle
                 // and a later ShowNoActivate.
-                if (this.notHaveTag(tagName)) return;
-                term.Term = tagName;
+                if (this.notHaveTag(tag)) return;
+                term.Term = tag;
                 // New items added here get this window's tag by default.
-                txtEvent.DefTag = tagName;
+                txtEvent.DefTag = tag;
             }
             else
                 term.Term = _thisConfig.Factor;
@@ -237,45 +236,45 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             WinAPI.ReleaseCapture();
 
             // Corners are tested before edges, so a point near both gets the corner code. Example:
-            // Width 230, Height 300, click at (225, 290) gives 8, so 0xf008 is sent.
+            // Width 230, Height 300, click at (225, 290) gives SIZE_BOTTOM_RIGHT, so 0xf008 is sent.
             int hit = 0;
             if (e.X < 20 & e.Y < 20)
             {
-                hit = 4;
+                hit = WinAPI.SIZE_TOP_LEFT;
             }
             else if (e.X > Width - 20 & e.Y > Height - 20)
             {
-                hit = 8;
+                hit = WinAPI.SIZE_BOTTOM_RIGHT;
             }
             else if (e.X < 20 & e.Y > Height - 20)
             {
-                hit = 7;
+                hit = WinAPI.SIZE_BOTTOM_LEFT;
             }
             else if (e.X > Width - 20 & e.Y < 20)
             {
-                hit = 5;
+                hit = WinAPI.SIZE_TOP_RIGHT;
             }
             else if (e.X < 10)
             {
-                hit = 1;
+                hit = WinAPI.SIZE_LEFT;
             }
             else if (e.X > Width - 10)
             {
-                hit = 2;
+                hit = WinAPI.SIZE_RIGHT;
             }
             else if (e.Y < 10)
             {
-                hit = 3;
+                hit = WinAPI.SIZE_TOP;
             }
             else if (e.Y > Height - 10)
             {
-                hit = 6;
+                hit = WinAPI.SIZE_BOTTOM;
             }
             else { return; }
-            // The code for the grabbed edge or corner is added to 0xf000 and sent with message
-            // 0x0112.
-            hit = 0xf000 + hit;
-            WinAPI.SendMessage(Handle, 0x0112, hit, 0);
+            // The code for the grabbed edge or corner is added to SC_SIZE and sent with
+            // WM_SYSCOMMAND.
+            hit = WinAPI.SC_SIZE + hit;
+            WinAPI.SendMessage(Handle, WinAPI.WM_SYSCOMMAND, hit, 0);
         }
 
         protected override void OnMouseMove(MouseEventArgs e)

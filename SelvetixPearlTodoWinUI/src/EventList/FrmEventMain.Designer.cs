@@ -36,7 +36,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             System.Windows.Forms.SplitContainer spcMain = new System.Windows.Forms.SplitContainer();
             this.tagListUser = new Selvetix.PearlTodo.WinUI.Tags.UcTagList();
             this.tagLsGtd = new Selvetix.PearlTodo.WinUI.Tags.UcTagList();
-            this.mth = new Selvetix.PearlTodo.WinUI.Controls.EventMonthCaledar();
+            this.mth = new Selvetix.PearlTodo.WinUI.Controls.EventMonthCalendar();
             ((System.ComponentModel.ISupportInitialize)(this.spcRight)).BeginInit();
             this.spcRight.Panel1.SuspendLayout();
             this.spcRight.Panel2.SuspendLayout();
@@ -120,7 +120,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             this.txtEvent.Location = new System.Drawing.Point(0, 424);
             this.txtEvent.Name = "txtEvent";
             this.txtEvent.Padding = new System.Windows.Forms.Padding(1);
-            this.txtEvent.PrompteText = "在这里输入事务后，Enter键添加。F5 显示快捷输入说明。";
+            this.txtEvent.PromptText = "在这里输入事务后，Enter键添加。F5 显示快捷输入说明。";
             this.txtEvent.PromptFont = new System.Drawing.Font("宋体", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
             this.txtEvent.PromptForeColor = System.Drawing.SystemColors.GrayText;
             this.txtEvent.Size = new System.Drawing.Size(600, 25);
@@ -221,7 +221,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         private WinUI.Controls.UcEventTextBox txtEvent;
         private Tags.UcTagList tagListUser;
         private Tags.UcTagList tagLsGtd;
-        private WinUI.Controls.EventMonthCaledar mth;
+        private WinUI.Controls.EventMonthCalendar mth;
         private System.Windows.Forms.SplitContainer spcRight;
     }
 }

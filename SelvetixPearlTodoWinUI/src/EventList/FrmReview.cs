@@ -100,7 +100,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
                 int i = dvEvent.Rows.Add(EventHelper.LevelImgLs.Images[ev.Priority - 1], ev.Status == emEventStatus.finish, ev.Summary, tags,
                     EventHelper.GetDtStartStr(ev), EventHelper.GetDateStr(ev.DTEnd), EventHelper.GetDateStr(ev.Completed));
                 if (ev.Status == emEventStatus.finish)
-                    dvEvent.SetDvCellStyleFinansh(i, 2);
+                    dvEvent.SetDvCellStyleFinish(i, 2);
             }
             dvEvent.CurrentCell = null;
             lblCount.Text = "共 " + ls.Count + " 项";

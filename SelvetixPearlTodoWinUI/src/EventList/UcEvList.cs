@@ -310,7 +310,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             this.ucListScript.Size = new Size(223, 25);
             this.ucListScript.TabIndex = 1;
             this.ucListScript.OrderChanged += new EventHandler(this.ucListScript_OrderChanged);
-            this.ucListScript.DisStautsChanged += new EventHandler(this.ucListScript_DisStautsChanged);
+            this.ucListScript.DisStatusChanged += new EventHandler(this.ucListScript_DisStatusChanged);
             this.ucListScript.PrintOutClick += new EventHandler(this.ucListScript_PrintOutClick);
             // 
             // lblName
@@ -777,7 +777,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
                     e.Value = ev.Summary;
                     // Completed tasks get the finished style on the title cell.
                     if (ev.Status == emEventStatus.finish)
-                        dvUser.SetDvCellStyleFinansh(rowIndex, 3);
+                        dvUser.SetDvCellStyleFinish(rowIndex, 3);
                     break;
                 case 4:
                     e.Value = EventHelper.GetRecuImg(ev);//重复标志
@@ -800,7 +800,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         /// The status filter is applied in the EventSys query, so a status change needs a full
         /// reload from EventSys.
         /// </summary>
-        private void ucListScript_DisStautsChanged(object sender, EventArgs e)
+        private void ucListScript_DisStatusChanged(object sender, EventArgs e)
         {
             GetData();
             BindData(null);
@@ -1040,8 +1040,8 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         private void SetAlarm(Event ev)
         {
             // The alarm dialog saves itself; cancelling shows no message.
-            FrmSetAlarm fTime = new FrmSetAlarm(ev);
-            if (fTime.ShowDialog(this) == DialogResult.OK)
+            FrmSetAlarm fAlarm = new FrmSetAlarm(ev);
+            if (fAlarm.ShowDialog(this) == DialogResult.OK)
             {
                 DisMsg("设置提醒成功");
             }
@@ -1193,7 +1193,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
                 _doPopup.MouseOut += new EventHandler(_doPopup_MouseOut);
                 _doPopup.EventDoSelected += new EventDoHandler(_doPopup_EventDo);
                 _host = new AutoPopupControlHost(this.dvUser);
-                _host.SetPopuoControl(_doPopup);
+                _host.SetPopupControl(_doPopup);
                 _host.OpenFocused = false;
                 _host.AutoClose = false;
                 _host.BorderColor = Color.Gainsboro;
@@ -1443,15 +1443,15 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         /// <summary>
         /// 导出到文件
         /// </summary>
-        /// <param name="name">扩展名，不带点。比如xls</param>
-        private void OutFile(string name)
+        /// <param name="ext">扩展名，不带点。比如xls</param>
+        private void OutFile(string ext)
         {
               // The user picks a folder; cancelling exports nothing. The grid is rendered to HTML
               // under the title label, then written to the chosen folder under a timestamped name.
               // On failure, msg holds the reason shown to the user.
               if (this.fbdOut.ShowDialog() != DialogResult.OK)
                         return;
-                    string filename= GetOutFileName()+"."+name;
+                    string filename= GetOutFileName()+"."+ext;
                     string msg;
                     Common com = new  Common();
                     

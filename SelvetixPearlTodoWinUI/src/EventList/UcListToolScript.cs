@@ -1,7 +1,7 @@
 /*
  * Holds the list's view settings (which tasks to show, which field to sort on and in which
  * direction) and turns toolbar and menu clicks into property changes. Each setter updates its
- * button's text or arrow image, then raises DisStautsChanged or OrderChanged only when the value
+ * button's text or arrow image, then raises DisStatusChanged or OrderChanged only when the value
  * actually changes, so re-picking the current choice is silent. The print button and the export
  * menu share one path. It records the chosen output kind in PrintOutType and then raises
  * PrintOutClick for a listener to act on.
@@ -18,7 +18,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         #region 成员
         public event EventHandler OrderChanged;
 
-        public event EventHandler DisStautsChanged;
+        public event EventHandler DisStatusChanged;
 
         public event EventHandler PrintOutClick;
 
@@ -101,8 +101,8 @@ namespace Selvetix.PearlTodo.WinUI.EventList
                 _disStatus = value;
                 // The label shows 待办 for todo and 已完成 for any other status.
                 tsbtnStatus.Text = value == emEventStatus.todo ? "待办" : "已完成";
-                if (DisStautsChanged != null)
-                    DisStautsChanged(this, EventArgs.Empty);
+                if (DisStatusChanged != null)
+                    DisStatusChanged(this, EventArgs.Empty);
             }
         }
 
@@ -167,7 +167,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         #region 状态改变
         private void tsbtnStatus_Click(object sender, EventArgs e)
         {
-            // Toggles through the property so the label and DisStautsChanged follow. Any status
+            // Toggles through the property so the label and DisStatusChanged follow. Any status
             // other than todo flips back to todo.
             DisStatus = _disStatus == emEventStatus.todo ? emEventStatus.finish : emEventStatus.todo;
         }

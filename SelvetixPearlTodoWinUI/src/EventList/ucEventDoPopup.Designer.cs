@@ -29,7 +29,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             this.btnLev1 = new System.Windows.Forms.Button();
             this.btnLev2 = new System.Windows.Forms.Button();
             this.btnLev3 = new System.Windows.Forms.Button();
-            this.btnlev4 = new System.Windows.Forms.Button();
+            this.btnLev4 = new System.Windows.Forms.Button();
             this.btnLev5 = new System.Windows.Forms.Button();
             System.Windows.Forms.Panel panel1 = new System.Windows.Forms.Panel();
             System.Windows.Forms.Label label1 = new System.Windows.Forms.Label();
@@ -213,18 +213,18 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             this.btnLev3.UseVisualStyleBackColor = true;
             this.btnLev3.Click += new System.EventHandler(this.btnLev1_Click);
             // 
-            // btnlev4
+            // btnLev4
             // 
-            this.btnlev4.FlatAppearance.BorderColor = System.Drawing.Color.Silver;
-            this.btnlev4.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnlev4.Image = global::Selvetix.PearlTodo.WinUI.Properties.Resources.lev1;
-            this.btnlev4.Location = new System.Drawing.Point(147, 41);
-            this.btnlev4.Name = "btnlev4";
-            this.btnlev4.Size = new System.Drawing.Size(15, 15);
-            this.btnlev4.TabIndex = 6;
-            this.btnlev4.Tag = "4";
-            this.btnlev4.UseVisualStyleBackColor = true;
-            this.btnlev4.Click += new System.EventHandler(this.btnLev1_Click);
+            this.btnLev4.FlatAppearance.BorderColor = System.Drawing.Color.Silver;
+            this.btnLev4.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.btnLev4.Image = global::Selvetix.PearlTodo.WinUI.Properties.Resources.lev1;
+            this.btnLev4.Location = new System.Drawing.Point(147, 41);
+            this.btnLev4.Name = "btnLev4";
+            this.btnLev4.Size = new System.Drawing.Size(15, 15);
+            this.btnLev4.TabIndex = 6;
+            this.btnLev4.Tag = "4";
+            this.btnLev4.UseVisualStyleBackColor = true;
+            this.btnLev4.Click += new System.EventHandler(this.btnLev1_Click);
             // 
             // btnLev5
             // 
@@ -244,7 +244,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.BackColor = System.Drawing.Color.White;
             this.Controls.Add(this.btnLev5);
-            this.Controls.Add(this.btnlev4);
+            this.Controls.Add(this.btnLev4);
             this.Controls.Add(this.btnLev3);
             this.Controls.Add(this.btnLev2);
             this.Controls.Add(this.btnLev1);
@@ -276,7 +276,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
         private System.Windows.Forms.Button btnLev1;
         private System.Windows.Forms.Button btnLev2;
         private System.Windows.Forms.Button btnLev3;
-        private System.Windows.Forms.Button btnlev4;
+        private System.Windows.Forms.Button btnLev4;
         private System.Windows.Forms.Button btnLev5;
     }
 }

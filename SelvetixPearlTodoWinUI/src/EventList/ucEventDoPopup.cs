@@ -33,7 +33,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
             this.btnLev1.Image = EventHelper.LevelImgLs.Images[0];
             this.btnLev2.Image = EventHelper.LevelImgLs.Images[1];
             this.btnLev3.Image = EventHelper.LevelImgLs.Images[2];
-            this.btnlev4.Image = EventHelper.LevelImgLs.Images[3];
+            this.btnLev4.Image = EventHelper.LevelImgLs.Images[3];
             this.btnLev5.Image = EventHelper.LevelImgLs.Images[4];
         }
 

@@ -19,7 +19,7 @@ namespace Selvetix.PearlTodo.WinUI.Tags
 	{
 		private System.ComponentModel.IContainer components = null;
 		private System.Windows.Forms.Button btnAdd;
-		private System.Windows.Forms.Button btnCancle;
+		private System.Windows.Forms.Button btnCancel;
 		private System.Windows.Forms.TextBox txtName;
 		private System.Windows.Forms.Label lblParent;
 		private System.Windows.Forms.GroupBox gbxDate;
@@ -62,7 +62,7 @@ namespace Selvetix.PearlTodo.WinUI.Tags
 		private void InitializeComponent()
 		{
 			this.btnAdd = new System.Windows.Forms.Button();
-			this.btnCancle = new System.Windows.Forms.Button();
+			this.btnCancel = new System.Windows.Forms.Button();
 			this.txtName = new System.Windows.Forms.TextBox();
 			this.lblParent = new System.Windows.Forms.Label();
 			this.gbxDate = new System.Windows.Forms.GroupBox();
@@ -175,17 +175,17 @@ namespace Selvetix.PearlTodo.WinUI.Tags
 			this.btnAdd.UseVisualStyleBackColor = true;
 			this.btnAdd.Click += new System.EventHandler(this.btnAdd_Click);
 			// 
-			// btnCancle
+			// btnCancel
 			// 
-			this.btnCancle.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-			this.btnCancle.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this.btnCancle.Location = new System.Drawing.Point(167, 202);
-			this.btnCancle.Name = "btnCancle";
-			this.btnCancle.Size = new System.Drawing.Size(75, 23);
-			this.btnCancle.TabIndex = 3;
-			this.btnCancle.Text = "取 消 &C";
-			this.btnCancle.UseVisualStyleBackColor = true;
-			this.btnCancle.Click += new System.EventHandler(this.btnCancle_Click);
+			this.btnCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+			this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			this.btnCancel.Location = new System.Drawing.Point(167, 202);
+			this.btnCancel.Name = "btnCancel";
+			this.btnCancel.Size = new System.Drawing.Size(75, 23);
+			this.btnCancel.TabIndex = 3;
+			this.btnCancel.Text = "取 消 &C";
+			this.btnCancel.UseVisualStyleBackColor = true;
+			this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
 			// 
 			// txtName
 			// 
@@ -484,7 +484,7 @@ namespace Selvetix.PearlTodo.WinUI.Tags
 			// 
 			this.AcceptButton = this.btnAdd;
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
-			this.CancelButton = this.btnCancle;
+			this.CancelButton = this.btnCancel;
 			this.ClientSize = new System.Drawing.Size(264, 230);
 			this.Controls.Add(this.gbxComp);
 			this.Controls.Add(this.rbtnComp);
@@ -495,7 +495,7 @@ namespace Selvetix.PearlTodo.WinUI.Tags
 			this.Controls.Add(label2);
 			this.Controls.Add(label1);
 			this.Controls.Add(this.txtName);
-			this.Controls.Add(this.btnCancle);
+			this.Controls.Add(this.btnCancel);
 			this.Controls.Add(this.btnAdd);
 			this.Font = new System.Drawing.Font("宋体", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
@@ -620,7 +620,7 @@ namespace Selvetix.PearlTodo.WinUI.Tags
 			}
 		}
 
-		private void btnCancle_Click(object sender, EventArgs e)
+		private void btnCancel_Click(object sender, EventArgs e)
 		{
 			Close();
 		}

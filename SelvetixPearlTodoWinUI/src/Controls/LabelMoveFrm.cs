@@ -10,7 +10,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 	/// <summary>
 	/// 用于移动Frm的标签
 	/// </summary>
-	public sealed class LabalMoveFrm : Label
+	public sealed class LabelMoveFrm : Label
 	{
 		/// <summary>
 		/// 处理消息

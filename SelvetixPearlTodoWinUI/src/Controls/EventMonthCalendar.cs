@@ -18,12 +18,12 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 	/// <summary>
 	/// 事务日期定义控件
 	/// </summary>
-	public sealed class EventMonthCaledar : MonthCalendar
+	public sealed class EventMonthCalendar : MonthCalendar
 	{
 		/// <summary>
 		/// 构造函数
 		/// </summary>
-		public EventMonthCaledar()
+		public EventMonthCalendar()
 		{
 		}
 
@@ -51,14 +51,14 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 			EventSys.EventDoAfter += this.EventSys_EventDoAfter;
 			ConfigSys.TimeZoneChanged += this.ConfigSys_TimeZoneChanged;
 			ConfigSys.WeekOneDayChanged += this.ConfigSys_WeekOneDayChanged;
-			this.Disposed += EventMonthCaledar_Disposed;
+			this.Disposed += EventMonthCalendar_Disposed;
 		}
 
 		/// <summary>
 		/// Detaches from the static EventSys and ConfigSys events, so a disposed calendar is no
 		/// longer called or kept reachable by them.
 		/// </summary>
-		private void EventMonthCaledar_Disposed(object sender, EventArgs e)
+		private void EventMonthCalendar_Disposed(object sender, EventArgs e)
 		{
 			EventSys.EventDoAfter -= this.EventSys_EventDoAfter;
 			ConfigSys.TimeZoneChanged -= this.ConfigSys_TimeZoneChanged;
@@ -128,8 +128,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 			// thread through Invoke.
 			if (this.InvokeRequired)
 			{
-				dgDoEventAfter names = new dgDoEventAfter(this.DoEventAfter);
-				this.Invoke(names);
+				this.Invoke(new dgDoEventAfter(this.DoEventAfter));
 				return;
 			}
 			this.SetBold(true);
@@ -148,8 +147,8 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 			// inside the same month) returns without touching the bold dates.
 			if (Environment.OSVersion.Version.Major > 5)
 			{ 
-				SelectionRange kk = this.GetDisplayRange(false);
-				if (kk.Start == this.oldDate.Start && kk.End == this.oldDate.End)
+				SelectionRange range = this.GetDisplayRange(false);
+				if (range.Start == this.oldDate.Start && range.End == this.oldDate.End)
 				{
 					return;
 				}
@@ -165,19 +164,19 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 		{
 			// Passing false includes the partly shown days of the neighbouring months, so those
 			// days can be bolded too.
-			SelectionRange sr2 = this.GetDisplayRange(false);
+			SelectionRange range = this.GetDisplayRange(false);
 			// A forced call always re-queries. Otherwise a query runs only when the range moved,
 			// and the cached dLs is reapplied.
-			if (isGetDate || sr2.Start != this.oldDate.Start || sr2.End != this.oldDate.End)
+			if (isGetDate || range.Start != this.oldDate.Start || range.End != this.oldDate.End)
 			{
-				this.oldDate = sr2;
-				IList<Event> eventLs = new EventSys().GetEventListDate(sr2.Start, sr2.End);
+				this.oldDate = range;
+				IList<Event> eventLs = new EventSys().GetEventListDate(range.Start, range.End);
 				this.dLs = new List<DateTime>();
-				for (DateTime kk = sr2.Start; kk <= sr2.End; kk = kk.AddDays(1))
+				for (DateTime day = range.Start; day <= range.End; day = day.AddDays(1))
 				{
-					if (this.IsInEventLs(kk, eventLs))
+					if (this.IsInEventLs(day, eventLs))
 					{
-						this.dLs.Add(kk);
+						this.dLs.Add(day);
 					}
 				}
 			}
@@ -196,11 +195,11 @@ namespace Selvetix.PearlTodo.WinUI.Controls
 
 		private bool IsInEventLs(DateTime d, IList<Event> ls)
 		{
-			foreach (Event kk in ls)
+			foreach (Event ev in ls)
 			{
 				// A day matches when it is on or after the task's start date, and the task either
 				// has no end or the day is not past DTEnd.
-				if (d >= kk.DTStart.Value.Date && (kk.DTEnd == null || d <= kk.DTEnd.Value))
+				if (d >= ev.DTStart.Value.Date && (ev.DTEnd == null || d <= ev.DTEnd.Value))
 				{
 					return true;
 				}

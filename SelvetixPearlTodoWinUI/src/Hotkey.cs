@@ -21,11 +21,11 @@ namespace Selvetix.PearlTodo.WinUI
 
     public static class Hotkey
     {
-        public delegate void HotKeyCallBackHanlder();
+        public delegate void HotKeyCallBackHandler();
 
         const int WM_HOTKEY = 0x312;
         static int _keyId = 10;
-        static readonly Dictionary<int, HotKeyCallBackHanlder> _keymap = new Dictionary<int, HotKeyCallBackHanlder>();
+        static readonly Dictionary<int, HotKeyCallBackHandler> _keymap = new Dictionary<int, HotKeyCallBackHandler>();
 
         [DllImport("user32.dll")]
         static extern bool RegisterHotKey(IntPtr hWnd, int id, int modifiers, Keys vk);
@@ -33,7 +33,7 @@ namespace Selvetix.PearlTodo.WinUI
         [DllImport("user32.dll")]
         static extern bool UnregisterHotKey(IntPtr hWnd, int id);
 
-        public static void Regist(IntPtr hWnd, HotkeyModifiers modifiers, Keys vk, HotKeyCallBackHanlder callBack)
+        public static void Regist(IntPtr hWnd, HotkeyModifiers modifiers, Keys vk, HotKeyCallBackHandler callBack)
         {
             int id = _keyId++;
             if (!RegisterHotKey(hWnd, id, (int)modifiers, vk))
@@ -41,14 +41,14 @@ namespace Selvetix.PearlTodo.WinUI
             _keymap[id] = callBack;
         }
 
-        public static void UnRegist(IntPtr hWnd, HotKeyCallBackHanlder callBack)
+        public static void UnRegist(IntPtr hWnd, HotKeyCallBackHandler callBack)
         {
-            foreach (KeyValuePair<int, HotKeyCallBackHanlder> var in _keymap)
+            foreach (KeyValuePair<int, HotKeyCallBackHandler> pair in _keymap)
             {
-                if (var.Value == callBack)
+                if (pair.Value == callBack)
                 {
-                    UnregisterHotKey(hWnd, var.Key);
-                    _keymap.Remove(var.Key);
+                    UnregisterHotKey(hWnd, pair.Key);
+                    _keymap.Remove(pair.Key);
                     return;
                 }
             }
@@ -56,7 +56,7 @@ namespace Selvetix.PearlTodo.WinUI
 
         public static void ProcessHotKey(Message m)
         {
-            HotKeyCallBackHanlder callback;
+            HotKeyCallBackHandler callback;
             if (m.Msg == WM_HOTKEY && _keymap.TryGetValue(m.WParam.ToInt32(), out callback))
                 callback();
         }
