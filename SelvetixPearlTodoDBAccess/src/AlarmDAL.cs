@@ -1,7 +1,7 @@
 /*
  * Reads and writes alarm rows, each tied to an event by its UId and RId. Queries go through
  * DAHelper.GetDataReader, which hands back an open reader that each method must close and dispose
- * after reading. GetAlarm turns each row into an Alarm. GetNoFinansh builds its list in two
+ * after reading. GetAlarm turns each row into an Alarm. GetNoFinish builds its list in two
  * passes. The first pass takes alarms bound to one exact pending event row. The second pass copies
  * each alarm with an empty EventRId onto every instance row of its event, skipping any triple the
  * first pass already holds. Insert statements are either run at once by Add or returned as a list
@@ -41,7 +41,7 @@ namespace Selvetix.PearlTodo.DBAccess
         }
 
         //获取非重复性，未完成事件的NoDelete的提醒
-        public IList<Alarm> GetNoFinansh(DateTime d)
+        public IList<Alarm> GetNoFinish(DateTime d)
         {
             // d is used only by the second query, as the upper bound on instance start times.
             List<Alarm> alarmLs = new List<Alarm>();

@@ -44,7 +44,7 @@ namespace Selvetix.PearlTodo.DBAccess
         public static DateTime? SetSQLiteDateTimeNULL(DateTime d)
         {
             // Maps DateTime.MinValue to null. The literal is parsed again on every call.
-            return d == DateTime.Parse("0001-01-01T00:00:00") ? null : (DateTime?)d;
+            return d == DateTime.Parse(DateTimeSys.NullDateStr) ? null : (DateTime?)d;
         }
 
         public static string GetInsertSql(string tbName, NameValueCollection list)
@@ -60,9 +60,8 @@ namespace Selvetix.PearlTodo.DBAccess
                 kList.Append(list.GetKey(i) + ",");
                 valList.Append(list.Get(i) + ",");
             }
-            string s = "Insert Into " + tbName + "(" + kList.Remove(kList.Length - 1, 1).ToString() + ") Values("
+            return "Insert Into " + tbName + "(" + kList.Remove(kList.Length - 1, 1).ToString() + ") Values("
                 + valList.Remove(valList.Length - 1, 1).ToString() + ");";
-            return s;
         }
 
         public static string GetUpdateSql(string tbName, NameValueCollection list, string whereStr)
@@ -75,8 +74,7 @@ namespace Selvetix.PearlTodo.DBAccess
             {
                 sb.Append(list.GetKey(i) + "=" + list.Get(i) + ",");
             }
-            string s = sb.Remove(sb.Length - 1, 1).ToString() + " " + whereStr + ";";
-            return s;
+            return sb.Remove(sb.Length - 1, 1).ToString() + " " + whereStr + ";";
         }
         #endregion
 

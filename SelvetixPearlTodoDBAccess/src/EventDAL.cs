@@ -45,7 +45,7 @@ namespace Selvetix.PearlTodo.DBAccess
         private const string CREATE_FD = "Created";
         private const string LASTMOD_FD = "LastMod";
         internal const string RRULE_FD = "RRule"; 
-        private const string ExDATE_FD = "ExDate";
+        private const string EXDATE_FD = "ExDate";
         /// <summary>
         /// Column that tells rows apart within one UId: empty text marks the base row (see
         /// GetMetaBase) and any other value marks an instance.
@@ -79,10 +79,10 @@ namespace Selvetix.PearlTodo.DBAccess
             foreach (Event ev in evLs)
                 sqlLs.Add(GetAddEvSql(ev));
 
-            // Receives the statement text from the helper; this method discards it and judges
-            // success only by the returned value being 1.
-            string sql;
-            return DAHelper.ExecTranBySql(sqlLs, out sql) == 1;
+            // Receives the helper's message; this method discards it and judges success only by
+            // the returned value being 1.
+            string msg;
+            return DAHelper.ExecTranBySql(sqlLs, out msg) == 1;
         }
 
         /// <summary>
@@ -115,10 +115,10 @@ namespace Selvetix.PearlTodo.DBAccess
         /// <returns></returns>
         public bool Add(Event ev)
         {
-            string sql;
+            string msg;
             // Inserts the event row, its alarms and its tag links together, so a failure in any of
             // them leaves none of them written.
-            return DAHelper.ExecTranBySql(GetAddSql(ev), out sql) == 1;
+            return DAHelper.ExecTranBySql(GetAddSql(ev), out msg) == 1;
         }
 
          /// <summary>
@@ -170,11 +170,11 @@ namespace Selvetix.PearlTodo.DBAccess
         /// <returns></returns>
         public bool ClearRecy()
         {
-            string sql;
+            string msg;
             // The tag links are deleted first, and only for recycled rows with an empty RId,
             // because links hang on the UId rather than on each instance. Then every recycled row
             // is removed. Both statements run in one transaction.
-            bool b = DAHelper.ExecTranBySql(new List<string>{ "delete from tbEvent_Tag where EventId in(select UId from tbEvent where IsDel=1 and RId='');", "delete from tbEvent where IsDel=1;"}, out sql)==1;
+            bool b = DAHelper.ExecTranBySql(new List<string>{ "delete from tbEvent_Tag where EventId in(select UId from tbEvent where IsDel=1 and RId='');", "delete from tbEvent where IsDel=1;"}, out msg)==1;
 
             //执行数据库压缩 压缩db文件
             if (b)
@@ -233,8 +233,8 @@ namespace Selvetix.PearlTodo.DBAccess
                     sqlLs.Add(DelEvent_TagSql(ev.UId));                    
                     break;                
             }
-            string sql;
-            return DAHelper.ExecTranBySql(sqlLs, out sql) == 1;
+            string msg;
+            return DAHelper.ExecTranBySql(sqlLs, out msg) == 1;
         }
 
         /// <summary>
@@ -250,7 +250,7 @@ namespace Selvetix.PearlTodo.DBAccess
             // than this event's start. all flags every row of the UId. An unset range throws
             // before any SQL runs.
             List<string> sqlLs = new List<string>();
-            string sql;
+            string msg;
             switch (range)
             {
                 case emEventDoRange.one:
@@ -276,7 +276,7 @@ namespace Selvetix.PearlTodo.DBAccess
             // leaves (range all) or when the event is a base or non-recurring one. Recycling a
             // single instance leaves the counts unchanged. The flag update and the count update
             // commit together.
-            return DAHelper.ExecTranBySql(sqlLs, out sql) == 1;
+            return DAHelper.ExecTranBySql(sqlLs, out msg) == 1;
         }
 
         /// <summary>
@@ -295,8 +295,7 @@ namespace Selvetix.PearlTodo.DBAccess
             // Counts live instance rows (IsDel=0, non-empty RId) of the UId. The result is true
             // when none remain, for example when every instance has been recycled or none were
             // ever stored.
-            int i = int.Parse(DAHelper.ExecScalar("select count(*) from tbEvent where UId='" + Esc(ev.UId) + "' and IsDel=0 and RId!='';").ToString());
-            return i < 1;
+            return int.Parse(DAHelper.ExecScalar("select count(*) from tbEvent where UId='" + Esc(ev.UId) + "' and IsDel=0 and RId!='';").ToString()) < 1;
         }
 
         /// <summary>
@@ -313,8 +312,8 @@ namespace Selvetix.PearlTodo.DBAccess
             sqlLs.Add("update tbEvent set IsDel=0 where UId='" + Esc(ev.UId) + "' and RId='" + Esc(ev.Rid) + "';");
             if (ev.RecuType == emEventRecuType.noRecu || ev.RecuType == emEventRecuType.metaRecu)
                 sqlLs.Add("update tbTag set EventSum=EventSum+1  where uid in (select TagId from tbEvent_Tag where EventId='" + Esc(ev.UId) + "');");
-            string sql;
-            return DAHelper.ExecTranBySql(sqlLs, out sql) == 1;
+            string msg;
+            return DAHelper.ExecTranBySql(sqlLs, out msg) == 1;
         }
         /// <summary>
         /// 清除事件表中的所有数据，用于导入
@@ -322,10 +321,10 @@ namespace Selvetix.PearlTodo.DBAccess
         /// <returns></returns>
         public bool ClearAll()
         {
-            string sql;
+            string msg;
             // Empties the event rows and tag links and resets every tag count to zero, all in one
             // transaction.
-            return DAHelper.ExecTranBySql(new List<string> { "delete from tbEvent;", "delete from tbEvent_Tag;", "update tbTag set EventSum=0;" }, out sql)==1;
+            return DAHelper.ExecTranBySql(new List<string> { "delete from tbEvent;", "delete from tbEvent_Tag;", "update tbTag set EventSum=0;" }, out msg)==1;
         }
 
         /// <summary>
@@ -430,8 +429,7 @@ namespace Selvetix.PearlTodo.DBAccess
             // Counts every row of the UId, including the base row and recycled rows, so a base row
             // with two instances gives 3.
             string sql = "select count(*) from tbEvent where UId='" + Esc(uid) + "';";
-            string s = DAHelper.ExecScalar(sql).ToString();
-            return int.Parse(s);
+            return int.Parse(DAHelper.ExecScalar(sql).ToString());
         }
 
         /// <summary>
@@ -464,12 +462,12 @@ namespace Selvetix.PearlTodo.DBAccess
                               DTEnd = DAHelper.SetSQLiteDateTimeNULL((DateTime)r[DTEND_FD]),
                               DTStart = DAHelper.SetSQLiteDateTimeNULL((DateTime)r[DTSTART_FD]),
                               Completed = DAHelper.SetSQLiteDateTimeNULL((DateTime)r[COMPLETED_FD]),
-                              ExDate =r[ExDATE_FD].ToString(),
-                              IsDel= r[IS_DEL_FD].ToString() == "1" ?true:false,
+                              ExDate =r[EXDATE_FD].ToString(),
+                              IsDel= r[IS_DEL_FD].ToString() == "1",
                               Priority = int.Parse(r[PRIORITY_FD].ToString()),
                               Rid = r[RID_FD].ToString(),
                               RRule = r[RRULE_FD].ToString(),
-                              Status = (emEventStatus)(byte)int.Parse(r[STATUS_FD].ToString()),
+                              Status = (emEventStatus)int.Parse(r[STATUS_FD].ToString()),
                               Summary = r[SUMMARY_FD].ToString(),
                               Created = (DateTime)r[CREATE_FD],
                               LastMod = (DateTime)r[LASTMOD_FD]
@@ -571,7 +569,7 @@ namespace Selvetix.PearlTodo.DBAccess
             // Same overlap test as GetEventListDate, but with full list columns. Passing status
             // all adds no status clause; any other status compares against its byte value as a
             // decimal number.
-            var reader = DAHelper.GetDataReader("select UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent where (DTStart>'0001-01-01T00:00:00' and DTStart<='" + dtEnd.ToISOString() + "') and (DTEnd>='"+dtStart.ToISOString()+"' or DTEnd='0001-01-01T00:00:00') and RRule=''  and IsDel=0 " + ((int)status==(int)emEventStatus.all?"":" and Status="+((byte)status).ToString("D")));
+            var reader = DAHelper.GetDataReader("select UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent where (DTStart>'0001-01-01T00:00:00' and DTStart<='" + dtEnd.ToISOString() + "') and (DTEnd>='"+dtStart.ToISOString()+"' or DTEnd='0001-01-01T00:00:00') and RRule=''  and IsDel=0 " + (status==emEventStatus.all?"":" and Status="+((byte)status).ToString("D")));
 
             List<Event> ls = new List<Event>();            
             while (reader.Read())
@@ -599,9 +597,8 @@ namespace Selvetix.PearlTodo.DBAccess
         {
             // Uses the same WHERE clause as GetByDate, so for equal arguments the count equals the
             // length of that list.
-            string sql = "select count(*)  from tbEvent where (DTStart>'0001-01-01T00:00:00' and DTStart<='" + dtEnd.ToISOString() + "') and (DTEnd>='" + dtStart.ToISOString() + "' or DTEnd='0001-01-01T00:00:00') and RRule=''  and IsDel=0 " + ((int)status == (int)emEventStatus.all ? "" : " and Status=" + ((byte)status).ToString("D"))+";";
-            string i = DAHelper.ExecScalar(sql).ToString();
-            return Convert.ToInt32(i);
+            string sql = "select count(*)  from tbEvent where (DTStart>'0001-01-01T00:00:00' and DTStart<='" + dtEnd.ToISOString() + "') and (DTEnd>='" + dtStart.ToISOString() + "' or DTEnd='0001-01-01T00:00:00') and RRule=''  and IsDel=0 " + (status == emEventStatus.all ? "" : " and Status=" + ((byte)status).ToString("D"))+";";
+            return Convert.ToInt32(DAHelper.ExecScalar(sql).ToString());
         }
 
         /// <summary>
@@ -615,7 +612,7 @@ namespace Selvetix.PearlTodo.DBAccess
 
             // Joins the events to their tag links on UId. Every live row with no rule that shares
             // the linked UId is returned, filtered by status unless status is all.
-            var reader = DAHelper.GetDataReader("select e.UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent as e inner join tbEvent_Tag as t on e.UId=t.EventId where t.TagId=" + DAHelper.Q(tagId) + " and e.IsDel=0 and RRule='' " + ((int)status == (int)emEventStatus.all ? "" : " and Status=" + ((byte)status).ToString("D")));          
+            var reader = DAHelper.GetDataReader("select e.UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent as e inner join tbEvent_Tag as t on e.UId=t.EventId where t.TagId=" + DAHelper.Q(tagId) + " and e.IsDel=0 and RRule='' " + (status == emEventStatus.all ? "" : " and Status=" + ((byte)status).ToString("D")));          
 
             List<Event> ls = new List<Event>();            
             while (reader.Read())
@@ -639,7 +636,7 @@ namespace Selvetix.PearlTodo.DBAccess
         {
             
             // All live rows with no rule, optionally limited to one status.
-            var reader = DAHelper.GetDataReader("select UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent where IsDel=0 and RRule='' " + ((int)status == (int)emEventStatus.all ? "" : " and Status=" + ((byte)status).ToString("D")));          
+            var reader = DAHelper.GetDataReader("select UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent where IsDel=0 and RRule='' " + (status == emEventStatus.all ? "" : " and Status=" + ((byte)status).ToString("D")));          
 
             List<Event> ls = new List<Event>();            
             while (reader.Read())
@@ -665,7 +662,7 @@ namespace Selvetix.PearlTodo.DBAccess
             // Substring match on Summary or Description with single quotes doubled. Any % or _
             // inside key still acts as a LIKE wildcard, and SQLite's LIKE ignores ASCII letter
             // case. isDel picks the recycle bin (true) or live rows (false).
-            var reader = DAHelper.GetDataReader("select UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent where (Summary like '%" + Esc(key) + "%' or Description like '%" + Esc(key) + "%') and RRule='' and IsDel="+(isDel?"1":"0") + ((int)status == (int)emEventStatus.all ? "" : " and Status=" + ((byte)status).ToString("D")));      
+            var reader = DAHelper.GetDataReader("select UId,Completed,DTEnd,DTStart,Priority,RId,RRule,Status,Summary from tbEvent where (Summary like '%" + Esc(key) + "%' or Description like '%" + Esc(key) + "%') and RRule='' and IsDel="+(isDel?"1":"0") + (status == emEventStatus.all ? "" : " and Status=" + ((byte)status).ToString("D")));      
             
             List<Event> ls = new List<Event>();            
             while (reader.Read())
@@ -727,7 +724,7 @@ namespace Selvetix.PearlTodo.DBAccess
                 Priority = int.Parse(r[PRIORITY_FD].ToString()),
                 Rid = r[RID_FD].ToString(),
                 RRule = r[RRULE_FD].ToString(),
-                Status = (emEventStatus)(byte)int.Parse(r[STATUS_FD].ToString()),                
+                Status = (emEventStatus)int.Parse(r[STATUS_FD].ToString()),                
                 Summary = r[SUMMARY_FD].ToString()                
             };
             return ev;
@@ -827,8 +824,8 @@ namespace Selvetix.PearlTodo.DBAccess
 
             sqlLs.AddRange(new TagDAL().GetEditEventTagsSql(newEv.TagList, newEv.UId));
 
-            string sql;
-            return DAHelper.ExecTranBySql(sqlLs, out sql) == 1;
+            string msg;
+            return DAHelper.ExecTranBySql(sqlLs, out msg) == 1;
         }
 
         /// <summary>
@@ -864,8 +861,8 @@ namespace Selvetix.PearlTodo.DBAccess
             // split and the new series commit or fail together.
             sqlLs.AddRange(GetAddSql(newEv));
 
-            string sql;
-            return DAHelper.ExecTranBySql(sqlLs, out sql) == 1;
+            string msg;
+            return DAHelper.ExecTranBySql(sqlLs, out msg) == 1;
         }
 
         /// <summary>
@@ -896,8 +893,8 @@ namespace Selvetix.PearlTodo.DBAccess
             sqlLs.AddRange(new AlarmDAL().GetAddSql(newEv.AlarmList));
             sqlLs.AddRange(new TagDAL().GetEditEventTagsSql(newEv.TagList, newEv.UId));
 
-            string sql;
-            return DAHelper.ExecTranBySql(sqlLs, out sql) == 1;
+            string msg;
+            return DAHelper.ExecTranBySql(sqlLs, out msg) == 1;
         }
 
         /// <summary>
@@ -911,10 +908,10 @@ namespace Selvetix.PearlTodo.DBAccess
             if (ev == null)
                 return false;
 
-            string sql;
+            string msg;
             // A null event returns false; otherwise the single-row update runs as a one-statement
             // transaction.
-            return DAHelper.ExecTranBySql(GetEditOneSimpleSql(ev), out sql) == 1;
+            return DAHelper.ExecTranBySql(GetEditOneSimpleSql(ev), out msg) == 1;
         }
         private List<string> GetEditOneSimpleSql(Event ev)
         {
@@ -956,8 +953,8 @@ namespace Selvetix.PearlTodo.DBAccess
             if (metaEv != null)
                 sqlLs.AddRange(GetEditOneSimpleSql(metaEv));
 
-            string sql;
-            return DAHelper.ExecTranBySql(sqlLs, out sql) == 1;
+            string msg;
+            return DAHelper.ExecTranBySql(sqlLs, out msg) == 1;
         }
 
         /// <summary>
@@ -985,10 +982,10 @@ namespace Selvetix.PearlTodo.DBAccess
 
             sqlLs.Add(DAHelper.GetUpdateSql(EVENT_TB, v, " where UId='" + Esc(ev.UId) + "' and RId='" + Esc(ev.Rid) + "';"));            
 
-            string sql;
+            string msg;
             // The statements executed come from GetEditOneSimpleSql, which updates the seven
             // schedule columns of the row matching ev's UId and RId.
-            return DAHelper.ExecTranBySql(GetEditOneSimpleSql(ev), out sql) == 1;
+            return DAHelper.ExecTranBySql(GetEditOneSimpleSql(ev), out msg) == 1;
         }
 
         /// <summary>
@@ -1005,8 +1002,8 @@ namespace Selvetix.PearlTodo.DBAccess
             sqlLs.Add("delete from tbAlarm where EventUId='" + Esc(ev.UId) + "' and EventRId='" + Esc(ev.Rid) + "';");
             sqlLs.AddRange(new AlarmDAL().GetAddSql(alarmLs));
 
-            string sql;
-            return DAHelper.ExecTranBySql(sqlLs, out sql) == 1;
+            string msg;
+            return DAHelper.ExecTranBySql(sqlLs, out msg) == 1;
         }
         
         #endregion
@@ -1030,7 +1027,7 @@ namespace Selvetix.PearlTodo.DBAccess
             v.Add(DESC_FD, DAHelper.Q(DAHelper.FilterStr( ev.Description)));
             v.Add(DTEND_FD, DAHelper.Q(ev.DTEnd.ToISOString()));            
             v.Add(DTSTART_FD, DAHelper.Q( ev.DTStart.ToISOString()));
-            v.Add(ExDATE_FD, DAHelper.Q( ev.ExDate));
+            v.Add(EXDATE_FD, DAHelper.Q( ev.ExDate));
             v.Add(IS_DEL_FD, ev.IsDel ? "1" : "0");
             v.Add(LASTMOD_FD, DAHelper.Q(ev.LastMod.ToISOString()));
             v.Add(PRIORITY_FD, ev.Priority.ToString());

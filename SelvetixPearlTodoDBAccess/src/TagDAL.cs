@@ -5,7 +5,7 @@
  * when that call returns 1. The internal Get...Sql methods return statement lists without running
  * them, so another caller can fold tag changes into its own transaction. EventSum is kept in three
  * ways: written as a given absolute value, shifted by one per call, or recomputed from the links by
- * ReSetTagEventSum, and by MargeTag for the merge's target.
+ * ReSetTagEventSum, and by MergeTag for the merge's target.
  */
 using System;
 using System.Collections.Generic;
@@ -48,17 +48,17 @@ namespace Selvetix.PearlTodo.DBAccess
         #region Add,Get,GetAll
         public bool Add(Tag t, string eventId)
         {
-            string otp;
+            string msg;
             // Inserts the tag row and, when eventId is non-empty, its link row as one batch.
-            int resValue = DAHelper.ExecTranBySql(GetAddTagAndTag_EventSql(t, eventId), out otp);
+            int resValue = DAHelper.ExecTranBySql(GetAddTagAndTag_EventSql(t, eventId), out msg);
             return resValue == 1;
         }
 
         public bool EventAddTag(string evUid, Tag t)
         {
             IList<string> sqls = GetAddEvent_TagAndEditTagSumSql(t, evUid);
-            string otp;
-            int resValue = DAHelper.ExecTranBySql(sqls, out otp);
+            string msg;
+            int resValue = DAHelper.ExecTranBySql(sqls, out msg);
 
             return resValue == 1;
         }
@@ -66,8 +66,8 @@ namespace Selvetix.PearlTodo.DBAccess
         public bool EventMinusTag(string evUid, Tag t)
         {
             IList<string> sqls = GetMinusEvent_TagAndEditTagSumSql(t, evUid);
-            string otp;
-            int resValue = DAHelper.ExecTranBySql(sqls, out otp);
+            string msg;
+            int resValue = DAHelper.ExecTranBySql(sqls, out msg);
 
             return resValue == 1;
         }
@@ -89,9 +89,9 @@ namespace Selvetix.PearlTodo.DBAccess
                 int index = dv.Find(tag.UId);
                 sqls.Add("update tbTag set EventSum=" + (index < 0 ? "0" : dv[index][0].ToString()) + " where UId='" + EscapeSql(tag.UId) + "';");
             }
-            string otp;
+            string msg;
             // Every tag gets an update statement, so all counts are rewritten in one batch.
-            int resValue = DAHelper.ExecTranBySql(sqls, out otp);
+            int resValue = DAHelper.ExecTranBySql(sqls, out msg);
 
             return resValue == 1;
         }
@@ -362,7 +362,7 @@ namespace Selvetix.PearlTodo.DBAccess
             return DAHelper.ExecNonQuery(DAHelper.GetUpdateSql(TAG_TB, v, "where UId=" + DAHelper.Q(t.UId))) == 1;
         }
 
-        public bool MargeTag(Tag tag, Tag tagTo)
+        public bool MergeTag(Tag tag, Tag tagTo)
         {
             // Only general tags can be merged, and the source tag must not have IsFix set;
             // otherwise nothing is written.
@@ -385,8 +385,8 @@ namespace Selvetix.PearlTodo.DBAccess
             // The source row is deleted only after all references to it have been moved.
             sqls.Add("delete from tbTag where UId=" + DAHelper.Q(tag.UId)+";");
 
-            String otp;
-            int resValue = DAHelper.ExecTranBySql(sqls, out otp);
+            String msg;
+            int resValue = DAHelper.ExecTranBySql(sqls, out msg);
 
             return resValue == 1;
         }
@@ -445,8 +445,8 @@ namespace Selvetix.PearlTodo.DBAccess
             // call.
             SetDelSql(t, ref ls);
 
-            string otp;
-            int resValue = DAHelper.ExecTranBySql(ls, out otp);
+            string msg;
+            int resValue = DAHelper.ExecTranBySql(ls, out msg);
 
             return resValue == 1;
         }

@@ -39,7 +39,7 @@ namespace Selvetix.PearlTodo.Sys
         public IList<Alarm> GetDueAlarm(DateTime d)
         {
             List<Alarm> res = new List<Alarm>();
-            IList<Alarm> ls = new AlarmDAL().GetNoFinansh(d.ToUtcTime());
+            IList<Alarm> ls = new AlarmDAL().GetNoFinish(d.ToUtcTime());
             Alarm a;
             foreach (Alarm alarm in ls)
             {

@@ -739,7 +739,7 @@ namespace Selvetix.PearlTodo.Sys
                     return -3;
                 // A merge changes links across the tree, so the cache is dropped rather than
                 // patched, and no TagDoAfter event is raised. A failed merge returns -1.
-                bool _ret = dal.MargeTag(t, sameT);
+                bool _ret = dal.MergeTag(t, sameT);
                 if (_ret)
                     _tagAllCache = null;
                 return _ret ? 2 : -1;
