@@ -186,7 +186,7 @@ namespace Selvetix.PearlTodo.WinUI.Admin
             this.rbtnExit.TabIndex = 12;
             this.rbtnExit.Text = "退出程序";
             this.rbtnExit.UseVisualStyleBackColor = true;
-            this.rbtnExit.CheckedChanged += new System.EventHandler(this.rbtnExitNo_CheckedChanged);
+            this.rbtnExit.CheckedChanged += new System.EventHandler(this.rbtnExit_CheckedChanged);
             // 
             // rbtnExitNo
             // 

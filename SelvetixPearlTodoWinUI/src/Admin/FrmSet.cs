@@ -189,8 +189,8 @@ namespace Selvetix.PearlTodo.WinUI.Admin {
         }
         #endregion
 
-        #region void rbtnExitNo_CheckedChanged(object sender, EventArgs e)
-        void rbtnExitNo_CheckedChanged(object sender, EventArgs e) {
+        #region void rbtnExit_CheckedChanged(object sender, EventArgs e)
+        void rbtnExit_CheckedChanged(object sender, EventArgs e) {
             // This handler is wired to rbtnExit, so it runs on both checking and unchecking it and
             // stores its new state.
             if (_isExitInit) {

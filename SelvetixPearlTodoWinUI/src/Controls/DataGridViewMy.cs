@@ -125,7 +125,7 @@ namespace Selvetix.PearlTodo.WinUI.Controls
             Rows[rowIndex].Cells[cellIndex].Style.ForeColor = SystemColors.GrayText;
         }
 
-        public   void SetDvCellFontTomato(int rowIndex, int cellIndex,Color c)
+        public   void SetDvCellForeColor(int rowIndex, int cellIndex,Color c)
         {  
           Rows[rowIndex].Cells[cellIndex].Style.ForeColor = c;
           // Setting the selection colour as well keeps the colour visible when the row is

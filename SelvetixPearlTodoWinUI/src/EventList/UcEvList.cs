@@ -787,7 +787,7 @@ namespace Selvetix.PearlTodo.WinUI.EventList
                     // An overdue task's start time is drawn in tomato.
                     if (ev.IsTimeout())
                     {
-                        dvUser.SetDvCellFontTomato(rowIndex, 5, Color.Tomato);
+                        dvUser.SetDvCellForeColor(rowIndex, 5, Color.Tomato);
                     }
                
                     break;
