@@ -43,7 +43,7 @@ namespace Selvetix.PearlTodo.DBAccess
 
         public static DateTime? SetSQLiteDateTimeNULL(DateTime d)
         {
-            // Maps DateTime.MinValue to null. The literal is parsed again on every call.
+            // Maps DateTime.MinValue to null. NullDateStr is parsed again on every call.
             return d == DateTime.Parse(DateTimeSys.NullDateStr) ? null : (DateTime?)d;
         }
 
